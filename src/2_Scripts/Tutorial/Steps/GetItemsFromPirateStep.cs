@@ -1,0 +1,53 @@
+using FSM;
+using SharedLogic.ConcreteSharedLogic.src.Modules;
+using SimpleUI;
+using SimpleUI.Inventory;
+using UnityEngine;
+using ConcreteSharedLogic.src;
+using static StorageManager;
+
+namespace Tutorial
+{
+    public class GetItemsFromPirateStep : FSMState<TutorialManager, TutorialStep>
+    {
+        public override TutorialStep StateID => TutorialStep.GetPirateLoot;
+        
+        public override void Enter()
+        {
+            _entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_get_loot"), new Vector3(Screen.width * 0.5f, Screen.height * 0.3f, 0f));
+            Core.Character.FirstPersonHands.FirstPersonControl.IsLockMove = true;
+        }
+
+        public override void Execute()
+        {
+            var inventory = SimpleUI.SimpleUI.Instance.GetOrCreate<InventoryView>();
+            if (!inventory.gameObject.activeInHierarchy)
+            {
+                _entity.ChangeStep(TutorialStep.OpenPirateContainer);
+                return;
+            }
+
+            var modalUI = SimpleUI.SimpleUI.Instance.GetOrCreate<ModalBlockerUI>();
+
+            modalUI.ActivateHole(inventory.GetTakeAllBtnRect(), 1f);
+            SimpleUI.SimpleUI.Instance.Show<ModalBlockerUI>();
+
+            if (UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().IsEmpty(inventory.GetOtherInventoryIndex()))
+            {
+                _entity.ChangeStep(TutorialStep.Build);
+            }
+        }
+
+        public override void Exit()
+        {
+            var inventory = SimpleUI.SimpleUI.Instance.GetOrCreate<InventoryView>();
+            inventory.gameObject.SetActive(false);
+            _entity.GetTutMessageManager().Hide();
+            SimpleUI.SimpleUI.Instance.Hide<ModalBlockerUI>();
+
+            Core.Character.FirstPersonHands.FirstPersonControl.IsLockMove = false;
+
+            Object.Destroy(_entity.GetTargetManager().GetTargetObj("Pirate_Tutor"));
+        }
+    }
+}

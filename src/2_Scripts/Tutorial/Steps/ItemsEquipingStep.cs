@@ -1,0 +1,69 @@
+using ConcreteSharedLogic.src;
+using FSM;
+using SharedLogic.ConcreteSharedLogic.src.Modules;
+using SimpleUI;
+using SimpleUI.Inventory;
+using UnityEngine;
+
+namespace Tutorial
+{
+    public class ItemsEquipingStep : FSMState<TutorialManager, TutorialStep>
+    {
+        public override TutorialStep StateID => TutorialStep.ItemsEquiping;
+
+        private float IdleTime = 0;
+        
+        public override void Enter()
+        {
+            SimpleUI.SimpleUI.Instance.GetOrCreate<InventoryView>().ShowWtihPlayerDoll();
+
+            SimpleUI.SimpleUI.Instance.GetOrCreate<InventoryView>().PlayEquipingAnim();
+
+            _entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_inventory_equip"), new Vector3(Screen.width * 0.5f, Screen.height * 0.3f, 0f));
+            Core.Character.FirstPersonHands.FirstPersonControl.IsLockMove = true;
+        }
+
+        public override void Execute()
+        {
+            var inventory = SimpleUI.SimpleUI.Instance.GetOrCreate<InventoryView>();
+            if (!inventory.gameObject.activeInHierarchy)
+            {
+                _entity.ChangeStep(TutorialStep.OpenInvetory);
+                return;
+            }
+            
+            var equipModule = UnitySharedLogic.Instance.SharedLogic.Get<EquipmentModule>();
+
+            var armors = equipModule.GetInfo();
+            
+            if (!armors.GetEquip(EquipType.weapon).IsEmpty())
+            {
+                _entity.ChangeStep(TutorialStep.CloseInventory);
+            }
+            
+            if (Input.touchCount == 0 && !Input.anyKey)
+            {
+                IdleTime += Time.deltaTime;
+            }
+            else
+            {
+                SimpleUI.SimpleUI.Instance.GetOrCreate<InventoryView>().StopPlayingEquipingAnim();
+                IdleTime = 0f;
+            }
+
+            if (IdleTime >= 5f)
+            {
+                SimpleUI.SimpleUI.Instance.GetOrCreate<InventoryView>().PlayEquipingAnim();
+                IdleTime = 0;
+            }
+        }
+
+        public override void Exit()
+        {
+            IdleTime = 0f;
+            _entity.GetTutMessageManager().Hide();
+            
+            Core.Character.FirstPersonHands.FirstPersonControl.IsLockMove = false;
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using Core.Character;
+using Core.Character.AI;
+using Core.Character.FirstPersonHands;
+using Core.Environments;
+using Core.Weapons;
+using UnityEngine;
+using UnityEngine.AI;
+
+public class PirateGenerator : MonoBehaviour
+{
+	[ContextMenu("Generate")]
+	public void Generate()
+	{
+		CharacterController characterController = gameObject.AddComponent<CharacterController>();
+		characterController.enabled = false;
+		characterController.slopeLimit = 45f;
+		characterController.stepOffset = 0.3f;
+		characterController.skinWidth = 0.08f;
+		characterController.minMoveDistance = 0.001f;
+		characterController.center = new Vector3(0f, 1.08f, 0f);
+		characterController.radius = 0.6f;
+		characterController.height = 2f;
+		characterController.enabled = true;
+		NavMeshAgent component = gameObject.AddComponent<NavMeshAgent>();
+		component.enabled = false;
+		component.baseOffset = -0.125f;
+		component.speed = 2f;
+		component.angularSpeed = 25f;
+		component.acceleration = 8f;
+		component.stoppingDistance = 0.05f;
+		component.autoBraking = true;
+		component.radius = 0.5f;
+		component.height = 2f;
+		component.avoidancePriority = 50;
+		component.enabled = true;
+		gameObject.AddComponent<CharacterMover>();
+		gameObject.AddComponent<CharacterStats>();
+		gameObject.AddComponent<CharacterAttacker>();
+		gameObject.AddComponent<HumanoidInput>();
+		gameObject.AddComponent<WeaponChanger>();
+		gameObject.AddComponent<DieController>();
+		gameObject.AddComponent<EnemyWeapon>();
+		MoveStyleManager moveStyleManager = gameObject.AddComponent<MoveStyleManager>();
+		gameObject.AddComponent<IslandMob>();
+		gameObject.AddComponent<Effects.ImpactEffect>();
+	}
+}
