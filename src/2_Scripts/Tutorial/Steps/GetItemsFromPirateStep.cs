@@ -4,7 +4,6 @@ using SimpleUI;
 using SimpleUI.Inventory;
 using UnityEngine;
 using ConcreteSharedLogic.src;
-using static StorageManager;
 
 namespace Tutorial
 {

@@ -10,10 +10,6 @@ using UnityEngine.SceneManagement;
 using Core.Interactions;
 using ConcreteSharedLogic.src;
 using Core.Character.FirstPersonHands;
-using SceneManagment;
-using UniRx;
-using Core.Environment;
-using Craft;
 
 namespace Tutorial
 {
@@ -51,7 +47,7 @@ namespace Tutorial
 
             _chestPos = _entity.GetTargetManager().GetTargetObj("StartChest").transform.position;
 
-            _entity.GetTargetManager().CreateTarget(_chestPos + Vector3.up * 2f);
+            _entity.GetTargetManager().CreateTarget(_chestPos + Vector3.up * 2f, _entity.GetTargetManager().GetTargetObj("StartChest").transform);
 
             _playerObj.GetComponent<FPTargetFinder>().enabled = false;
             _playerObj.GetComponent<FirstPersonControl>().SetLookAtTarget(_entity.GetTargetManager().GetTargetObj("StartChest").transform);

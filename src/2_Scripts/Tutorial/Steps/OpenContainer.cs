@@ -9,7 +9,6 @@ using Core.Interactions;
 using ConcreteSharedLogic.src;
 using SharedLogic.ConcreteSharedLogic.src.Items;
 using SimpleUI.Craft;
-using Assets.GameScripts.SimpleUIControl.SimpleUI.Scripts.Craft;
 
 namespace Tutorial
 {

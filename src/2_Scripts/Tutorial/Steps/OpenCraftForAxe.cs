@@ -1,6 +1,5 @@
 using ConcreteSharedLogic.src;
 using Core.Interactions;
-using Core.Quests;
 using FSM;
 using SharedLogic.ConcreteSharedLogic.src.Items;
 using SharedLogic.ConcreteSharedLogic.src.Modules;

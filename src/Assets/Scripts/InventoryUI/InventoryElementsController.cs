@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using System.Linq;
 using SharedLogic;
 using System;
-using devtodev.core.utils.Wrappers;
 using DarkTonic.MasterAudio;
 
 public class InventoryElementsController : MonoBehaviour

@@ -2,7 +2,6 @@ using System.Collections;
 using Core.Character;
 using Core.Character.InputSpace;
 using Core.Noize;
-using Core.Noize.Body;
 using FSM;
 using Pathfinding;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Linq;
 using ConcreteSharedLogic.src;
 using Core.Character.FirstPersonHands;
-using Core.HomeIslands;
 using FSM;
 using SharedLogic.ConcreteSharedLogic.src.Modules;
 using SimpleUI;

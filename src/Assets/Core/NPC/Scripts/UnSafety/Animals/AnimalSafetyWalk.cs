@@ -1,0 +1,85 @@
+using FSM;
+using System;
+using UnityEngine;
+
+namespace Core.Character.AI
+{
+    [Serializable]
+    public class AnimalSafetyWalk : FSMState<SafetyInput, SafetyInput.States>
+    {
+        [SerializeField] private float _walkRadius = 5f;
+        [SerializeField] private float _stoppingDistance = 1f;
+        [SerializeField] private float _maxCatchRadius = 10f;
+        [SerializeField] private float _minCatchRadius = 3f;
+        [SerializeField] private float _FOVAngle = 60f;
+        [SerializeField] private float _maxWaitingTime = 1f;
+        [SerializeField] private float _jammingMagnitude = 0.1f;
+        private Vector3 _navPoint;
+        private Transform _selfTrans;
+
+        private Animator _anim;
+
+        private Transform _destTrans;
+
+        private float _waitingTime;
+
+        public override SafetyInput.States StateID => SafetyInput.States.Walk;
+
+        public override void Enter()
+        {
+            _selfTrans = _entity.GetSelfTransform();
+            _anim = _entity.GetAnimator();
+
+            if (_entity.GetRandomNavPoint(_walkRadius, out _navPoint) == false)
+            {
+                _entity.ChangeState(SafetyInput.States.Wait);
+                return;
+            }
+
+            _destTrans = new GameObject("DestTrans").transform;
+            _destTrans.position = _navPoint;
+            _entity.GetDestSetter().target = _destTrans;
+            _entity.GetAIPath().canMove = true;
+            _waitingTime = 0;
+        }
+
+        public override void Execute()
+        {
+            if (_entity.GetAIPath().desiredVelocity.magnitude < _jammingMagnitude)
+            {
+                _waitingTime += Time.deltaTime;
+            }
+            else
+            {
+                _waitingTime = 0;
+            }
+
+            Vector3 localDirection =
+                _selfTrans.InverseTransformDirection(_entity.GetAIPath().desiredVelocity);
+            _anim.SetFloat(AnimatorHashes.Vert, Mathf.Clamp(localDirection.z, -.5f, .5f));
+
+            if (_entity.GetFleed() ||
+                _entity.FindEnemy(_minCatchRadius, _maxCatchRadius, _FOVAngle))
+            {
+                _entity.ChangeState(SafetyInput.States.Flee);
+                return;
+            }
+
+            float distance = (_navPoint - _selfTrans.position).sqrMagnitude;
+            if (distance < _stoppingDistance * _stoppingDistance ||
+                _waitingTime > _maxWaitingTime)
+            {
+                _entity.ChangeState(SafetyInput.States.Wait);
+                return;
+            }
+        }
+
+        public override void Exit()
+        {
+            if (_destTrans != null)
+            {
+                GameObject.Destroy(_destTrans.gameObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Core.Character
+{
+    public class CharacterStats : MonoBehaviour
+    {
+    }
+}

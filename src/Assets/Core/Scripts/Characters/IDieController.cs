@@ -1,0 +1,8 @@
+namespace Core.Character
+{
+    public interface IDieController
+    {
+        void Die();
+        void DieWithDestroy(float delay);
+    }
+}

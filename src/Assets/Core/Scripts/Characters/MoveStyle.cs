@@ -1,0 +1,8 @@
+namespace Core.Character
+{
+    public enum MoveStyle
+    {
+        Walk,
+        Run
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Anal
+{
+    public static class AnalManager
+    {
+        public static void MobDie(int lvl, string scene, string mobId)
+        {
+            Debug.Log("AnalManager stand-in: MobDie lvl " + lvl + ", scene " + scene + ", mob " + mobId);
+        }
+    }
+}

@@ -1,0 +1,5 @@
+public enum BuildingUIState
+{
+    Hide,
+    Show
+}

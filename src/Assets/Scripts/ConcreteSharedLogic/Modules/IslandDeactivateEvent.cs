@@ -1,0 +1,7 @@
+namespace ConcreteSharedLogic.Modules
+{
+    public class IslandDeactivateEvent
+    {
+        public string IslandName { get; set; }
+    }
+}

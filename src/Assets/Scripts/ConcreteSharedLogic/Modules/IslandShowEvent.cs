@@ -1,0 +1,7 @@
+namespace ConcreteSharedLogic.Modules
+{
+    public class IslandShowEvent
+    {
+        public string IslandName { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace ConcreteSharedLogic.Modules
+{
+    public class PlayerStatsNameChangedEvent
+    {
+    }
+}

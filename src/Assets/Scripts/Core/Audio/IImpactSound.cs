@@ -1,0 +1,7 @@
+namespace Core.Audio
+{
+    public interface IImpactSound
+    {
+        void PlaySingle(SoundType soundType);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Core.Character.InputSpace
+{
+    public interface IAutoHarvestInput
+    {
+    }
+}

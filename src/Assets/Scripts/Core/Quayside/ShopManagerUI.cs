@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Core.Quayside
+{
+    public class ShopManagerUI : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace CustomInput
+{
+    public class CustomButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+    {
+        public enum MovementType
+        {
+            Joystick,
+            FPSkeys
+        }
+
+        public static Dictionary<string, CustomButton> AllButtons1 = new Dictionary<string, CustomButton>();
+
+        private bool _isPressed;
+        private int _downFrame = -1;
+        private int _upFrame = -1;
+
+        private void Awake()
+        {
+            AllButtons1[gameObject.name] = this;
+        }
+
+        public void OnPointerDown(PointerEventData eventData)
+        {
+            if (!enabled || !gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            _isPressed = true;
+            _downFrame = Time.frameCount + 1;
+        }
+
+        public void OnPointerUp(PointerEventData eventData)
+        {
+            if (!enabled || !gameObject.activeInHierarchy || !_isPressed)
+            {
+                return;
+            }
+            _isPressed = false;
+            _upFrame = Time.frameCount + 1;
+        }
+
+        public bool GetButtonDown()
+        {
+            return _downFrame == Time.frameCount;
+        }
+
+        public bool GetButton()
+        {
+            return _isPressed;
+        }
+
+        public bool GetButtonUp()
+        {
+            return _upFrame == Time.frameCount;
+        }
+
+        public void Release()
+        {
+            _isPressed = false;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Effects
+{
+    public class ImpactEffect : MonoBehaviour
+    {
+    }
+}

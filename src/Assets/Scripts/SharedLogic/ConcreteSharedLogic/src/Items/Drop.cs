@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace SharedLogic.ConcreteSharedLogic.src.Items
+{
+    public class Drop
+    {
+        public string Id { get; set; }
+        public List<DropItem> Items { get; set; } = new List<DropItem>();
+    }
+}

@@ -1,0 +1,7 @@
+namespace SharedLogic.ConcreteSharedLogic.src.Items
+{
+    public enum FurnitureType
+    {
+        box
+    }
+}

@@ -1,0 +1,6 @@
+namespace SharedLogic.ConcreteSharedLogic.src.Items
+{
+    public interface IIslandSpawnable
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace SharedLogic.ConcreteSharedLogic.src.Modules
+{
+    public enum ActionType
+    {
+        Kill
+    }
+}

@@ -1,0 +1,12 @@
+namespace SharedLogic.ConcreteSharedLogic.src.Modules
+{
+    public enum EquipType
+    {
+        weapon,
+        fastslot,
+        bag,
+        head,
+        body,
+        legs
+    }
+}

@@ -1,0 +1,29 @@
+namespace SharedLogic.ConcreteSharedLogic.src.Modules
+{
+    public enum TutorialStep
+    {
+        EyeСontrol,
+        MoveControl,
+        MoveControlToChest,
+        OpenContainer,
+        GetItemsFromContainer,
+        OpenInvetory,
+        ItemsEquiping,
+        CloseInventory,
+        ResourceCollection,
+        OpenCraftForAxe,
+        CraftAxe,
+        CloseCraftAfterAxe,
+        Chop,
+        War,
+        OpenPirateContainer,
+        GetPirateLoot,
+        Build,
+        OpenCraftForBox,
+        CraftBox,
+        CloseCraftAfterBox,
+        BuildChest,
+        AutoHarvest,
+        Completed
+    }
+}

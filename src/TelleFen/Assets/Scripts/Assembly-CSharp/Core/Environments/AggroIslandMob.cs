@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Core.Environments
+{
+    public class AggroIslandMob : MonoBehaviour
+    {
+        public float DamageOfMob;
+    }
+}

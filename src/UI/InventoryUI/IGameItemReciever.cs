@@ -1,0 +1,9 @@
+namespace SimpleUI.Inventory
+{
+    public interface IGameItemReciever
+    {
+        bool CanRecieve(IGameItemReciever sender);
+
+        void RecieveGameItem(IGameItemReciever sender);
+    }
+}

@@ -1,0 +1,9 @@
+namespace SimpleUI.Inventory
+{
+    public interface IStoragableSlot
+    {
+        int StorageIndex { get; }
+
+        int IndexOfStack { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace SimpleUI.Inventory
+{
+    public enum InventoryViewContext
+    {
+        PlayerDoll,
+        Storage
+    }
+}

@@ -1,0 +1,95 @@
+// Stand-in for A* Pathfinding Project (Pathfinding): walks its object in a straight line over the ground toward its destination at maxSpeed, turning at rotationSpeed.
+using System;
+using UnityEngine;
+
+namespace Pathfinding
+{
+    public class AIPath : MonoBehaviour
+    {
+        public bool canMove = true;
+        public bool canSearch = true;
+        public float maxSpeed = 1f;
+        public float rotationSpeed = 360f;
+        public float endReachedDistance = 0.2f;
+
+        private Vector3 _destination;
+        private bool _hasDestination;
+        private bool _reachedEndOfPath;
+        private Vector3 _desiredVelocity;
+        private Vector3 _velocity;
+
+        public Vector3 destination
+        {
+            get { return _destination; }
+            set
+            {
+                _destination = value;
+                _hasDestination = true;
+            }
+        }
+
+        public Vector3 desiredVelocity
+        {
+            get { return _desiredVelocity; }
+        }
+
+        public Vector3 velocity
+        {
+            get { return _velocity; }
+        }
+
+        public bool reachedEndOfPath
+        {
+            get { return _reachedEndOfPath; }
+        }
+
+        public bool reachedDestination
+        {
+            get { return _reachedEndOfPath; }
+        }
+
+        private void Update()
+        {
+            var setter = GetComponent<AIDestinationSetter>();
+            if (setter != null && setter.target != null)
+            {
+                destination = setter.target.position;
+            }
+            _desiredVelocity = Vector3.zero;
+            _velocity = Vector3.zero;
+            if (!_hasDestination)
+            {
+                return;
+            }
+            var position = transform.position;
+            var offset = new Vector3(_destination.x - position.x, 0f, _destination.z - position.z);
+            var distance = offset.magnitude;
+            _reachedEndOfPath = distance <= endReachedDistance;
+            if (_reachedEndOfPath || !canMove || maxSpeed <= 0f)
+            {
+                return;
+            }
+            var direction = offset / distance;
+            _desiredVelocity = direction * maxSpeed;
+            var step = Math.Min(maxSpeed * Time.deltaTime, distance);
+            transform.position = position + direction * step;
+            if (Time.deltaTime > 0f)
+            {
+                _velocity = direction * (step / Time.deltaTime);
+            }
+            var angles = transform.eulerAngles;
+            var yaw = MoveTowardsAngle(angles.y, (float)(Math.Atan2(direction.x, direction.z) * 180.0 / Math.PI), rotationSpeed * Time.deltaTime);
+            transform.rotation = Quaternion.Euler(new Vector3(angles.x, yaw, angles.z));
+        }
+
+        private static float MoveTowardsAngle(float current, float target, float maxDelta)
+        {
+            var delta = ((target - current) % 360f + 540f) % 360f - 180f;
+            if (Math.Abs(delta) <= maxDelta)
+            {
+                return target;
+            }
+            return current + Math.Sign(delta) * maxDelta;
+        }
+    }
+}

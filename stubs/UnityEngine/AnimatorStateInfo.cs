@@ -1,0 +1,17 @@
+// Stand-in for the Unity engine (UnityEngine): information about an animator state.
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        public int fullPathHash { get; set; }
+        public int shortNameHash { get; set; }
+        public float normalizedTime { get; set; }
+        public float length { get; set; }
+
+        public bool IsName(string name)
+        {
+            int hash = Animator.StringToHash(name);
+            return hash == fullPathHash || hash == shortNameHash;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine (UnityEngine): rigidbody settings (no simulation).
+namespace UnityEngine
+{
+    public class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        public float mass { get; set; } = 1f;
+        public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
+    }
+}

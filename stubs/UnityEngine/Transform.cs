@@ -1,0 +1,164 @@
+// Stand-in for the Unity engine (UnityEngine): position, rotation and the parent/child hierarchy (scale is stored, not applied).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform _parent;
+        internal List<Transform> _children = new List<Transform>();
+        internal Vector3 _localPosition;
+        internal Quaternion _localRotation = Quaternion.identity;
+        internal Vector3 _localScale = Vector3.one;
+
+        public Transform parent { get => _parent; set => SetParent(value, true); }
+        public Transform root => _parent == null ? this : _parent.root;
+        public int childCount => _children.Count;
+
+        public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
+        public Quaternion localRotation { get => _localRotation; set => _localRotation = value.normalized; }
+        public Vector3 localScale { get => _localScale; set => _localScale = value; }
+
+        public Vector3 position
+        {
+            get => _parent == null ? _localPosition : _parent.position + _parent.rotation * _localPosition;
+            set => _localPosition = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * (value - _parent.position);
+        }
+
+        public Quaternion rotation
+        {
+            get => _parent == null ? _localRotation : _parent.rotation * _localRotation;
+            set => _localRotation = (_parent == null ? value : Quaternion.Inverse(_parent.rotation) * value).normalized;
+        }
+
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
+        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+
+        public void SetParent(Transform parent) => SetParent(parent, true);
+
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            for (Transform p = parent; p != null; p = p._parent)
+            {
+                if (p == this)
+                {
+                    return;
+                }
+            }
+            Vector3 worldPosition = position;
+            Quaternion worldRotation = rotation;
+            if (_parent != null)
+            {
+                _parent._children.Remove(this);
+            }
+            _parent = parent;
+            if (parent != null)
+            {
+                parent._children.Add(this);
+                SetInScene(parent._gameObject._inScene);
+            }
+            if (worldPositionStays)
+            {
+                position = worldPosition;
+                rotation = worldRotation;
+            }
+            PlayerLoop.Refresh(_gameObject);
+        }
+
+        internal void SetInScene(bool inScene)
+        {
+            _gameObject._inScene = inScene;
+            foreach (Transform child in _children)
+            {
+                child.SetInScene(inScene);
+            }
+        }
+
+        internal void ReplaceWith(Transform other)
+        {
+            other._parent = _parent;
+            other._children = _children;
+            other._localPosition = _localPosition;
+            other._localRotation = _localRotation;
+            other._localScale = _localScale;
+            if (_parent != null)
+            {
+                _parent._children[_parent._children.IndexOf(this)] = other;
+            }
+            foreach (Transform child in _children)
+            {
+                child._parent = other;
+            }
+            _children = new List<Transform>();
+            _parent = null;
+            _destroyed = true;
+        }
+
+        public Transform GetChild(int index) => _children[index];
+        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
+
+        public void SetSiblingIndex(int index)
+        {
+            if (_parent == null)
+            {
+                return;
+            }
+            _parent._children.Remove(this);
+            _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
+        }
+
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+
+        public Transform Find(string name)
+        {
+            Transform current = this;
+            foreach (string part in name.Split('/'))
+            {
+                current = current._children.Find(c => c.name == part);
+                if (current == null)
+                {
+                    return null;
+                }
+            }
+            return current;
+        }
+
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; t != null; t = t._parent)
+            {
+                if (t == parent)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
+        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
+        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
+        public Vector3 TransformPoint(Vector3 point) => position + rotation * point;
+        public Vector3 InverseTransformPoint(Vector3 point) => Quaternion.Inverse(rotation) * (point - position);
+        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 d = worldPosition - position;
+            if (d.sqrMagnitude > 1e-10f)
+            {
+                rotation = Quaternion.LookRotation(d, worldUp);
+            }
+        }
+
+        public void Rotate(Vector3 eulers) => localRotation = _localRotation * Quaternion.Euler(eulers);
+        public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
+        public void Translate(Vector3 translation) => position += TransformDirection(translation);
+    }
+}

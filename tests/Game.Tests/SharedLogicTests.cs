@@ -1,0 +1,238 @@
+using System.Linq;
+using ConcreteSharedLogic.Modules;
+using ConcreteSharedLogic.src;
+using ConcreteSharedLogic.src.Items;
+using ConcreteSharedLogic.src.Modules;
+using SharedLogic.ConcreteSharedLogic.src.Items;
+using SharedLogic.ConcreteSharedLogic.src.Modules;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SharedLogicTests
+    {
+        private readonly SharedLogicContainer _logic = new SharedLogicContainer();
+
+        private StoragesModule Storages => _logic.Get<StoragesModule>();
+
+        private PlayerInventoryModule Inventory => _logic.Get<PlayerInventoryModule>();
+
+        [Fact]
+        public void StorageAddFillsStacksUpToStackSize()
+        {
+            var box = Storages.RegisterStorage(5);
+            Storages.Add(box, "res_wood", 120, 0, 1f);
+            Storages.Add(box, "res_wood", 40, 0, 1f);
+
+            var counts = Storages.GetStacks(box).Select(s => s.Count).ToArray();
+            Assert.Equal(new[] { 50, 50, 50, 10, 0 }, counts);
+            Assert.All(Storages.GetStacks(box).Take(4), s => Assert.Equal("res_wood", s.ItemId));
+        }
+
+        [Fact]
+        public void StorageAddsDurableItemsOnePerSlotWithScaledDurability()
+        {
+            var box = Storages.RegisterStorage(3);
+            Storages.Add(box, "weapon_sword_pirate", 2, 0, 0.5f);
+
+            var stacks = Storages.GetStacks(box);
+            Assert.Equal(1, stacks[0].Count);
+            Assert.Equal(1, stacks[1].Count);
+            Assert.Equal(75f, stacks[0].Durability);
+            Assert.True(stacks[2].IsEmpty());
+        }
+
+        [Fact]
+        public void StorageDropsWhatDoesNotFit()
+        {
+            var box = Storages.RegisterStorage(1);
+            Storages.Add(box, "res_stone", 70, 0, 1f);
+
+            Assert.Equal(50, Storages.GetStacks(box)[0].Count);
+        }
+
+        [Fact]
+        public void SwapMovesStacksAcrossStoragesAndMergesSameItems()
+        {
+            var box = Storages.RegisterStorage(2);
+            Storages.Add(box, "res_wood", 30, 0, 1f);
+            Storages.Add(box, "res_stone", 5, 1, 1f);
+            Inventory.Add("res_wood", 40);
+
+            Storages.Swap(box, 0, 1, 3);
+            Assert.Equal("res_stone", Storages.GetStacks(0)[3].ItemId);
+            Assert.True(Storages.GetStacks(box)[1].IsEmpty());
+
+            Storages.Swap(box, 0, 0, 0);
+            Assert.Equal(50, Storages.GetStacks(0)[0].Count);
+            Assert.Equal(20, Storages.GetStacks(box)[0].Count);
+        }
+
+        [Fact]
+        public void MoveAllTakesEverythingIntoTheInventory()
+        {
+            var box = Storages.RegisterStorage(3);
+            Storages.Add(box, "res_wood", 3, 0, 1f);
+            Storages.Add(box, "weapon_sword_pirate", 1, 0, 1f);
+
+            Storages.MoveAll(box, 0);
+
+            Assert.True(Storages.IsEmpty(box));
+            Assert.Equal(3, Inventory.Count("res_wood"));
+            Assert.Equal(1, Inventory.Count("weapon_sword_pirate"));
+        }
+
+        [Fact]
+        public void RegisterAndUnregisterStorages()
+        {
+            var first = Storages.RegisterStorage(10);
+            var second = Storages.RegisterStorage(10);
+            Assert.Equal(2, first);
+            Assert.Equal(3, second);
+            Assert.True(Storages.Contains(first));
+            Assert.True(Storages.IsEmpty(first));
+
+            Storages.UnRegisterStorage(first);
+            Storages.UnRegisterStorage(-1);
+            Storages.UnRegisterStorage(0);
+
+            Assert.False(Storages.Contains(first));
+            Assert.True(Storages.Contains(second));
+            Assert.True(Storages.Contains(0));
+            Assert.False(Storages.Contains(-1));
+            Assert.True(Storages.IsEmpty(-1));
+            Assert.Equal(30, Storages.GetStacks(0).Count);
+            Assert.Equal(10, Storages.GetStacks(1).Count);
+        }
+
+        [Fact]
+        public void PlayerInventoryCountsAddsAndRemoves()
+        {
+            Inventory.Add("res_wood", 2);
+            Inventory.Add("res_wood", 60);
+            Assert.Equal(62, Inventory.Count("res_wood"));
+            Assert.False(Storages.IsEmpty(0));
+
+            Inventory.Add("res_wood", -12);
+            Assert.Equal(50, Inventory.Count("res_wood"));
+
+            Inventory.Add("res_wood", -51);
+            Assert.Equal(50, Inventory.Count("res_wood"));
+            Assert.Equal(0, Inventory.Count("res_stone"));
+            Assert.All(Inventory.GetBagElements(), s => Assert.True(s.IsEmpty()));
+        }
+
+        [Fact]
+        public void WeaponIsEquippedFromAnInventorySlotAndBack()
+        {
+            var equipment = _logic.Get<EquipmentModule>();
+            Inventory.Add("res_wood", 1);
+            Inventory.Add("weapon_sword_pirate", 1);
+            Assert.True(equipment.GetInfo().GetEquip(EquipType.weapon).IsEmpty());
+
+            equipment.EquipWeapon(0, 0);
+            Assert.True(equipment.GetInfo().GetEquip(EquipType.weapon).IsEmpty());
+
+            equipment.EquipWeapon(0, 1);
+            Assert.Equal("weapon_sword_pirate", equipment.GetInfo().GetEquip(EquipType.weapon).ItemId);
+            Assert.Equal(0, Inventory.Count("weapon_sword_pirate"));
+
+            equipment.EquipWeapon(0, 5);
+            Assert.True(equipment.GetInfo().GetEquip(EquipType.weapon).IsEmpty());
+            Assert.Equal("weapon_sword_pirate", Storages.GetStacks(0)[5].ItemId);
+        }
+
+        [Fact]
+        public void TutorialCountsStepsAndCompletes()
+        {
+            var tutorial = _logic.Get<TutorialModule>();
+            Assert.Equal(TutorialStep.EyeСontrol, tutorial.GetStep());
+            Assert.Equal(0, tutorial.GetTutorialStepCounter(TutorialStep.Build));
+
+            tutorial.IncreaseTutorialStepCounter(TutorialStep.Build);
+            tutorial.IncreaseTutorialStepCounter(TutorialStep.Build);
+            Assert.Equal(2, tutorial.GetTutorialStepCounter(TutorialStep.Build));
+            Assert.Equal(0, tutorial.GetTutorialStepCounter(TutorialStep.BuildChest));
+
+            Assert.False(tutorial.IsTutorialCompleted());
+            tutorial.SetStep(TutorialStep.Completed);
+            Assert.True(tutorial.IsTutorialCompleted());
+        }
+
+        [Fact]
+        public void DefinitionsAndLocalizationAreLoaded()
+        {
+            Assert.IsAssignableFrom<IDurabityble>(Definitions.Get<GameItem>("weapon_sword_pirate"));
+            Assert.Equal(EquipType.weapon, Definitions.Get<GameItem>("tool_axe_stone").EquipType);
+            var axe = Definitions.GetAll<CraftRecipe>().First(c => c.ProductId == "tool_axe_stone");
+            Assert.Equal(2, axe.Requirements["res_wood"]);
+            var wolf = Definitions.GetIIslandSpawnable("wolf") as MobsDef;
+            Assert.Equal("mob_wolf", wolf.GetNameKey());
+            Assert.Null(Definitions.Get<GameItem>("no_such_item"));
+
+            Assert.Equal("Wolf", GameLocalization.Localize(wolf.GetNameKey()));
+            Assert.Equal("no_such_key", GameLocalization.Localize("no_such_key"));
+        }
+
+        [Fact]
+        public void DropsComeFromDefinitions()
+        {
+            var drops = _logic.Get<DropModule>();
+            Assert.Contains(drops.GetDrop("drop_start_chest").Items, i => i.ID == "weapon_sword_pirate");
+            Assert.Empty(drops.GetDrop("drop_empty").Items);
+            Assert.Empty(drops.GetDrop("no_such_drop").Items);
+        }
+
+        [Fact]
+        public void StartGiftIsGivenOnce()
+        {
+            var pro = _logic.Get<ProVersionModule>();
+            Assert.True(pro.GetStartGift());
+            Assert.False(pro.GetStartGift());
+            Assert.Equal(20, Inventory.Count("res_wood"));
+        }
+
+        [Fact]
+        public void ExperienceRaisesTheLevel()
+        {
+            var experience = _logic.Get<ExperienceModule>();
+            Assert.Equal(1, experience.GetLvl());
+            experience.AddXPByReason(50);
+            experience.AddXPByReason(50);
+            Assert.Equal(100, experience.GetXP());
+            Assert.Equal(2, experience.GetLvl());
+        }
+
+        [Fact]
+        public void ModulesRaiseEventsThroughTheEventManager()
+        {
+            var names = 0;
+            var shown = string.Empty;
+            System.Action<PlayerStatsNameChangedEvent> onName = e => names++;
+            _logic.EventManager.SubscribeTo(onName);
+            _logic.EventManager.SubscribeTo<IslandShowEvent>(e => shown = e.IslandName);
+
+            var stats = _logic.Get<PlayerStatsModule>();
+            Assert.Equal("Player", stats.GetName());
+            stats.ChangeName("Jack");
+            _logic.EventManager.UnSubscribeTo(onName);
+            stats.ChangeName("Anne");
+            Assert.Equal(1, names);
+            Assert.Equal("Anne", stats.GetName());
+
+            var islands = _logic.Get<RandomIslandsGeneratorModule>();
+            islands.ActivateIsland("island_random");
+            Assert.False(islands.GetIslandActive("island_random"));
+            islands.SetIsland("island_random");
+            islands.ActivateIsland("island_random");
+            Assert.True(islands.GetIslandActive("island_random"));
+            Assert.Equal("island_random", shown);
+
+            var regions = _logic.Get<GlobalMapRegionModule>();
+            Assert.True(regions.IsRegionActive(GlobalMapRegionModule.Areas.HomeArea.ToString()));
+            Assert.False(regions.IsRegionActive(GlobalMapRegionModule.Areas.PirateArea.ToString()));
+            regions.OpenRegion(GlobalMapRegionModule.Areas.PirateArea);
+            Assert.True(regions.IsRegionActive(GlobalMapRegionModule.Areas.PirateArea.ToString()));
+        }
+    }
+}
