@@ -47,11 +47,6 @@ namespace UnityEngine
         public void SetBone(HumanBodyBones bone, Transform transform) => _bones[bone] = transform;
         public void AddBehaviour(StateMachineBehaviour behaviour) => _behaviours.Add(behaviour);
 
-        public T GetBehaviour<T>() where T : StateMachineBehaviour
-        {
-            return _behaviours.Find(b => b is T) as T;
-        }
-
         public Transform GetBoneTransform(HumanBodyBones humanBoneId) => _bones.TryGetValue(humanBoneId, out Transform t) ? t : null;
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public void SetFloat(int id, float value) => _floats[id] = value;

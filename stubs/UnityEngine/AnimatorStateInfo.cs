@@ -7,11 +7,5 @@ namespace UnityEngine
         public int shortNameHash { get; set; }
         public float normalizedTime { get; set; }
         public float length { get; set; }
-
-        public bool IsName(string name)
-        {
-            int hash = Animator.StringToHash(name);
-            return hash == fullPathHash || hash == shortNameHash;
-        }
     }
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public int cullingMask { get; set; } = -1;
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
 
         public static Camera main
         {
@@ -32,13 +30,6 @@ namespace UnityEngine
             float half = Screen.height / 2f;
             float z = Mathf.Abs(local.z) < 1e-5f ? 1e-5f : local.z;
             return new Vector3(Screen.width / 2f + local.x / (z * Scale) * half, half + local.y / (z * Scale) * half, local.z);
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            float half = Screen.height / 2f;
-            Vector3 local = new Vector3((position.x - Screen.width / 2f) / half * Scale, (position.y - half) / half * Scale, 1f);
-            return new Ray(transform.position, transform.TransformDirection(local));
         }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal bool _endOfFrame;
         internal bool _done;
         internal int _lastFrame = -1;
-        internal string _invoke;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {

@@ -9,10 +9,8 @@ namespace UnityEngine
 
         public static int touchCount { get; private set; }
         public static bool anyKey { get; private set; }
-        public static Vector3 mousePosition { get; set; }
 
         public static float GetAxis(string axisName) => _axes.TryGetValue(axisName, out float v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static void SetAxis(string axisName, float value) => _axes[axisName] = value;
         public static void SetTouchCount(int count) => touchCount = count;
         public static void SetAnyKey(bool value) => anyKey = value;

@@ -23,8 +23,6 @@ namespace UnityEngine
             return index;
         }
 
-        public static string LayerToName(int layer) => layer >= 0 && layer < _names.Count ? _names[layer] : "";
-
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

@@ -51,27 +51,7 @@ namespace UnityEngine
             }
         }
 
-        public void Invoke(string methodName, float time)
-        {
-            Coroutine c = StartCoroutine(InvokeAfter(methodName, time));
-            if (c != null)
-            {
-                c._invoke = methodName;
-            }
-        }
-
-        public void CancelInvoke()
-        {
-            foreach (Coroutine c in _coroutines.ToArray())
-            {
-                if (c._invoke != null)
-                {
-                    c.Stop();
-                }
-            }
-        }
-
-        public bool IsInvoking(string methodName) => _coroutines.Exists(c => c._invoke == methodName);
+        public void Invoke(string methodName, float time) => StartCoroutine(InvokeAfter(methodName, time));
         public static void print(object message) => Debug.Log(message);
 
         private IEnumerator InvokeAfter(string methodName, float time)

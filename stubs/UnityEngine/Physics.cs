@@ -10,11 +10,5 @@ namespace UnityEngine
             hitInfo = default(RaycastHit);
             return false;
         }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -1)
-        {
-            hitInfo = default(RaycastHit);
-            return false;
-        }
     }
 }

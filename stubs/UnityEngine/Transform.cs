@@ -159,6 +159,5 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers) => localRotation = _localRotation * Quaternion.Euler(eulers);
         public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
-        public void Translate(Vector3 translation) => position += TransformDirection(translation);
     }
 }
