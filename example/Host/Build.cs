@@ -82,7 +82,7 @@ namespace Host
 
         public static object New(Type type, params (string field, object value)[] fields)
         {
-            var result = Activator.CreateInstance(type, true);
+            var result = type.GetConstructor(Flags & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             foreach (var (field, value) in fields)
             {
                 Set(result, field, value);

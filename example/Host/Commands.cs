@@ -16,7 +16,7 @@ namespace Host
         private Dictionary<string, (int count, Action<string[], string> run)> Commands => new Dictionary<string, (int, Action<string[], string>)>
         {
             ["frames"] = (1, (a, t) => Frames(int.TryParse(a[1], out var n) && n >= 0 ? n : throw new HostException("bad frame count " + a[1]))),
-            ["axis"] = (2, (a, t) => Input.SetAxis(a[1], float.TryParse(a[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : throw new HostException("bad axis value " + a[2]))),
+            ["axis"] = (2, (a, t) => Input.SetAxis(string.Join(" ", a.Skip(1).Take(a.Length - 2)), float.TryParse(a[a.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : throw new HostException("bad axis value " + a[a.Length - 1]))),
             ["tap"] = (1, (a, t) => Tap(a[1])),
             ["click"] = (1, (a, t) => Click(a[1], 1)),
             ["doubleclick"] = (1, (a, t) => Click(a[1], 2)),

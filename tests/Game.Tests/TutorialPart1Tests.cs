@@ -1,0 +1,117 @@
+using System.IO;
+using System.Linq;
+using ConcreteSharedLogic.src;
+using ConcreteSharedLogic.src.Modules;
+using Core.Interactions;
+using Core.Interactions.Concrete;
+using CustomInput;
+using Host;
+using SharedLogic.ConcreteSharedLogic.src.Modules;
+using SimpleUI.Inventory;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TutorialPart1Tests
+    {
+        private const string LookAndMove = "frames 1\naxis Mouse X 4\naxis Mouse Y 2\nframes 3\naxis Mouse X 0\naxis Mouse Y 0\naxis Vertical 1\nframes 24\naxis Vertical 0\nframes 20";
+        private const string ChestAndEquip = "tap Interaction\nframes 1\ntap TakeAll\ntap Inventory\ndrag Slot_0_0 Equip_weapon\nframes 1\ntap InventoryClose\nframes 1";
+
+        private readonly StringWriter _out = new StringWriter();
+
+        private Runner Play(string script)
+        {
+            var runner = new Runner("island", _out);
+            runner.RunScript(new StringReader(script));
+            return runner;
+        }
+
+        private static T Get<T>() where T : class
+        {
+            return UnitySharedLogic.Instance.SharedLogic.Get<T>();
+        }
+
+        private static TutorialStep Step => Get<TutorialModule>().GetStep();
+
+        [Fact]
+        public void LookingAroundAndWalkingReachTheChest()
+        {
+            Play(LookAndMove);
+
+            Assert.Equal(TutorialStep.OpenContainer, Step);
+            Assert.True(Vector3.Distance(PlayerLoop.Find("Player").transform.position, PlayerLoop.Find("StartChest").transform.position) < 3.5f);
+            Assert.Same(PlayerLoop.Find("StartChest").GetComponent<BoxInteraction>(), AbstractInteraction.CurrentSelected);
+        }
+
+        [Fact]
+        public void ChestItemsGoToTheInventoryAndTheSwordIsEquipped()
+        {
+            Play(LookAndMove + "\n" + ChestAndEquip);
+
+            Assert.Equal(TutorialStep.ResourceCollection, Step);
+            Assert.Contains("text TutText: Collect the resources around you", Screen());
+            Assert.Equal("weapon_sword_pirate", Get<EquipmentModule>().GetInfo().GetEquip(EquipType.weapon).ItemId);
+            Assert.Equal(3, Get<PlayerInventoryModule>().Count("res_wood"));
+            Assert.Equal(5, Get<PlayerInventoryModule>().Count("res_fiber"));
+            Assert.Equal(0, Get<PlayerInventoryModule>().Count("weapon_sword_pirate"));
+        }
+
+        [Fact]
+        public void DisabledButtonDoesNotFire()
+        {
+            var runner = Play("frames 1");
+            var button = CustomButton.AllButtons1["Interaction"];
+            Assert.False(button.enabled);
+
+            runner.Run("tap Interaction");
+            button.OnPointerDown(null);
+            PlayerLoop.RunFrame();
+            button.OnPointerUp(null);
+            PlayerLoop.RunFrame();
+
+            Assert.Contains("not hit: Interaction is disabled", _out.ToString());
+            Assert.False(button.GetButton() || button.GetButtonUp());
+        }
+
+        [Fact]
+        public void TargetFinderPicksTheNearestInteractionInFront()
+        {
+            Play("frames 1");
+            var player = PlayerLoop.Find("Player").transform;
+
+            AbstractInteraction Selected(Vector3 position, float yaw)
+            {
+                player.position = position;
+                player.rotation = Quaternion.Euler(0, yaw, 0);
+                PlayerLoop.RunFrame();
+                return AbstractInteraction.CurrentSelected;
+            }
+
+            Assert.Null(Selected(Vector3.zero, 0));
+            Assert.Equal("StartChest", Selected(new Vector3(0, 0, 7), 0).name);
+            Assert.Null(Selected(new Vector3(0, 0, 7), 180));
+            Assert.Equal("Stone_0", Selected(new Vector3(5, 0, 12), 0).name);
+        }
+
+        [Fact]
+        public void TakeAllEmptiesTheChestIntoTheInventory()
+        {
+            var runner = Play("frames 1");
+            var chest = PlayerLoop.Find("StartChest").GetComponent<BoxInteraction>().Id;
+            global::SimpleUI.SimpleUI.Instance.Get<InventoryView>().ShowWithStorage(chest);
+
+            runner.Run("tap TakeAll");
+
+            Assert.True(Get<StoragesModule>().IsEmpty(chest));
+            Assert.Equal(new[] { "weapon_sword_pirate", "res_wood", "res_fiber" }, Get<StoragesModule>().GetStacks(0).Where(s => !s.IsEmpty()).Select(s => s.ItemId));
+        }
+
+        private static string Screen()
+        {
+            var screen = new StringWriter();
+            Printer.Screen(screen);
+            return screen.ToString();
+        }
+    }
+}
