@@ -1,11 +1,12 @@
-// Stand-in for Unity UI (UnityEngine.UI): a dropdown with options and a selected index, raising onValueChanged when it changes.
+// Stand-in for Unity UI (UnityEngine.UI): a dropdown with options and a selected index, raising onValueChanged when it changes; a click opens a copy of its template as the list, a second click closes it.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Dropdown : Selectable
+    public class Dropdown : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class OptionData
@@ -29,7 +30,9 @@ namespace UnityEngine.UI
         {
         }
 
+        [SerializeField] private RectTransform _template;
         [SerializeField] private Text _captionText;
+        private GameObject _list;
         [SerializeField] private List<OptionData> _options = new List<OptionData>();
         [SerializeField] private int _value;
         [SerializeField] private DropdownEvent _onValueChanged = new DropdownEvent();
@@ -73,6 +76,44 @@ namespace UnityEngine.UI
                 _value = clamped;
                 RefreshShownValue();
                 _onValueChanged.Invoke(_value);
+            }
+        }
+
+        public RectTransform template
+        {
+            get { return _template; }
+            set { _template = value; }
+        }
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (_list != null)
+            {
+                Hide();
+            }
+            else
+            {
+                Show();
+            }
+        }
+
+        public void Show()
+        {
+            if (_list != null || _template == null || !IsInteractable())
+            {
+                return;
+            }
+            _list = Object.Instantiate(_template.gameObject, transform, false);
+            _list.name = "DropdownList";
+            _list.SetActive(true);
+        }
+
+        public void Hide()
+        {
+            if (_list != null)
+            {
+                Object.Destroy(_list);
+                _list = null;
             }
         }
 

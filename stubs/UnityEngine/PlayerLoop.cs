@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public static void LoadScene(string name, Action build)
         {
-            foreach (GameObject go in SceneObjects.Where(go => go._transform._parent == null))
+            foreach (GameObject go in SceneObjects.Where(go => go._transform._parent == null).Reverse())
             {
                 DestroyNow(go);
             }

@@ -1,6 +1,8 @@
 using ConcreteSharedLogic.src;
+using ConcreteSharedLogic.src.Items;
 using SharedLogic.ConcreteSharedLogic.src.Modules;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace SimpleUI.Inventory.Fabriques
 {
@@ -8,6 +10,8 @@ namespace SimpleUI.Inventory.Fabriques
     {
         [SerializeField] private int _storageIndex;
         [SerializeField] private int _indexOfStack;
+        [SerializeField] private Image _icon;
+        [SerializeField] private UIGameItemTouchHandler _touchHandler;
 
         public int StorageIndex
         {
@@ -25,6 +29,43 @@ namespace SimpleUI.Inventory.Fabriques
             {
                 var stacks = UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().GetStacks(_storageIndex);
                 return _indexOfStack < stacks.Count && !stacks[_indexOfStack].IsEmpty() ? stacks[_indexOfStack].ItemId : null;
+            }
+        }
+
+        private void OnEnable()
+        {
+            UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().OnStorageChanged += OnStorageChanged;
+            Refresh();
+        }
+
+        private void OnDisable()
+        {
+            UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().OnStorageChanged -= OnStorageChanged;
+        }
+
+        private void OnStorageChanged(int storageId)
+        {
+            if (storageId == _storageIndex)
+            {
+                Refresh();
+            }
+        }
+
+        private void Refresh()
+        {
+            var item = ItemId == null ? null : Definitions.Get<GameItem>(ItemId);
+            _icon.enabled = item != null;
+            _icon.sprite = item == null ? null : item.LoadIcon();
+            _touchHandler.ClearEvents();
+            _touchHandler.Configure(this, item, null);
+            _touchHandler.DragEndHitted += OnDragEndHitted;
+        }
+
+        private void OnDragEndHitted(GameItem item, IGameItemReciever sender, IGameItemReciever reciever)
+        {
+            if (reciever.CanRecieve(sender))
+            {
+                reciever.RecieveGameItem(sender);
             }
         }
 

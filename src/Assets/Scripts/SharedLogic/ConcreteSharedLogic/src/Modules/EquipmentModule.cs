@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ConcreteSharedLogic.src.Items;
 using SharedLogic.ConcreteSharedLogic.Items;
 
@@ -44,12 +45,16 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
         private void Equip(int storageId, int index, EquipType type)
         {
             var stack = _storages.GetStack(storageId, index);
-            if (stack == null || !CanEquip(stack, type))
+            if (stack == null || !CanEquip(stack, type) || (type == EquipType.bag && _storages.GetStacks(1).Contains(stack)))
             {
                 return;
             }
             stack.SwapWith(_info.GetEquip(type));
             _storages.NotifyChanged(storageId);
+            if (type == EquipType.bag)
+            {
+                _storages.SetBagOpen(!_info.GetEquip(type).IsEmpty());
+            }
             if (OnEquipChanged != null)
             {
                 OnEquipChanged();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ConcreteSharedLogic.src.Items;
 using SharedLogic.ConcreteSharedLogic.Items;
 using UnityEngine;
@@ -15,6 +16,7 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
 
         private readonly Dictionary<int, List<GameItemsStack>> _storages = new Dictionary<int, List<GameItemsStack>>();
         private int _nextId = BagId + 1;
+        private bool _isBagOpen;
 
         public event Action<int> OnStorageChanged;
 
@@ -59,6 +61,10 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
         public IList<GameItemsStack> GetStacks(int storageId)
         {
             List<GameItemsStack> stacks;
+            if (storageId == PlayerInventoryId && _isBagOpen)
+            {
+                return _storages[PlayerInventoryId].Concat(_storages[BagId]).ToList().AsReadOnly();
+            }
             if (_storages.TryGetValue(storageId, out stacks))
             {
                 return stacks.AsReadOnly();
@@ -158,6 +164,12 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
             }
             NotifyChanged(fromStorage);
             NotifyChanged(toStorage);
+        }
+
+        internal void SetBagOpen(bool isOpen)
+        {
+            _isBagOpen = isOpen;
+            NotifyChanged(PlayerInventoryId);
         }
 
         internal GameItemsStack GetStack(int storageId, int index)
