@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using ConcreteSharedLogic.src;
+using Core.Building;
 using Core.Character;
+using Core.Character.AI;
 using Core.Character.FirstPersonHands;
 using Core.Character.InputSpace;
 using Core.Environments;
@@ -12,6 +14,7 @@ using Core.Interactions.Concrete;
 using Core.Noize;
 using Core.Quayside;
 using CustomInput;
+using Pathfinding;
 using SharedLogic.ConcreteSharedLogic.src.Modules;
 using SimpleUI;
 using SimpleUI.Craft;
@@ -61,11 +64,15 @@ namespace Host
             }
             var unit = typeof(TargetManager).GetNestedType("TargetUnit", BindingFlags.NonPublic);
             var targets = new List<object> { New(unit, ("_name", "StartChest"), ("_targetObj", chest)) };
-            var places = new[] { ("EnemySpawnPlace", new Vector3(0, 0, 35)), ("BuildingPlace_Chest", new Vector3(-12, 0, -10)) }
-                .Concat(Enumerable.Range(0, 5).Select(i => ("BuildingPlace_" + i, new Vector3(-10 - 3 * i, 0, -4))));
+            var places = new[] { ("EnemySpawnPlace", new Vector3(0, 0, 35)), ("BuildingPlace_Chest", new Vector3(-13, 0, -7)) }
+                .Concat(new[] { (0, 0), (0, 4), (4, 0), (0, -4), (-4, 0) }.Select((d, i) => ("BuildingPlace_" + i, new Vector3(-10 + d.Item1, 0, -4 + d.Item2))));
             foreach (var (name, pos) in places)
             {
                 targets.Add(New(unit, ("_name", name), ("_targetObj", Obj(name, null, pos))));
+            }
+            foreach (var (x, z, i) in new[] { (-11.5f, -2.5f, 0), (-8.5f, -2.5f, 1), (-8.5f, -5.5f, 2) })
+            {
+                Add<PickupInteraction>(Obj("Fiber_" + i, null, new Vector3(x, 0, z)), ("_itemId", "res_fiber"));
             }
 
             var ui = Obj("SimpleUI");
@@ -80,11 +87,18 @@ namespace Host
             var accessBuild = Btn("AccessBuild", buildingUi.transform);
             var closeBuild = Btn("CloseBuild", buildingUi.transform);
             var furnTab = Rect("FurnTab", buildingUi.transform);
-            furnTab.gameObject.AddComponent<Toggle>();
+            var buildingList = Rect("BuildingList", buildingUi.transform);
+            var furnList = Rect("FurnList", buildingUi.transform);
+            Rect("FurnScrollbar", furnList);
+            var buildElement = Asset("BuildElement", typeof(Toggle));
+            Txt("Label", buildElement.transform);
+            Add<BuildingView>(buildingUi, ("_buildingContent", Scroll(buildingList, "Building")), ("_furnContent", Scroll(furnList, "Furn")), ("_elementPrefab", buildElement),
+                ("_group", buildingUi.AddComponent<ToggleGroup>()), ("_furnTab", furnTab.gameObject.AddComponent<Toggle>()), ("_accessBuildButton", accessBuild), ("_closeButton", closeBuild),
+                ("_places", new[] { "Chest", "1", "2", "3", "4" }.Select(n => PlayerLoop.Find("BuildingPlace_" + n).transform)));
 
             var tutorial = Obj("Tutorial");
-            var shower = Add<BuildingShower>(tutorial, ("_buildingUI", buildingUi));
-            Add<HUDView>(hud, ("TutorEyeHole", Ui("TutorEyeHole", hud.transform, false)), ("TutorMoveHole", Ui("TutorMoveHole", hud.transform, false)), ("_buildingShower", shower));
+            var shower = Add<BuildingShower>(hud, ("_buildingUI", buildingUi));
+            Add<HUDView>(hud, ("TutorEyeHole", Ui("TutorEyeHole", hud.transform, false)), ("TutorMoveHole", Ui("TutorMoveHole", hud.transform, false)), ("_buildingShower", shower), ("_autoHarvester", PlayerLoop.Find("AutoHarvester")));
             var border = typeof(BorderManager).GetNestedType("BorderUnit", BindingFlags.NonPublic);
             Add<TutorialManager>(tutorial,
                 ("_buttonsManager", Add<ButtonsManager>(tutorial, ("_buttons", buttons), ("_highlight", Ui("Highlight", hud.transform, false)))),
@@ -97,7 +111,7 @@ namespace Host
                     New(border, ("Step", TutorialStep.MoveControlToChest), ("_borderObj", Obj("ChestBorder", null, new Vector3(0, 0, 16))))
                 }))),
                 ("_buildingShower", shower),
-                ("BuildingScrollViewRect", Rect("BuildingList", buildingUi.transform)), ("FurnScrollViewRect", Rect("FurnList", buildingUi.transform)),
+                ("BuildingScrollViewRect", buildingList), ("FurnScrollViewRect", furnList),
                 ("AccessBuildButtonRect", accessBuild), ("CloseBuildButtonRect", closeBuild), ("FurnRect", furnTab),
                 ("BuildButtonRect", buttons[6]), ("AttackButtonRect", buttons[7]));
 
@@ -114,7 +128,13 @@ namespace Host
             Add<SimpleUI.YesNoDialog.YesNoDialog>(dialog, ("_title", Txt("Title", dialog.transform)), ("_text", Txt("Text", dialog.transform)), ("_okText", Txt("OkText", ok.transform)), ("_okButton", ok));
 
             Add<WayNotifier>(Prefab("WayNotifier"));
-            Prefab("Mobs/Pirate_Tutor");
+            var tutor = Prefab("Mobs/Pirate_Tutor");
+            MobAnimator(tutor, "MoveSpeed Vert Hor AttackID AttackSpeed", "isAttack", "Death").SetBone(HumanBodyBones.Head, Obj("Head", tutor.transform, new Vector3(0, 1.7f, 0)).transform);
+            foreach (var type in new[] { typeof(CharacterMover), typeof(CharacterAttacker), typeof(MoveStyleManager), typeof(AIPath), typeof(AIDestinationSetter), typeof(DieController), typeof(HumanoidTutorInput) })
+            {
+                tutor.AddComponent(type);
+            }
+            Add<TutorIslandMob>(tutor, ("_dropId", "drop_pirate_tutor"), ("_simpleMeshes", new[] { Obj("Mesh", tutor.transform) }), ("_outlineMeshes", new[] { Obj("Outline", tutor.transform) }));
             BuildMobs();
             BuildExtras();
         }
@@ -152,6 +172,14 @@ namespace Host
         {
             var go = Rect(name, parent).gameObject;
             return Add<InventoryElementsController>(go, ("_content", Rect("Content", go.transform)), ("_sampleElement", sample), ("_lockedObj", locked), ("_scrollRect", go.AddComponent<ScrollRect>()));
+        }
+
+        private static Transform Scroll(RectTransform list, string prefix)
+        {
+            var viewport = Rect(prefix + "Viewport", list);
+            var content = Rect(prefix + "Content", viewport);
+            Add<ScrollRect>(list.gameObject, ("_viewport", viewport), ("_content", content));
+            return content;
         }
 
         private static GameObject Ui(string name, Transform parent, bool active = true)

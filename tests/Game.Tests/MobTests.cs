@@ -1,0 +1,199 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using ConcreteSharedLogic.Modules;
+using ConcreteSharedLogic.src;
+using ConcreteSharedLogic.src.Modules;
+using Core.Character;
+using Core.Character.AI;
+using Core.Character.FirstPersonHands;
+using Core.Environments;
+using Core.Interactions.Concrete;
+using Host;
+using IslandGeneration;
+using Pathfinding;
+using SharedLogic.ConcreteSharedLogic.src.Modules;
+using SharedLogic.SharedLogic.src.Core;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MobTests
+    {
+        private readonly StringWriter _out = new StringWriter();
+        private readonly Runner _runner;
+
+        public MobTests()
+        {
+            Console.SetOut(_out);
+            _runner = new Runner("island", _out);
+            FirstPersonControl.IsLockMove = false;
+            Module<TutorialModule>().SetStep(TutorialStep.Completed);
+        }
+
+        private static T Module<T>() where T : class => UnitySharedLogic.Instance.SharedLogic.Get<T>();
+        private static T C<T>(string name) => Runner.Find(name).GetComponent<T>();
+        private static Transform Player => Runner.Find("Player").transform;
+        private static float Distance(string name) => Vector3.Distance(Player.position, Runner.Find(name).transform.position);
+        private static float Health => (float)Build.Get(C<PlayerHealth>("Player"), "_health");
+        private static IslandObjectConfig Config(string name) => ((IList)Build.Get(C<IslandGenerator>("IslandGenerator"), "_objects")).Cast<IslandObjectEntry>().First(e => e.GetTarget().name == name).GetConfig();
+        private void Run(params string[] lines) => Array.ForEach(lines, _runner.Run);
+
+        private void Approach(string name, float stop)
+        {
+            for (var i = 0; i < 400 && Distance(name) > stop; i++)
+            {
+                var d = Runner.Find(name).transform.position - Player.position;
+                var yaw = Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg - Player.eulerAngles.y;
+                Run(FormattableString.Invariant($"axis Mouse X {((yaw % 360) + 540) % 360 - 180}"), "frames 1", "axis Mouse X 0", "axis Vertical 1", "frames 1", "axis Vertical 0");
+            }
+        }
+
+        private IslandMob Fight(string name)
+        {
+            for (var i = 0; i < 100 && !C<IslandMob>(name).IsDead; i++)
+            {
+                Approach(name, 2f);
+                Run("tap Attack");
+            }
+            return C<IslandMob>(name);
+        }
+
+        [Fact]
+        public void PirateWandersNoticesTheNoiseAttacksAndItsEventHurtsThePlayer()
+        {
+            Approach("Pirate", 40);
+            var start = Runner.Find("Pirate").transform.position;
+            Run("frames 250");
+            Assert.NotEqual(start, Runner.Find("Pirate").transform.position);
+            Approach("Pirate", 7);
+            Run("frames 50", "send Pirate MobAttackEvent");
+            Assert.True(C<HumanoidInput>("Pirate").IsAgressive && C<Animator>("Pirate").GetBool("isAttack") && Health == 90);
+            Assert.Contains("[sound] Pirate_Hited", _out.ToString());
+        }
+
+        [Fact]
+        public void SafeAnimalFleesWhenItNoticesThePlayerAndDiesWhenHit()
+        {
+            Run("frames 20");
+            Approach("Boar", 7);
+            Run("frames 5");
+            Assert.True(C<SafetyInput>("Boar").GetFleed());
+            Assert.True(Fight("Boar").IsDead && C<Animator>("Boar").IsTriggerSet("IsDeath") && !C<AIPath>("Boar").canMove);
+        }
+
+        [Fact]
+        public void UnsafeAnimalAttacksAndItsEventHurtsThePlayer()
+        {
+            Approach("Wolf", 12);
+            Run("tap Sit", "tap Sit");
+            Approach("Wolf", 6);
+            Assert.False(C<UnSafetyInput>("Wolf").GetIsAgressive());
+            Run("tap Sit", "axis Vertical 0.1", "frames 2", "axis Vertical 0", "frames 30", "send Wolf SendEvent");
+            Assert.True(C<UnSafetyInput>("Wolf").GetIsAgressive() && C<Animator>("Wolf").GetBool("isAttack"));
+            Assert.True(Health == 92 && Fight("Wolf").IsDead && !C<BoxCollider>("Wolf").enabled);
+        }
+
+        [Fact]
+        public void DeadMobDropsLootSavesItsStateAndGoesAwayOnceLooted()
+        {
+            Fight("Pirate");
+            Assert.True(Module<ExperienceModule>().GetXP() == 40 && ((IDictionary)Build.Get(Module<StatisticModule>(), "_statistics")).Count == 1);
+            var state = Module<IslandObjectsModule>().GetIslandInfo("island").Objects[101];
+            Assert.True(!state.IsAlive && state.InventoryId == C<BoxInteraction>("Pirate").Id);
+            Assert.Contains("MobDie lvl 1, scene island, mob pirate", _out.ToString());
+            Run("tap Interaction", "tap TakeAll", "tap InventoryClose", "frames 2");
+            Assert.True(Module<PlayerInventoryModule>().Count("weapon_sword_pirate") == 1 && !Module<StoragesModule>().Contains(state.InventoryId));
+            Run("frames 310");
+            Assert.Null(Runner.Find("Pirate"));
+        }
+
+        [Fact]
+        public void GeneratorRenewsLaysOutOrRemovesDeadMobsFromTheirSavedState()
+        {
+            var info = Module<IslandObjectsModule>().GetIslandInfo("island");
+            var loot = Module<StoragesModule>().RegisterStorage(4);
+            Module<StoragesModule>().Add(loot, "res_leather", 2, 0, 1);
+            info.Objects[101] = new IslandObject { Id = 101, InventoryId = loot, Hash = Config("Pirate").ComputeHash(), DieCoords = SharedVector3.FromVector(new Vector3(50, 0, -20)) };
+            info.Objects[102] = new IslandObject { Id = 102, InventoryId = -1, Hash = Config("Boar").ComputeHash() };
+            info.Objects[103] = new IslandObject { Id = 103, InventoryId = -1, Hash = Config("Wolf").ComputeHash() };
+            info.RenewableObjectsTimestamps[102] = 0;
+            info.RenewableObjectsTimestamps[103] = -60;
+            Run("frames 3");
+            Assert.True(Runner.Find("Pirate").transform.position == new Vector3(50, 0, -20) && C<IslandMob>("Pirate").IsDead && C<BoxInteraction>("Pirate").Id == loot);
+            Run("frames 1");
+            Assert.Null(Runner.Find("Boar"));
+            Assert.True(C<IslandMob>("Wolf").GetIsAlive() && C<IslandMob>("Wolf").Health == 80);
+        }
+
+        [Fact]
+        public void TraderWavesLooksAtThePlayerAndDancesWhenItLeaves()
+        {
+            Approach("Trader", 6);
+            Run("frames 10");
+            var anim = C<Animator>("Trader");
+            Assert.True(anim.IsTriggerSet("Wave") && !anim.GetBool("HipHop"));
+            Assert.True(anim.LookAtWeights[0] > 0.9f && anim.LookAtPosition == Player.position + Vector3.up * 0.7f);
+            Run("axis Vertical -1", "frames 30", "axis Vertical 0");
+            Assert.True(anim.GetBool("HipHop"));
+        }
+
+        [Fact]
+        public void TreeBreaksAndDissolvesWhenItsChopsRunOut()
+        {
+            Approach("Palm", 2);
+            Run("tap Interaction", "tap Interaction", "tap Interaction");
+            Run("frames 1");
+            var material = C<MeshRenderer>("PalmMesh").material;
+            Assert.True(C<Terminator>("Palm") != null && material.shader.name == "LastMaverick/vegetation_Dissolve" && material.GetFloat("_dissolve") is > 0.01f and < 0.45f);
+            Run("frames 7");
+            Assert.Null(Runner.Find("Palm"));
+        }
+
+        [Fact]
+        public void CameraFollowsTheHeadWithItsOffsetAndNoRoll()
+        {
+            Run("frames 3", "axis Mouse X 30", "axis Mouse Y 10", "axis Vertical 1", "frames 3");
+            var head = Runner.Find("Head").transform;
+            Assert.True(Vector3.Distance(head.position + head.TransformDirection(new Vector3(0, 0.05f, 0.1f)), Camera.main.transform.position) < 1e-3f);
+            Assert.True(Math.Abs(Camera.main.transform.eulerAngles.z) < 1e-3f && head.eulerAngles.x != 0);
+        }
+
+        [Theory, InlineData(5, 0, 5, 60, false), InlineData(5, 0, 5, 91, true), InlineData(0, 3, -5, 180, false), InlineData(1, 3, 5, 30, true)]
+        public void FieldOfViewIsAConeAroundForward(float x, float y, float z, float angle, bool seen)
+        {
+            Assert.Equal(seen, PG.InFOV.IsInFOVInAngles(Build.Obj("Self").transform, Build.Obj("Target", null, new Vector3(x, y, z)).transform, angle));
+        }
+
+        [Theory, InlineData(0.5f, "Player", 117.5f), InlineData(0f, "Enemy", 120f)]
+        public void ArmourTakesItsShareOfAHitAndAnObjectTaggedEnemyDoesNoDamage(float armour, string tag, float health)
+        {
+            Approach("Pirate", 2);
+            C<IslandMob>("Pirate").Armor = armour;
+            Player.gameObject.tag = tag;
+            Run("tap Attack");
+            Assert.Equal(health, C<IslandMob>("Pirate").Health);
+        }
+
+        [Fact]
+        public void MobWithAnEmptyDropDiesWithoutABox()
+        {
+            Config("Boar").DropID = "drop_empty";
+            Fight("Boar");
+            Assert.True(C<BoxInteraction>("Boar") == null && Module<IslandObjectsModule>().GetIslandInfo("island").Objects[102].InventoryId == -1);
+            Run("frames 301");
+            Assert.Null(Runner.Find("Boar"));
+        }
+
+        [Fact]
+        public void MobsScriptPlaysAfterTheTutorial()
+        {
+            Run("frames 3");
+            _runner.RunScript(File.OpenText(Path.Combine(AppContext.BaseDirectory, "../../../../../example/scripts/mobs.txt")));
+            Assert.DoesNotContain("exception", _out.ToString());
+            Assert.True(Module<PlayerInventoryModule>().Count("res_leather") == 3 && Module<PlayerInventoryModule>().Count("weapon_sword_pirate") == 1);
+        }
+    }
+}

@@ -1,0 +1,146 @@
+using System;
+using System.IO;
+using ConcreteSharedLogic.Modules;
+using ConcreteSharedLogic.src;
+using ConcreteSharedLogic.src.Modules;
+using Core.Character;
+using Core.Character.FirstPersonHands;
+using Core.Environments;
+using Core.Interactions.Concrete;
+using Host;
+using SharedLogic.ConcreteSharedLogic.src.Modules;
+using SimpleUI.Craft;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TutorialPart2Tests
+    {
+        private readonly StringWriter _out = new StringWriter();
+        private Runner _runner;
+
+        private static T Get<T>() where T : class => UnitySharedLogic.Instance.SharedLogic.Get<T>();
+        private static TutorialStep Step => Get<TutorialModule>().GetStep();
+        private static int Count(string id) => Get<PlayerInventoryModule>().Count(id);
+        private void Run(params string[] lines) => Array.ForEach(lines, _runner.Run);
+
+        private void Start(TutorialStep step, Vector3 position)
+        {
+            _runner = new Runner("island", _out);
+            FirstPersonControl.IsLockMove = false;
+            Get<TutorialModule>().SetStep(step);
+            Runner.Find("Player").transform.position = position;
+        }
+
+        [Fact]
+        public void PickingUpAStoneAndCraftingTheAxeReachTheChopStep()
+        {
+            Start(TutorialStep.ResourceCollection, new Vector3(-7, 0, 9));
+
+            Run("frames 1", "tap Interaction", "frames 1");
+            Assert.Equal(TutorialStep.OpenCraftForAxe, Step);
+            Assert.Null(Runner.Find("Stone_1"));
+            Assert.Equal(1, Count("res_stone"));
+
+            Run("tap Craft", "frames 1", "click tool_axe_stone", "tap CraftButton", "frames 1", "tap CraftClose", "frames 1");
+            Assert.Equal(TutorialStep.Chop, Step);
+            Assert.Equal(1, Count("tool_axe_stone"));
+            Assert.Equal(0, Count("res_stone") + Count("res_wood"));
+            Assert.False(Runner.Find("CraftView").activeSelf);
+        }
+
+        [Fact]
+        public void ChoppingTheTreeOnceCallsThePirate()
+        {
+            Start(TutorialStep.Chop, new Vector3(-10, 0, 17));
+
+            Run("frames 1", "tap Interaction", "frames 1");
+
+            Assert.Equal(TutorialStep.War, Step);
+            Assert.Equal(2, Runner.Find("Tree_0").GetComponent<InteractableIslandObject>().GetRemainingChopCount());
+            Assert.NotNull(Runner.Find("Pirate_Tutor(Clone)"));
+        }
+
+        [Fact]
+        public void ThePirateRunsInAttacksDiesAndIsLooted()
+        {
+            Start(TutorialStep.War, new Vector3(0, 0, 25));
+            Get<PlayerInventoryModule>().Add("weapon_sword_pirate", 1);
+            Get<EquipmentModule>().EquipWeapon(0, 0);
+
+            Run("frames 45", "send Pirate_Tutor(Clone) MobAttackEvent");
+            var pirate = Runner.Find("Pirate_Tutor(Clone)");
+            Assert.True(Vector3.Distance(pirate.transform.position, new Vector3(0, 0, 25)) < 1.6f);
+            Assert.True(pirate.GetComponent<Animator>().GetBool("isAttack"));
+            Assert.Equal(92f, (float)Build.Get(Runner.Find("Player").GetComponent<PlayerHealth>(), "_health"));
+
+            for (var i = 0; i < 7; i++)
+            {
+                Run("tap Attack");
+            }
+            Run("frames 1");
+            Assert.Equal(TutorialStep.OpenPirateContainer, Step);
+            Assert.Equal(50, Get<ExperienceModule>().GetXP());
+            var storage = pirate.GetComponent<BoxInteraction>().Id;
+
+            Run("tap Interaction", "frames 1", "tap TakeAll", "frames 1");
+            Assert.Equal(TutorialStep.Build, Step);
+            Assert.Equal(4, Count("res_wood"));
+            Assert.Equal(2, Count("res_stone"));
+            Assert.Null(Runner.Find("Pirate_Tutor(Clone)"));
+            Assert.False(Get<StoragesModule>().Contains(storage));
+        }
+
+        [Fact]
+        public void CraftingWithoutAllRequirementsDoesNothing()
+        {
+            Start(TutorialStep.Completed, Vector3.zero);
+            Run("frames 1");
+            global::SimpleUI.SimpleUI.Instance.Show<CraftView>();
+            Get<PlayerInventoryModule>().Add("res_wood", 2);
+
+            Run("click tool_axe_stone", "tap CraftButton");
+
+            Assert.Equal("tool_axe_stone", global::SimpleUI.SimpleUI.Instance.Get<CraftView>().CurrentSelected);
+            Assert.Equal(0, Count("tool_axe_stone"));
+            Assert.Equal(2, Count("res_wood"));
+        }
+
+        [Fact]
+        public void ATreeBreaksOnlyAtZeroChops()
+        {
+            Start(TutorialStep.Completed, Vector3.zero);
+            var tree = Runner.Find("Tree_1").GetComponent<ChopInteraction>();
+
+            tree.Interact();
+            tree.Interact();
+            Run("frames 10");
+            Assert.NotNull(Runner.Find("Tree_1"));
+            Assert.Equal(0, Count("res_wood"));
+
+            tree.Interact();
+            Assert.NotNull(tree.GetComponent<Terminator>());
+            Assert.Equal(3, Count("res_wood"));
+            Run("frames 10");
+            Assert.Null(Runner.Find("Tree_1"));
+        }
+
+        [Fact]
+        public void ADeadTutorialPirateTakesNoMoreDamage()
+        {
+            Start(TutorialStep.Completed, Vector3.zero);
+            var mob = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Mobs/Pirate_Tutor")).GetComponent<TutorIslandMob>();
+            Run("frames 1");
+
+            mob.Damage(100, null);
+            var storage = mob.GetComponent<BoxInteraction>().Id;
+            mob.Damage(30, null);
+
+            Assert.Equal(0f, mob.Health);
+            Assert.Equal(50, Get<ExperienceModule>().GetXP());
+            Assert.Single(mob.GetComponents<BoxInteraction>());
+            Assert.Equal(storage, mob.GetComponent<BoxInteraction>().Id);
+        }
+    }
+}
