@@ -104,7 +104,7 @@ namespace Tutorial
                 _entity.GetButtonsManager().EnableButton("Build");
                 _entity.GetTargetManager().DeleteAllTargets();
                 
-                if (_entity.GetBuildingShower().GetBuildingUIState() == BuildingUIState.Hide)
+                if (_entity.GetBuildingShower().GetBuildingUIState() == BuildingUIState.Show)
                 {
                     if (_foundRectTrans == null)
                     {

@@ -1,3 +1,4 @@
+using Core.Character.InputSpace;
 using CustomInput;
 using SimpleUI.Craft;
 using SimpleUI.Inventory;
@@ -12,6 +13,7 @@ namespace UI.PlayerControls
         public RectTransform TutorMoveHole;
 
         [SerializeField] private BuildingShower _buildingShower;
+        [SerializeField] private PlayerAutoHarvester _autoHarvester;
 
         private void Update()
         {
@@ -26,6 +28,14 @@ namespace UI.PlayerControls
             if (IsButtonUp("Build") && _buildingShower != null)
             {
                 _buildingShower.Show();
+            }
+        }
+
+        private void LateUpdate()
+        {
+            if (IsButtonUp("AutoHarvest") && _autoHarvester != null)
+            {
+                _autoHarvester.enabled = !_autoHarvester.enabled;
             }
         }
 
