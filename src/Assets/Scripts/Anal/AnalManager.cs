@@ -1,3 +1,4 @@
+// Stand-in for the analytics service (DevToDev): it is not rebuilt; a mob's death is only logged.
 using UnityEngine;
 
 namespace Anal
