@@ -11,7 +11,7 @@ namespace Host
 {
     public static class Build
     {
-        private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        internal const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         public static GameObject Obj(string name, Transform parent = null, Vector3? pos = null)
         {

@@ -161,12 +161,11 @@ namespace Host
 
         private void Menu(string name, string method)
         {
-            var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             foreach (var component in Lookup(name).GetComponents<Component>())
             {
                 for (var type = component.GetType(); type != null; type = type.BaseType)
                 {
-                    var found = type.GetMethods(flags).Where(m => m.GetParameters().Length == 0)
+                    var found = type.GetMethods(Build.Flags).Where(m => m.GetParameters().Length == 0)
                         .FirstOrDefault(m => m.Name == method || m.GetCustomAttribute<ContextMenu>()?.menuItem == method);
                     if (found != null)
                     {

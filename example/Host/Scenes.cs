@@ -34,11 +34,6 @@ namespace Host
 
         public static IEnumerable<string> Names => _scenes.Keys.OrderBy(n => n);
 
-        public static void Register(string name, Action build)
-        {
-            _scenes[name] = build;
-        }
-
         public static bool TryGet(string name, out Action build)
         {
             return _scenes.TryGetValue(name, out build);

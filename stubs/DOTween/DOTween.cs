@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): holds the running tweens and the "[DOTween]" runner object that advances them each frame.
+// Stand-in for DOTween (DG.Tweening): transform tweens run in the player loop.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,4 +46,89 @@ namespace DG.Tweening
             }
         }
     }
+
+    public class DOTweenComponent : MonoBehaviour
+    {
+        private void Update()
+        {
+            DOTween.Update(Time.deltaTime);
+        }
+    }
+
+    public static class ShortcutExtensions
+    {
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+        {
+            return DOTween.Add(new Tweener(target, endValue, duration));
+        }
+
+        public static int DOKill(this Transform target)
+        {
+            return DOTween.Kill(target);
+        }
+    }
+
+    public abstract class Tween
+    {
+        private readonly float _duration;
+        private float _elapsed;
+        private TweenCallback _onComplete;
+
+        protected Tween(object target, float duration)
+        {
+            this.target = target;
+            _duration = duration;
+        }
+
+        public object target { get; private set; }
+
+        public Tween OnComplete(TweenCallback action)
+        {
+            _onComplete = action;
+            return this;
+        }
+
+        internal abstract bool IsTargetAlive();
+
+        protected abstract void Apply(float progress);
+
+        internal bool Advance(float deltaTime)
+        {
+            _elapsed += deltaTime;
+            var progress = _duration > 0f ? System.Math.Min(1f, _elapsed / _duration) : 1f;
+            Apply(progress);
+            return progress >= 1f;
+        }
+
+        internal void Complete()
+        {
+            _onComplete?.Invoke();
+        }
+    }
+
+    public class Tweener : Tween
+    {
+        private readonly Transform _transform;
+        private readonly Vector3 _from;
+        private readonly Vector3 _to;
+
+        internal Tweener(Transform transform, Vector3 to, float duration) : base(transform, duration)
+        {
+            _transform = transform;
+            _from = transform.position;
+            _to = to;
+        }
+
+        internal override bool IsTargetAlive()
+        {
+            return _transform != null;
+        }
+
+        protected override void Apply(float progress)
+        {
+            _transform.position = Vector3.Lerp(_from, _to, progress);
+        }
+    }
+
+    public delegate void TweenCallback();
 }

@@ -1,4 +1,4 @@
-// Stand-in for Master Audio (DarkTonic.MasterAudio): plays nothing, prints "[sound] NAME" for each sound the game asks for.
+// Stand-in for Master Audio (DarkTonic.MasterAudio): prints "[sound] NAME".
 using System;
 using UnityEngine;
 
@@ -10,11 +10,6 @@ namespace DarkTonic.MasterAudio
         {
             Console.Out.WriteLine("[sound] " + sType);
             return true;
-        }
-
-        public static bool PlaySoundAndForget(string sType)
-        {
-            return PlaySound(sType);
         }
 
         public static bool PlaySound3DAtTransform(string sType, Transform sourceTrans)

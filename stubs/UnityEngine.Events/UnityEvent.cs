@@ -1,9 +1,13 @@
-// Stand-in for Unity events (UnityEngine.Events): an event without arguments that calls its runtime listeners in order.
+// Stand-in for Unity events (UnityEngine.Events).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+
     [Serializable]
     public class UnityEvent
     {
@@ -14,9 +18,23 @@ namespace UnityEngine.Events
             _listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
+        public void Invoke()
         {
-            _listeners.RemoveAll(listener => listener == call);
+            foreach (var listener in _listeners.ToArray())
+            {
+                listener();
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        private readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call)
+        {
+            _listeners.Add(call);
         }
 
         public void RemoveAllListeners()
@@ -24,11 +42,11 @@ namespace UnityEngine.Events
             _listeners.Clear();
         }
 
-        public void Invoke()
+        public void Invoke(T0 arg0)
         {
             foreach (var listener in _listeners.ToArray())
             {
-                listener();
+                listener(arg0);
             }
         }
     }

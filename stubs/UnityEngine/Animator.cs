@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): animator parameters, bones, IK targets and state machine behaviours (no clips are played).
+// Stand-in for the Unity engine (UnityEngine): animator parameters, bones, IK and state machine behaviours (no clips are played).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -50,7 +50,6 @@ namespace UnityEngine
         public Transform GetBoneTransform(HumanBodyBones humanBoneId) => _bones.TryGetValue(humanBoneId, out Transform t) ? t : null;
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public void SetFloat(int id, float value) => _floats[id] = value;
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) => SetFloat(StringToHash(name), value, dampTime, deltaTime);
 
         public void SetFloat(int id, float value, float dampTime, float deltaTime)
         {
@@ -64,32 +63,74 @@ namespace UnityEngine
         public void SetBool(int id, bool value) => _bools[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => _bools.TryGetValue(id, out bool v) && v;
-        public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
         public void SetInteger(int id, int value) => _ints[id] = value;
         public int GetInteger(string name) => GetInteger(StringToHash(name));
         public int GetInteger(int id) => _ints.TryGetValue(id, out int v) ? v : 0;
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => _triggers.Add(id);
-        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) => _triggers.Remove(id);
         public bool IsTriggerSet(string name) => _triggers.Contains(StringToHash(name));
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) => _ikPositions[goal] = goalPosition;
-        public Vector3 GetIKPosition(AvatarIKGoal goal) => _ikPositions.TryGetValue(goal, out Vector3 v) ? v : Vector3.zero;
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) => _ikPositionWeights[goal] = value;
-        public float GetIKPositionWeight(AvatarIKGoal goal) => _ikPositionWeights.TryGetValue(goal, out float v) ? v : 0f;
         public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) => _ikRotations[goal] = goalRotation;
-        public Quaternion GetIKRotation(AvatarIKGoal goal) => _ikRotations.TryGetValue(goal, out Quaternion q) ? q : Quaternion.identity;
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) => _ikRotationWeights[goal] = value;
-        public float GetIKRotationWeight(AvatarIKGoal goal) => _ikRotationWeights.TryGetValue(goal, out float v) ? v : 0f;
         public void SetIKHintPosition(AvatarIKHint hint, Vector3 hintPosition) => _hintPositions[hint] = hintPosition;
-        public Vector3 GetIKHintPosition(AvatarIKHint hint) => _hintPositions.TryGetValue(hint, out Vector3 v) ? v : Vector3.zero;
         public void SetIKHintPositionWeight(AvatarIKHint hint, float value) => _hintWeights[hint] = value;
-        public float GetIKHintPositionWeight(AvatarIKHint hint) => _hintWeights.TryGetValue(hint, out float v) ? v : 0f;
         public void SetLookAtPosition(Vector3 lookAtPosition) => LookAtPosition = lookAtPosition;
 
         public void SetLookAtWeight(float weight, float bodyWeight = 0f, float headWeight = 1f, float eyesWeight = 0f, float clampWeight = 0.5f)
         {
             _lookAtWeights = new[] { weight, bodyWeight, headWeight, eyesWeight, clampWeight };
         }
+    }
+
+    public class AnimatorControllerParameter
+    {
+        public string name { get; set; }
+        public int nameHash => Animator.StringToHash(name);
+        public AnimatorControllerParameterType type { get; set; }
+    }
+
+    public enum AnimatorControllerParameterType
+    {
+        Float = 1,
+        Int = 3,
+        Bool = 4,
+        Trigger = 9
+    }
+
+    public struct AnimatorStateInfo
+    {
+    }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+        }
+
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+    }
+
+    public enum HumanBodyBones
+    {
+        Head
+    }
+
+    public enum AvatarIKGoal
+    {
+        LeftHand,
+        RightHand
+    }
+
+    public enum AvatarIKHint
+    {
+        LeftElbow,
+        RightElbow
     }
 }

@@ -1,18 +1,99 @@
-// Stand-in for the Unity engine (UnityEngine): application state; LoadLevel rebuilds the remembered scene at the end of the frame.
+// Stand-in for the Unity engine (UnityEngine): application, scenes, time, input, screen, log and random.
+using System;
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public static class Application
     {
-        public static bool isPlaying => true;
         public static int loadedLevel => 0;
         public static string loadedLevelName => PlayerLoop.SceneName;
-        public static int targetFrameRate { get; set; } = -1;
 
         public static void LoadLevel(int index) => PlayerLoop.RequestReload();
-        public static void LoadLevel(string name) => PlayerLoop.RequestReload();
+    }
 
-        public static void Quit()
+    public static class Time
+    {
+        private const float Step = 0.1f;
+
+        public static float timeScale { get; set; } = 1f;
+        public static float deltaTime => Step * timeScale;
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static int frameCount { get; private set; }
+
+        internal static void Reset()
         {
+            time = 0f;
+            unscaledTime = 0f;
+            frameCount = 0;
+            timeScale = 1f;
         }
+
+        internal static void Advance()
+        {
+            frameCount++;
+            time += deltaTime;
+            unscaledTime += Step;
+        }
+    }
+
+    public static class Input
+    {
+        private static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
+
+        public static int touchCount { get; private set; }
+        public static bool anyKey { get; private set; }
+
+        public static float GetAxis(string axisName) => _axes.TryGetValue(axisName, out float v) ? v : 0f;
+        public static void SetAxis(string axisName, float value) => _axes[axisName] = value;
+        public static void SetTouchCount(int count) => touchCount = count;
+        public static void SetAnyKey(bool value) => anyKey = value;
+    }
+
+    public static class Screen
+    {
+        public static int width => 1920;
+        public static int height => 1080;
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Console.Out.WriteLine("[log] " + message);
+        public static void LogError(object message) => Console.Out.WriteLine("[error] " + message);
+        public static void LogException(Exception exception) => Console.Out.WriteLine("[exception] " + exception);
+    }
+
+    public static class Random
+    {
+        private static System.Random _random = new System.Random(1);
+
+        public static float value => (float)_random.NextDouble();
+
+        public static Vector3 insideUnitSphere
+        {
+            get
+            {
+                Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+                return v.sqrMagnitude > 1f ? insideUnitSphere : v;
+            }
+        }
+
+        public static void InitState(int seed) => _random = new System.Random(seed);
+        public static float Range(float min, float max) => min + (max - min) * value;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName, buildIndex = 0 };
     }
 }

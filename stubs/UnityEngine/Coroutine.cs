@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): a running coroutine, stepped by the player loop.
+// Stand-in for the Unity engine (UnityEngine): coroutines and their yield values, stepped by the player loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         private readonly MonoBehaviour _owner;
         private readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
-        private readonly IEnumerator _routine;
         private float _waitUntil;
         private Coroutine _waitFor;
         internal bool _endOfFrame;
@@ -19,11 +18,8 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             _owner = owner;
-            _routine = routine;
             _stack.Push(routine);
         }
-
-        internal bool Runs(IEnumerator routine) => ReferenceEquals(_routine, routine);
 
         internal bool Ready()
         {
@@ -96,5 +92,23 @@ namespace UnityEngine
             }
             Stop();
         }
+    }
+
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float _seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            _seconds = seconds;
+        }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): base of every engine object; destroyed objects compare equal to null.
+// Stand-in for the Unity engine (UnityEngine): Object (destroyed ones equal null) and GameObject.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +35,6 @@ namespace UnityEngine
 
         internal static int NextInstanceId() => ++_lastInstanceId;
         internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;
-        public int GetInstanceID() => _instanceId;
         public override int GetHashCode() => _instanceId;
         public override bool Equals(object other) => other == null ? _destroyed : ReferenceEquals(this, other);
         public override string ToString() => name + " (" + GetType().FullName + ")";
@@ -51,10 +50,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null, null);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, true, position, rotation);
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
 
@@ -68,10 +64,6 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) => PlayerLoop.DestroyNow(obj);
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-        }
-
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -79,5 +71,143 @@ namespace UnityEngine
             IEnumerable<GameObject> active = PlayerLoop.SceneObjects.Where(go => go.activeInHierarchy);
             return active.OfType<T>().Concat(active.SelectMany(go => go._components.OfType<T>())).ToArray();
         }
+    }
+
+    public sealed class GameObject : Object
+    {
+        [ThreadStatic]
+        internal static GameObject _constructingOwner;
+        internal string _name;
+        internal List<Component> _components = new List<Component>();
+        internal Transform _transform;
+        internal bool _activeSelf = true;
+        internal bool _inScene;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+        {
+            _name = name;
+            _transform = (Transform)Construct(typeof(Transform));
+            _components.Add(_transform);
+            PlayerLoop.Register(this);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type t in components)
+            {
+                AddComponent(t);
+            }
+        }
+
+        public string tag { get; set; } = "Untagged";
+        public Transform transform => _transform;
+        public GameObject gameObject => this;
+        public bool activeSelf => _activeSelf;
+        public bool activeInHierarchy => _activeSelf && (_transform._parent == null || _transform._parent._gameObject.activeInHierarchy);
+
+        public void SetActive(bool value)
+        {
+            if (_activeSelf == value)
+            {
+                return;
+            }
+            _activeSelf = value;
+            PlayerLoop.Refresh(this);
+        }
+
+        public bool CompareTag(string tag) => this.tag == tag;
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(Type componentType)
+        {
+            Component c = Construct(componentType);
+            if (c is Transform t)
+            {
+                _transform.ReplaceWith(t);
+                _components[_components.IndexOf(_transform)] = t;
+                _transform = t;
+                return t;
+            }
+            _components.Add(c);
+            if (c is MonoBehaviour b)
+            {
+                PlayerLoop.RefreshBehaviour(b);
+            }
+            return c;
+        }
+
+        private Component Construct(Type componentType)
+        {
+            GameObject previous = _constructingOwner;
+            _constructingOwner = this;
+            try
+            {
+                Component c = (Component)Activator.CreateInstance(componentType, true);
+                c._gameObject = this;
+                return c;
+            }
+            finally
+            {
+                _constructingOwner = previous;
+            }
+        }
+
+        public T GetComponent<T>() => _components.OfType<T>().FirstOrDefault();
+        public Component GetComponent(Type type) => _components.Find(type.IsInstanceOfType);
+        public T[] GetComponents<T>() => _components.OfType<T>().ToArray();
+        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> result = new List<T>();
+            Collect(result, includeInactive);
+            return result.ToArray();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            T found = GetComponent<T>();
+            return found != null || _transform._parent == null ? found : _transform._parent._gameObject.GetComponentInParent<T>();
+        }
+
+        private void Collect<T>(List<T> result, bool includeInactive)
+        {
+            if (includeInactive || activeInHierarchy)
+            {
+                result.AddRange(_components.OfType<T>());
+                foreach (Transform child in _transform._children)
+                {
+                    child._gameObject.Collect(result, includeInactive);
+                }
+            }
+        }
+
+        public void SendMessage(string methodName) => SendMessage(methodName, null);
+
+        public void SendMessage(string methodName, object value)
+        {
+            foreach (Component c in _components.ToArray())
+            {
+                if (c is MonoBehaviour b)
+                {
+                    if (value == null)
+                    {
+                        PlayerLoop.Call(b, methodName);
+                    }
+                    else
+                    {
+                        PlayerLoop.Call(b, methodName, value);
+                    }
+                }
+            }
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => PlayerLoop.SceneObjects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
     }
 }

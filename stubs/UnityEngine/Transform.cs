@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): position, rotation and the parent/child hierarchy (scale is stored, not applied).
+// Stand-in for the Unity engine (UnityEngine): position, rotation and the hierarchy (scale is stored, not applied); RectTransform.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -13,7 +13,6 @@ namespace UnityEngine
         internal Vector3 _localScale = Vector3.one;
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
-        public Transform root => _parent == null ? this : _parent.root;
         public int childCount => _children.Count;
 
         public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
@@ -33,7 +32,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
         public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
@@ -99,7 +97,6 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) => _children[index];
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
 
         public void SetSiblingIndex(int index)
         {
@@ -128,24 +125,9 @@ namespace UnityEngine
             return current;
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t._parent)
-            {
-                if (t == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
         public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-        public Vector3 TransformPoint(Vector3 point) => position + rotation * point;
-        public Vector3 InverseTransformPoint(Vector3 point) => Quaternion.Inverse(rotation) * (point - position);
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -157,7 +139,15 @@ namespace UnityEngine
             }
         }
 
-        public void Rotate(Vector3 eulers) => localRotation = _localRotation * Quaternion.Euler(eulers);
-        public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
+    }
+
+    public sealed class RectTransform : Transform
+    {
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+
+        public Vector2 anchoredPosition { get => new Vector2(_localPosition.x, _localPosition.y); set => _localPosition = new Vector3(value.x, value.y, _localPosition.z); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.AI): a navigation agent's settings (no navigation).
+// Stand-in for the Unity engine (UnityEngine.AI): agent settings only.
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour

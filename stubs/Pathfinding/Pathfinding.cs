@@ -1,9 +1,57 @@
-// Stand-in for A* Pathfinding Project (Pathfinding): walks its object in a straight line over the ground toward its destination at maxSpeed, turning at rotationSpeed.
+// Stand-in for A* Pathfinding Project (Pathfinding): a walkable grid and straight-line walkers.
 using System;
+using Pathfinding;
 using UnityEngine;
+
+public class AstarPath : MonoBehaviour
+{
+    public static AstarPath active;
+
+    public Vector3 center;
+    public int width = 100;
+    public int depth = 100;
+    public float nodeSize = 1f;
+
+    public NNInfo GetNearest(Vector3 position)
+    {
+        var halfWidth = width * nodeSize * 0.5f;
+        var halfDepth = depth * nodeSize * 0.5f;
+        var x = Mathf.Clamp(position.x, center.x - halfWidth, center.x + halfWidth);
+        var z = Mathf.Clamp(position.z, center.z - halfDepth, center.z + halfDepth);
+        return new NNInfo(new Vector3(x, center.y, z));
+    }
+
+    private void Awake()
+    {
+        active = this;
+    }
+
+    private void OnEnable()
+    {
+        active = this;
+    }
+
+    private void OnDestroy()
+    {
+        if (active == this)
+        {
+            active = null;
+        }
+    }
+}
 
 namespace Pathfinding
 {
+    public struct NNInfo
+    {
+        public readonly Vector3 position;
+
+        public NNInfo(Vector3 position)
+        {
+            this.position = position;
+        }
+    }
+
     public class AIPath : MonoBehaviour
     {
         public bool canMove = true;
@@ -90,6 +138,20 @@ namespace Pathfinding
                 return target;
             }
             return current + Math.Sign(delta) * maxDelta;
+        }
+    }
+
+    public class AIDestinationSetter : MonoBehaviour
+    {
+        public Transform target;
+
+        private void Update()
+        {
+            var ai = GetComponent<AIPath>();
+            if (target != null && ai != null)
+            {
+                ai.destination = target.position;
+            }
         }
     }
 }

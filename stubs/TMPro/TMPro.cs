@@ -1,4 +1,4 @@
-// Stand-in for TextMesh Pro (TMPro): a text input field raising onValueChanged when its text changes and onEndEdit when editing ends.
+// Stand-in for TextMesh Pro (TMPro).
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -6,6 +6,21 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
+    public abstract class TMP_Text : MaskableGraphic
+    {
+        [SerializeField] private string _text = string.Empty;
+
+        public virtual string text
+        {
+            get { return _text; }
+            set { _text = value ?? string.Empty; }
+        }
+    }
+
+    public class TextMeshProUGUI : TMP_Text
+    {
+    }
+
     public class TMP_InputField : Selectable
     {
         [Serializable]
@@ -22,12 +37,6 @@ namespace TMPro
         [SerializeField] private TMP_Text _textComponent;
         [SerializeField] private OnChangeEvent _onValueChanged = new OnChangeEvent();
         [SerializeField] private SubmitEvent _onEndEdit = new SubmitEvent();
-
-        public TMP_Text textComponent
-        {
-            get { return _textComponent; }
-            set { _textComponent = value; }
-        }
 
         public OnChangeEvent onValueChanged
         {

@@ -1,7 +1,0 @@
-// Stand-in for TextMesh Pro (TMPro): a UI text label.
-namespace TMPro
-{
-    public class TextMeshProUGUI : TMP_Text
-    {
-    }
-}

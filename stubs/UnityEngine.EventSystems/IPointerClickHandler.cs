@@ -1,8 +1,0 @@
-// Stand-in for Unity event system (UnityEngine.EventSystems): receives a click (press and release on the same object).
-namespace UnityEngine.EventSystems
-{
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
-    }
-}

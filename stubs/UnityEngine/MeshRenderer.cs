@@ -1,7 +1,0 @@
-// Stand-in for the Unity engine (UnityEngine): a mesh renderer.
-namespace UnityEngine
-{
-    public class MeshRenderer : Renderer
-    {
-    }
-}

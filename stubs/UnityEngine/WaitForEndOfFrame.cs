@@ -1,7 +1,0 @@
-// Stand-in for the Unity engine (UnityEngine): a coroutine resumes at the end of the current frame.
-namespace UnityEngine
-{
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-}
