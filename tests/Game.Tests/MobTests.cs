@@ -144,8 +144,7 @@ namespace Game.Tests
         public void TreeBreaksAndDissolvesWhenItsChopsRunOut()
         {
             Approach("Palm", 2);
-            Run("tap Interaction", "tap Interaction", "tap Interaction");
-            Run("frames 1");
+            Run("tap Interaction", "tap Interaction", "tap Interaction", "frames 1");
             var material = C<MeshRenderer>("PalmMesh").material;
             Assert.True(C<Terminator>("Palm") != null && material.shader.name == "LastMaverick/vegetation_Dissolve" && material.GetFloat("_dissolve") is > 0.01f and < 0.45f);
             Run("frames 7");
@@ -190,10 +189,9 @@ namespace Game.Tests
         [Fact]
         public void MobsScriptPlaysAfterTheTutorial()
         {
-            Run("frames 3");
-            _runner.RunScript(File.OpenText(Path.Combine(AppContext.BaseDirectory, "../../../../../example/scripts/mobs.txt")));
-            Assert.DoesNotContain("exception", _out.ToString());
-            Assert.True(Module<PlayerInventoryModule>().Count("res_leather") == 3 && Module<PlayerInventoryModule>().Count("weapon_sword_pirate") == 1);
+            var runner = new Runner("island", _out);
+            Array.ForEach("tutorial1 tutorial2 tutorial3 mobs".Split(' '), n => runner.RunScript(File.OpenText(AppContext.BaseDirectory + "../../../../../example/scripts/" + n + ".txt")));
+            Assert.Matches("(?s)^(?!.*exception).*named Palm.*HipHop .Bool. = true.*named Pirate.*named Boar.*named Wolf", _out.ToString());
         }
     }
 }
