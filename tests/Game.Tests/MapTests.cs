@@ -1,6 +1,5 @@
 using System.Linq;
 using ConcreteSharedLogic.Modules;
-using ConcreteSharedLogic.src;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,20 +7,19 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class MapTests
+    public class MapTests : SceneTest
     {
-        private readonly Runner _runner = new Runner("map", new System.IO.StringWriter());
-
-        private static T Get<T>(string name) where T : Component => Runner.Find(name).GetComponent<T>();
-
-        private static T Module<T>() where T : class => UnitySharedLogic.Instance.SharedLogic.Get<T>();
+        public MapTests()
+        {
+            Load("map");
+        }
 
         private static Transform[] Icons() => Runner.Children(Runner.Find("MapIcons").transform).ToArray();
 
         [Fact]
         public void TravelManagerKnowsCurrentIslandAndConfigs()
         {
-            _runner.Run("frames 1");
+            Run("frames 1");
             Assert.Equal("island_home", TravelManager.instance.GetCurrentIsland().nameKey);
             Assert.Equal(2, TravelManager.instance.GetIslandConfig("island_pirate_bay").Difficult);
             Assert.Single(Icons());
@@ -30,23 +28,23 @@ namespace Game.Tests
         [Fact]
         public void AreaIslandShowsIconAndRefreshesWhenRegionOpens()
         {
-            _runner.Run("frames 1");
+            Run("frames 1");
             var home = Assert.Single(Icons());
             Assert.Equal(new Vector3(0, 5, 0), home.position);
             Assert.Equal("0", home.GetComponentInChildren<Text>().text);
-            Module<GlobalMapRegionModule>().OpenRegion(GlobalMapRegionModule.Areas.PirateArea);
-            Assert.True(Get<AreaIsland>("PirateBay").CanTravel());
+            Get<GlobalMapRegionModule>().OpenRegion(GlobalMapRegionModule.Areas.PirateArea);
+            Assert.True(C<AreaIsland>("PirateBay").CanTravel());
             var pirate = Icons().Single(i => i.position == new Vector3(40, 5, 30));
             Assert.Equal("2", pirate.GetComponentInChildren<Text>().text);
-            Assert.Equal(new Vector3(40, 0, 24), Get<AreaIsland>("PirateBay").GetSwimToPoint());
+            Assert.Equal(new Vector3(40, 0, 24), C<AreaIsland>("PirateBay").GetSwimToPoint());
         }
 
         [Fact]
         public void SetTimerIconReplacesTheIcon()
         {
-            _runner.Run("frames 1");
-            Get<AreaIsland>("HomeIsland").SetTimerIcon();
-            _runner.Run("frames 1");
+            Run("frames 1");
+            C<AreaIsland>("HomeIsland").SetTimerIcon();
+            Run("frames 1");
             Assert.Equal("", Assert.Single(Icons()).GetComponentInChildren<Text>().text);
         }
 
@@ -61,16 +59,16 @@ namespace Game.Tests
         [Fact]
         public void InactiveRegionIslandShowsNoIcon()
         {
-            _runner.Run("frames 1");
-            Assert.False(Get<AreaIsland>("PirateBay").CanTravel());
+            Run("frames 1");
+            Assert.False(C<AreaIsland>("PirateBay").CanTravel());
             Assert.DoesNotContain(Icons(), i => i.position == new Vector3(40, 5, 30));
         }
 
         [Fact]
         public void MenuBlahWrapsABareModel()
         {
-            _runner.Run("menu NorthRock BLAH");
-            var island = Get<AreaIsland>("NorthRock");
+            Run("menu NorthRock BLAH");
+            var island = C<AreaIsland>("NorthRock");
             Assert.Equal("island_north_rock", island.nameKey);
             Assert.Equal("NorthRock_model", island._islandModel.name);
             Assert.Equal(island.transform, island._islandModel.transform.parent);
@@ -80,16 +78,16 @@ namespace Game.Tests
         [Fact]
         public void RandomIslandShowsAndSinksOnEvents()
         {
-            _runner.Run("frames 2");
+            Run("frames 2");
             var model = Runner.Find("RandomIsland_model");
             Assert.False(model.activeSelf);
-            Module<RandomIslandsGeneratorModule>().ActivateIsland("island_random");
+            Get<RandomIslandsGeneratorModule>().ActivateIsland("island_random");
             Assert.True(model.activeSelf);
-            Module<RandomIslandsGeneratorModule>().DeactivateIsland("island_random");
-            _runner.Run("frames 5");
+            Get<RandomIslandsGeneratorModule>().DeactivateIsland("island_random");
+            Run("frames 5");
             Assert.True(model.activeSelf);
             Assert.True(model.transform.localPosition.z < -0.3f);
-            _runner.Run("frames 30");
+            Run("frames 30");
             Assert.False(model.activeSelf);
         }
 
@@ -97,21 +95,21 @@ namespace Game.Tests
         public void CurrentRandomIslandIsNotHidden()
         {
             Host.Build.Set(TravelManager.instance, "_currentIslandKey", "island_random");
-            _runner.Run("frames 2");
+            Run("frames 2");
             var model = Runner.Find("RandomIsland_model");
             Assert.True(model.activeSelf);
-            Module<RandomIslandsGeneratorModule>().ActivateIsland("island_random");
-            Module<RandomIslandsGeneratorModule>().DeactivateIsland("island_random");
-            _runner.Run("frames 30");
+            Get<RandomIslandsGeneratorModule>().ActivateIsland("island_random");
+            Get<RandomIslandsGeneratorModule>().DeactivateIsland("island_random");
+            Run("frames 30");
             Assert.True(model.activeSelf);
         }
 
         [Fact]
         public void AreaGivesPathTimesAndZeroForUnknown()
         {
-            _runner.Run("frames 1");
-            Assert.Equal(30f, Get<Area>("HomeArea").GetTime("island_pirate_bay"));
-            Assert.Equal(0f, Get<Area>("HomeArea").GetTime("island_nowhere"));
+            Run("frames 1");
+            Assert.Equal(30f, C<Area>("HomeArea").GetTime("island_pirate_bay"));
+            Assert.Equal(0f, C<Area>("HomeArea").GetTime("island_nowhere"));
         }
     }
 }

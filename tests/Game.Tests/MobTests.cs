@@ -3,11 +3,9 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using ConcreteSharedLogic.Modules;
-using ConcreteSharedLogic.src;
 using ConcreteSharedLogic.src.Modules;
 using Core.Character;
 using Core.Character.AI;
-using Core.Character.FirstPersonHands;
 using Core.Environments;
 using Core.Interactions.Concrete;
 using Host;
@@ -20,26 +18,17 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class MobTests
+    public class MobTests : SceneTest
     {
-        private readonly StringWriter _out = new StringWriter();
-        private readonly Runner _runner;
-
         public MobTests()
         {
-            Console.SetOut(_out);
-            _runner = new Runner("island", _out);
-            FirstPersonControl.IsLockMove = false;
-            Module<TutorialModule>().SetStep(TutorialStep.Completed);
+            Start(TutorialStep.Completed);
         }
 
-        private static T Module<T>() where T : class => UnitySharedLogic.Instance.SharedLogic.Get<T>();
-        private static T C<T>(string name) => Runner.Find(name).GetComponent<T>();
         private static Transform Player => Runner.Find("Player").transform;
         private static float Distance(string name) => Vector3.Distance(Player.position, Runner.Find(name).transform.position);
         private static float Health => (float)Build.Get(C<PlayerHealth>("Player"), "_health");
         private static IslandObjectConfig Config(string name) => ((IList)Build.Get(C<IslandGenerator>("IslandGenerator"), "_objects")).Cast<IslandObjectEntry>().First(e => e.GetTarget().name == name).GetConfig();
-        private void Run(params string[] lines) => Array.ForEach(lines, _runner.Run);
 
         private void Approach(string name, float stop)
         {
@@ -100,12 +89,12 @@ namespace Game.Tests
         public void DeadMobDropsLootSavesItsStateAndGoesAwayOnceLooted()
         {
             Fight("Pirate");
-            Assert.True(Module<ExperienceModule>().GetXP() == 40 && ((IDictionary)Build.Get(Module<StatisticModule>(), "_statistics")).Count == 1);
-            var state = Module<IslandObjectsModule>().GetIslandInfo("island").Objects[101];
+            Assert.True(Get<ExperienceModule>().GetXP() == 40 && ((IDictionary)Build.Get(Get<StatisticModule>(), "_statistics")).Count == 1);
+            var state = Get<IslandObjectsModule>().GetIslandInfo("island").Objects[101];
             Assert.True(!state.IsAlive && state.InventoryId == C<BoxInteraction>("Pirate").Id);
             Assert.Contains("MobDie lvl 1, scene island, mob pirate", _out.ToString());
             Run("tap Interaction", "tap TakeAll", "tap InventoryClose", "frames 2");
-            Assert.True(Module<PlayerInventoryModule>().Count("weapon_sword_pirate") == 1 && !Module<StoragesModule>().Contains(state.InventoryId));
+            Assert.True(Count("weapon_sword_pirate") == 1 && !Get<StoragesModule>().Contains(state.InventoryId));
             Run("frames 310");
             Assert.Null(Runner.Find("Pirate"));
         }
@@ -113,9 +102,9 @@ namespace Game.Tests
         [Fact]
         public void GeneratorRenewsLaysOutOrRemovesDeadMobsFromTheirSavedState()
         {
-            var info = Module<IslandObjectsModule>().GetIslandInfo("island");
-            var loot = Module<StoragesModule>().RegisterStorage(4);
-            Module<StoragesModule>().Add(loot, "res_leather", 2, 0, 1);
+            var info = Get<IslandObjectsModule>().GetIslandInfo("island");
+            var loot = Get<StoragesModule>().RegisterStorage(4);
+            Get<StoragesModule>().Add(loot, "res_leather", 2, 0, 1);
             info.Objects[101] = new IslandObject { Id = 101, InventoryId = loot, Hash = Config("Pirate").ComputeHash(), DieCoords = SharedVector3.FromVector(new Vector3(50, 0, -20)) };
             info.Objects[102] = new IslandObject { Id = 102, InventoryId = -1, Hash = Config("Boar").ComputeHash() };
             info.Objects[103] = new IslandObject { Id = 103, InventoryId = -1, Hash = Config("Wolf").ComputeHash() };
@@ -181,7 +170,7 @@ namespace Game.Tests
         {
             Config("Boar").DropID = "drop_empty";
             Fight("Boar");
-            Assert.True(C<BoxInteraction>("Boar") == null && Module<IslandObjectsModule>().GetIslandInfo("island").Objects[102].InventoryId == -1);
+            Assert.True(C<BoxInteraction>("Boar") == null && Get<IslandObjectsModule>().GetIslandInfo("island").Objects[102].InventoryId == -1);
             Run("frames 301");
             Assert.Null(Runner.Find("Boar"));
         }
@@ -189,8 +178,8 @@ namespace Game.Tests
         [Fact]
         public void MobsScriptPlaysAfterTheTutorial()
         {
-            var runner = new Runner("island", _out);
-            Array.ForEach("tutorial1 tutorial2 tutorial3 mobs".Split(' '), n => runner.RunScript(File.OpenText(AppContext.BaseDirectory + "../../../../../example/scripts/" + n + ".txt")));
+            Start();
+            Array.ForEach("tutorial1 tutorial2 tutorial3 mobs".Split(' '), n => Run(File.ReadAllText(AppContext.BaseDirectory + "../../../../../example/scripts/" + n + ".txt")));
             Assert.Matches("(?s)^(?!.*exception).*named Palm.*HipHop .Bool. = true.*named Pirate.*named Boar.*named Wolf", _out.ToString());
         }
     }

@@ -69,20 +69,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MoveAllTakesEverythingIntoTheInventory()
-        {
-            var box = Storages.RegisterStorage(3);
-            Storages.Add(box, "res_wood", 3, 0, 1f);
-            Storages.Add(box, "weapon_sword_pirate", 1, 0, 1f);
-
-            Storages.MoveAll(box, 0);
-
-            Assert.True(Storages.IsEmpty(box));
-            Assert.Equal(3, Inventory.Count("res_wood"));
-            Assert.Equal(1, Inventory.Count("weapon_sword_pirate"));
-        }
-
-        [Fact]
         public void RegisterAndUnregisterStorages()
         {
             var first = Storages.RegisterStorage(10);

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using ConcreteSharedLogic.src;
 using ConcreteSharedLogic.src.Modules;
 using Core.Interactions;
 using Core.Interactions.Concrete;
@@ -13,26 +12,16 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class TutorialPart1Tests
+    public class TutorialPart1Tests : SceneTest
     {
         private const string LookAndMove = "frames 1\naxis Mouse X 4\naxis Mouse Y 2\nframes 3\naxis Mouse X 0\naxis Mouse Y 0\naxis Vertical 1\nframes 24\naxis Vertical 0\nframes 20";
         private const string ChestAndEquip = "tap Interaction\nframes 1\ntap TakeAll\ntap Inventory\ndrag Slot_0_0 Equip_weapon\nframes 1\ntap InventoryClose\nframes 1";
 
-        private readonly StringWriter _out = new StringWriter();
-
-        private Runner Play(string script)
+        private void Play(string script)
         {
-            var runner = new Runner("island", _out);
-            runner.RunScript(new StringReader(script));
-            return runner;
+            Start();
+            Run(script);
         }
-
-        private static T Get<T>() where T : class
-        {
-            return UnitySharedLogic.Instance.SharedLogic.Get<T>();
-        }
-
-        private static TutorialStep Step => Get<TutorialModule>().GetStep();
 
         [Fact]
         public void LookingAroundAndWalkingReachTheChest()
@@ -52,19 +41,19 @@ namespace Game.Tests
             Assert.Equal(TutorialStep.ResourceCollection, Step);
             Assert.Contains("text TutText: Collect the resources around you", Screen());
             Assert.Equal("weapon_sword_pirate", Get<EquipmentModule>().GetInfo().GetEquip(EquipType.weapon).ItemId);
-            Assert.Equal(3, Get<PlayerInventoryModule>().Count("res_wood"));
-            Assert.Equal(5, Get<PlayerInventoryModule>().Count("res_fiber"));
-            Assert.Equal(0, Get<PlayerInventoryModule>().Count("weapon_sword_pirate"));
+            Assert.Equal(3, Count("res_wood"));
+            Assert.Equal(5, Count("res_fiber"));
+            Assert.Equal(0, Count("weapon_sword_pirate"));
         }
 
         [Fact]
         public void DisabledButtonDoesNotFire()
         {
-            var runner = Play("frames 1");
+            Play("frames 1");
             var button = CustomButton.AllButtons1["Interaction"];
             Assert.False(button.enabled);
 
-            runner.Run("tap Interaction");
+            Run("tap Interaction");
             button.OnPointerDown(null);
             PlayerLoop.RunFrame();
             button.OnPointerUp(null);
@@ -97,11 +86,11 @@ namespace Game.Tests
         [Fact]
         public void TakeAllEmptiesTheChestIntoTheInventory()
         {
-            var runner = Play("frames 1");
+            Play("frames 1");
             var chest = PlayerLoop.Find("StartChest").GetComponent<BoxInteraction>().Id;
             global::SimpleUI.SimpleUI.Instance.Get<InventoryView>().ShowWithStorage(chest);
 
-            runner.Run("tap TakeAll");
+            Run("tap TakeAll");
 
             Assert.True(Get<StoragesModule>().IsEmpty(chest));
             Assert.Equal(new[] { "weapon_sword_pirate", "res_wood", "res_fiber" }, Get<StoragesModule>().GetStacks(0).Where(s => !s.IsEmpty()).Select(s => s.ItemId));

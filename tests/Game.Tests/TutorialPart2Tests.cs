@@ -1,10 +1,7 @@
-using System;
 using System.IO;
 using ConcreteSharedLogic.Modules;
-using ConcreteSharedLogic.src;
 using ConcreteSharedLogic.src.Modules;
 using Core.Character;
-using Core.Character.FirstPersonHands;
 using Core.Environments;
 using Core.Interactions.Concrete;
 using Host;
@@ -15,24 +12,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class TutorialPart2Tests
+    public class TutorialPart2Tests : SceneTest
     {
-        private readonly StringWriter _out = new StringWriter();
-        private Runner _runner;
-
-        private static T Get<T>() where T : class => UnitySharedLogic.Instance.SharedLogic.Get<T>();
-        private static TutorialStep Step => Get<TutorialModule>().GetStep();
-        private static int Count(string id) => Get<PlayerInventoryModule>().Count(id);
-        private void Run(params string[] lines) => Array.ForEach(lines, _runner.Run);
-
-        private void Start(TutorialStep step, Vector3 position)
-        {
-            _runner = new Runner("island", _out);
-            FirstPersonControl.IsLockMove = false;
-            Get<TutorialModule>().SetStep(step);
-            Runner.Find("Player").transform.position = position;
-        }
-
         [Fact]
         public void PickingUpAStoneAndCraftingTheAxeReachTheChopStep()
         {

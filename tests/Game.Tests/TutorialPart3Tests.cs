@@ -1,12 +1,9 @@
 using System.Collections;
-using System.IO;
 using System.Linq;
 using ConcreteSharedLogic.Modules;
-using ConcreteSharedLogic.src;
 using ConcreteSharedLogic.src.Modules;
 using Core.Building;
 using Core.Character.AI;
-using Core.Character.FirstPersonHands;
 using Core.Character.InputSpace;
 using Core.Interactions.Concrete;
 using CustomInput;
@@ -18,39 +15,25 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class TutorialPart3Tests
+    public class TutorialPart3Tests : SceneTest
     {
         private const string Builds = "tap Build\ntap building_floor_wood\nframes 1\ntap AccessBuild\nframes 1\ntap AccessBuild\nframes 1\ntap AccessBuild\nframes 1\ntap AccessBuild\nframes 1\ntap CloseBuild\nframes 1";
         private const string BoxScript = "tap Craft\nclick furniture_box_wood\ntap CraftButton\ntap CraftClose\ntap Build\ntap FurnTab\ntap furniture_box_wood\nframes 1\ntap AccessBuild\nframes 1\ntap CloseBuild\nframes 1";
 
-        private readonly StringWriter _out = new StringWriter();
-        private Runner _runner;
-
-        private static T Get<T>() where T : class => UnitySharedLogic.Instance.SharedLogic.Get<T>();
-        private static TutorialStep Step => Get<TutorialModule>().GetStep();
         private static int Counter(TutorialStep step) => Get<TutorialModule>().GetTutorialStepCounter(step);
-        private static int Count(string id) => Get<PlayerInventoryModule>().Count(id);
-        private static PlayerAutoHarvester Harvester => Runner.Find("AutoHarvester").GetComponent<PlayerAutoHarvester>();
+        private static PlayerAutoHarvester Harvester => C<PlayerAutoHarvester>("AutoHarvester");
         private static string[] Places<T>() where T : Component => Object.FindObjectsOfType<T>().Select(u => u.transform.parent.name).ToArray();
-        private void Run(string script) => _runner.RunScript(new StringReader(script));
 
-        private void Start(TutorialStep step, bool atSite = true)
+        private void StartAtSite(TutorialStep step)
         {
-            _runner = new Runner("island", _out);
-            FirstPersonControl.IsLockMove = false;
-            BuildUnit.OnTutorBuild = null;
-            FurnUnit.OnTutorBuild = null;
-            Get<TutorialModule>().SetStep(step);
-            if (atSite)
-            {
-                Runner.Find("Player").transform.position = Runner.Find("BuildingPlace_0").transform.position;
-            }
+            Start(step);
+            Runner.Find("Player").transform.position = Runner.Find("BuildingPlace_0").transform.position;
         }
 
         [Fact]
         public void WalkingToTheSiteAndBuildingFourFoundationsReachTheBoxCraft()
         {
-            Start(TutorialStep.Build, false);
+            Start(TutorialStep.Build);
             Run("frames 20\naxis Vertical 1\nframes 36\naxis Vertical 0\nframes 1\n" + Builds);
 
             Assert.Equal(TutorialStep.OpenCraftForBox, Step);
@@ -62,7 +45,7 @@ namespace Game.Tests
         [Fact]
         public void CraftingAndPlacingTheBoxReachAutoHarvest()
         {
-            Start(TutorialStep.OpenCraftForBox);
+            StartAtSite(TutorialStep.OpenCraftForBox);
             Run(BoxScript);
 
             Assert.Equal(TutorialStep.AutoHarvest, Step);
@@ -74,7 +57,7 @@ namespace Game.Tests
         [Fact]
         public void AutoHarvestGathersThreeThingsAndCompletesTheTutorial()
         {
-            Start(TutorialStep.AutoHarvest);
+            StartAtSite(TutorialStep.AutoHarvest);
             var shopInvoked = false;
             Runner.Find("ShopToggle").GetComponent<Toggle>().onValueChanged.AddListener(on => shopInvoked = on);
             CustomButton.AllButtons1["Quest"].enabled = false;
@@ -95,7 +78,7 @@ namespace Game.Tests
         [Fact]
         public void NothingIsBuiltWithoutItsCost()
         {
-            Start(TutorialStep.Completed);
+            StartAtSite(TutorialStep.Completed);
             Run("frames 1\ntap Build\ntap building_campfire\ntap AccessBuild");
             Get<PlayerInventoryModule>().Add("res_wood", 3);
             Get<PlayerInventoryModule>().Add("res_stone", 1);
@@ -111,7 +94,7 @@ namespace Game.Tests
         [Fact]
         public void StepCountersCountTheirOwnHooksAndTheButtonAgainEndsAutoHarvest()
         {
-            Start(TutorialStep.AutoHarvest, false);
+            Start(TutorialStep.AutoHarvest);
             Run("frames 1\ntap AutoHarvest\nframes 5");
             ChopInteraction.OnTutorChop();
             PickupInteraction.OnTutorPickup();
@@ -128,7 +111,7 @@ namespace Game.Tests
         [Fact]
         public void MobsStartOnlyOnceTheTutorialIsCompleted()
         {
-            Start(TutorialStep.AutoHarvest, false);
+            Start(TutorialStep.AutoHarvest);
             var boar = Runner.Find("Boar");
             var start = boar.transform.position;
             Run("frames 30");
