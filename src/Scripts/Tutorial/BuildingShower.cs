@@ -15,10 +15,5 @@ namespace Tutorial
         {
             _buildingUI.SetActive(true);
         }
-
-        public void Hide()
-        {
-            _buildingUI.SetActive(false);
-        }
     }
 }

@@ -2,8 +2,5 @@ namespace SimpleUI.Inventory
 {
     public interface IStoragableSlot
     {
-        int StorageIndex { get; }
-
-        int IndexOfStack { get; }
     }
 }

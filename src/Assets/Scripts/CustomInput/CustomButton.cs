@@ -15,7 +15,6 @@ namespace CustomInput
         public static Dictionary<string, CustomButton> AllButtons1 = new Dictionary<string, CustomButton>();
 
         private bool _isPressed;
-        private int _downFrame = -1;
         private int _upFrame = -1;
 
         private void Awake()
@@ -30,7 +29,6 @@ namespace CustomInput
                 return;
             }
             _isPressed = true;
-            _downFrame = Time.frameCount + 1;
         }
 
         public void OnPointerUp(PointerEventData eventData)
@@ -41,11 +39,6 @@ namespace CustomInput
             }
             _isPressed = false;
             _upFrame = Time.frameCount + 1;
-        }
-
-        public bool GetButtonDown()
-        {
-            return _downFrame == Time.frameCount;
         }
 
         public bool GetButton()

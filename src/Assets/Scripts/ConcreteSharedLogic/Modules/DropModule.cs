@@ -7,7 +7,7 @@ namespace ConcreteSharedLogic.Modules
     {
         public Drop GetDrop(string dropId)
         {
-            return Definitions.Get<Drop>(dropId) ?? new Drop { Id = dropId };
+            return Definitions.Get<Drop>(dropId) ?? new Drop();
         }
     }
 }

@@ -2,7 +2,5 @@ namespace ConcreteSharedLogic.Modules
 {
     public class Quest
     {
-        public string Id { get; set; }
-        public string NameKey { get; set; }
     }
 }

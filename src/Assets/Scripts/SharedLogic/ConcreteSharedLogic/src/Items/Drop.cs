@@ -4,7 +4,6 @@ namespace SharedLogic.ConcreteSharedLogic.src.Items
 {
     public class Drop
     {
-        public string Id { get; set; }
         public List<DropItem> Items { get; set; } = new List<DropItem>();
     }
 }

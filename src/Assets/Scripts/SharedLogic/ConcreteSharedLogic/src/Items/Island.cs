@@ -6,6 +6,5 @@ namespace SharedLogic.ConcreteSharedLogic.src.Items
         public string SceneName { get; set; }
         public string NameKey { get; set; }
         public int Difficult { get; set; }
-        public bool UnderConstr { get; set; }
     }
 }

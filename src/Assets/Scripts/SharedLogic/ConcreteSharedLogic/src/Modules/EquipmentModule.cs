@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using ConcreteSharedLogic.src.Items;
 using SharedLogic.ConcreteSharedLogic.Items;
 
