@@ -170,15 +170,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StartGiftIsGivenOnce()
-        {
-            var pro = _logic.Get<ProVersionModule>();
-            Assert.True(pro.GetStartGift());
-            Assert.False(pro.GetStartGift());
-            Assert.Equal(20, Inventory.Count("res_wood"));
-        }
-
-        [Fact]
         public void ExperienceRaisesTheLevel()
         {
             var experience = _logic.Get<ExperienceModule>();

@@ -76,6 +76,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StartGiftAndDialogWorkWhenCalled()
+        {
+            Start(TutorialStep.Completed);
+            Run("frames 1");
+            Assert.True(Get<ProVersionModule>().GetStartGift());
+            Assert.False(Get<ProVersionModule>().GetStartGift());
+            Assert.Equal(20, Count("res_wood"));
+            SimpleUI.YesNoDialog.YesNoDialog.Show("Gift", "For you", "OK");
+            Run("frames 1");
+            Assert.Equal("For you", C<Text>("Text").text);
+            Run("tap OkButton");
+            Assert.False(Runner.Find("YesNoDialog").activeSelf);
+        }
+
+        [Fact]
         public void NothingIsBuiltWithoutItsCost()
         {
             StartAtSite(TutorialStep.Completed);
