@@ -157,6 +157,7 @@ namespace Host
             var locked = Asset("Locked");
             var doll = Ui("PlayerDoll", view.transform);
             var other = Ui("OtherStorage", view.transform);
+            other.transform.localPosition = new Vector3(400, 0, 0);
             var slots = Enum.GetValues(typeof(EquipType)).Cast<EquipType>().Select(type =>
             {
                 var slot = Rect("Equip_" + type, doll.transform).gameObject;

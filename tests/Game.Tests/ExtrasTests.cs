@@ -85,6 +85,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TakeAllFliesIconIntoPlayerGrid()
+        {
+            Open(true);
+            global::SimpleUI.SimpleUI.Instance.Get<InventoryView>().ShowWithStorage(C<Core.Interactions.Concrete.BoxInteraction>("StartChest").Id);
+            Run("tap TakeAll");
+            var icon = Runner.Find("Icon(Clone)");
+            Assert.Equal("SimpleUI", icon.transform.parent.name);
+            Run("frames 6");
+            Assert.InRange(icon.transform.position.x, 150f, 250f);
+            Run("frames 10");
+            Assert.Null(Runner.Find("Icon(Clone)"));
+        }
+
+        [Fact]
         public void NameFieldSavesAndLabelsFollow()
         {
             Open(false);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ConcreteSharedLogic.src;
 using ConcreteSharedLogic.src.Items;
 using SharedLogic.ConcreteSharedLogic.src.Modules;
@@ -183,7 +184,9 @@ namespace SimpleUI.Inventory
 
         private void TakeAll()
         {
-            UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().MoveAll(_otherStorageId, PlayerStorageId);
+            var storages = UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>();
+            _otherElements.MoveItemImageTo(storages.GetStacks(_otherStorageId).Where(s => !s.IsEmpty()).Select(s => s.ItemId).Distinct().ToDictionary(id => id, id => _playerElements.transform.position));
+            storages.MoveAll(_otherStorageId, PlayerStorageId);
         }
 
         private void Close()
