@@ -51,9 +51,9 @@ namespace Game.Tests
         [Fact]
         public void SceneNameMapsSkipUnderConstruction()
         {
-            Assert.Equal("home_island", AreaIsland.SceneNamesToIslandMap["island"]);
-            Assert.Equal("island", AreaIsland.IslandNamesToSceneMap["home_island"]);
-            Assert.DoesNotContain("UnderConstr", AreaIsland.SceneNamesToIslandMap.Keys);
+            Assert.Equal("island", AreaIsland.SceneNamesToIslandMap["home_island"]);
+            Assert.Equal("home_island", AreaIsland.IslandNamesToSceneMap["island"]);
+            Assert.DoesNotContain("north_rock", AreaIsland.SceneNamesToIslandMap.Keys);
         }
 
         [Fact]

@@ -110,8 +110,8 @@ public class AreaIsland : MonoBehaviour
                 {
                     continue;
                 }
-                SceneNamesToIslandMap.Add(island.SceneName, island.Id);
-                IslandNamesToSceneMap.Add(island.Id, island.SceneName);
+                SceneNamesToIslandMap.Add(island.Id, island.SceneName);
+                IslandNamesToSceneMap.Add(island.SceneName, island.Id);
             }
         }
     }
