@@ -169,7 +169,7 @@ namespace Host
                         .FirstOrDefault(m => m.Name == method || m.GetCustomAttribute<ContextMenu>()?.menuItem == method);
                     if (found != null)
                     {
-                        found.Invoke(component, null);
+                        PlayerLoop.Edit(() => found.Invoke(component, null));
                         return;
                     }
                 }

@@ -1,8 +1,11 @@
+using System.Collections;
 using System.Linq;
 using Core.Character;
 using Core.Character.FirstPersonHands;
 using Core.Interactions.Concrete;
 using CustomInput;
+using IslandGeneration;
+using Pathfinding;
 using SimpleUI.Inventory;
 using SimpleUI.Inventory.Fabriques;
 using TMPro;
@@ -76,7 +79,12 @@ namespace Host
             animator.AddBehaviour((StateMachineBehaviour)New(typeof(FloatRandomizer), ("_floatName", "IdleID"), ("_minValue", 0f), ("_maxValue", 3f)));
             animator.AddBehaviour((StateMachineBehaviour)New(typeof(TurnOffParameters), ("_parameters", new[] { "isAttack", "IsUse" })));
 
-            Add<PirateGenerator>(Animated(Obj("PirateModel", null, new Vector3(-30, 0, 40)), "Vert", "Hor", "MoveSpeed", "AttackSpeed").gameObject);
+            var model = Obj("PirateModel", null, new Vector3(-30, 0, 40));
+            MobAnimator(model, "MoveSpeed Vert Hor AttackID AttackSpeed", "isAttack", "Death");
+            model.AddComponent<AIPath>();
+            model.AddComponent<AIDestinationSetter>();
+            Add<PirateGenerator>(model);
+            ((IList)Get(Named("IslandGenerator").GetComponent<IslandGenerator>(), "_objects")).Add(Entry(model, "pirate", 104, "drop_pirate"));
         }
 
         private static Animator Animated(GameObject go, params string[] floats)

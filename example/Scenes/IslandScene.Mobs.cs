@@ -58,9 +58,14 @@ namespace Host
             Add<DieController>(go, ("_deathTriggerName", triggers.Contains("IsDeath") ? "IsDeath" : "Death"));
             Add<IslandObjectSoundController>(go, ("_hitedSound", name + "_Hited"));
             var mob = Add<IslandMob>(go, ("_simpleMeshes", new GameObject[0]), ("_outlineMeshes", new GameObject[0]), ("_rangedAimPoint", Obj(name + "Aim", go.transform, Vector3.up)));
-            var config = New(typeof(IslandObjectConfig), ("ConfigID", id), ("ObjectID", index), ("DropID", drop), ("IsRenewable", true), ("TimeToRenew", 60L));
-            entries.Add(New(typeof(IslandObjectEntry), ("_target", mob), ("_config", config)));
+            entries.Add(Entry(mob, id, index, drop));
             return go;
+        }
+
+        private static object Entry(object target, string id, int index, string drop)
+        {
+            var config = New(typeof(IslandObjectConfig), ("ConfigID", id), ("ObjectID", index), ("DropID", drop), ("IsRenewable", true), ("TimeToRenew", 60L));
+            return New(typeof(IslandObjectEntry), ("_target", target), ("_config", config));
         }
 
         private static Animator MobAnimator(GameObject go, string floats, string bools, string triggers)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -149,11 +150,37 @@ namespace UnityEngine
             {
                 Component c = (Component)Activator.CreateInstance(componentType, true);
                 c._gameObject = this;
+                Fill(c, 0);
                 return c;
             }
             finally
             {
                 _constructingOwner = previous;
+            }
+        }
+
+        private static void Fill(object target, int depth)
+        {
+            for (Type type = target.GetType(); type != null && type.Assembly != typeof(Object).Assembly; type = type.BaseType)
+            {
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type t = f.FieldType;
+                    if (f.GetValue(target) != null || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || typeof(Object).IsAssignableFrom(t))
+                    {
+                        continue;
+                    }
+                    if (t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        f.SetValue(target, t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t));
+                    }
+                    else if (depth < 7 && t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !t.IsAbstract && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        object value = Activator.CreateInstance(t);
+                        Fill(value, depth + 1);
+                        f.SetValue(target, value);
+                    }
+                }
             }
         }
 

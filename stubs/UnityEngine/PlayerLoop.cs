@@ -34,10 +34,15 @@ namespace UnityEngine
             Random.InitState(1);
             _sceneName = name;
             _sceneBuild = build;
+            Edit(build);
+        }
+
+        public static void Edit(Action edit)
+        {
             _building = true;
             try
             {
-                build();
+                edit();
             }
             finally
             {

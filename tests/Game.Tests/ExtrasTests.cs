@@ -171,10 +171,15 @@ namespace Game.Tests
         [Fact]
         public void GeneratedPirateWorks()
         {
-            Open(false);
+            Start(TutorialStep.Completed, new Vector3(-30, 0, 48));
             Run("menu PirateModel Generate\nframes 3");
-            Assert.NotNull(C<Core.Environments.IslandMob>("PirateModel"));
-            Assert.DoesNotContain("exception", _out.ToString());
+            var mob = C<Core.Environments.IslandMob>("PirateModel");
+            var start = mob.transform.position;
+            Run("frames 50");
+            Assert.True(mob.GetIsAlive() && mob.Health == 120 && mob.transform.position != start);
+            mob.Damage(1000, Runner.Find("Player"));
+            Assert.True(mob.IsDead);
+            Assert.DoesNotContain("[exception]", _out.ToString());
         }
     }
 }

@@ -7,12 +7,12 @@ namespace IslandGeneration
     [Serializable]
     public class IslandObjectEntry
     {
-        [SerializeField] private MonoBehaviour _target;
+        [SerializeField] private GameObject _target;
         [SerializeField] private IslandObjectConfig _config;
 
         public MonoBehaviour GetTarget()
         {
-            return _target;
+            return _target == null ? null : _target.GetComponent<IIslandObject>() as MonoBehaviour;
         }
 
         public IslandObjectConfig GetConfig()
