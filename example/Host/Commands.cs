@@ -86,7 +86,9 @@ namespace Host
             {
                 var data = Pointer(go, 1);
                 handlers.Where(Live).OfType<IPointerDownHandler>().ToList().ForEach(h => h.OnPointerDown(data));
+                Input.SetTouchCount(1);
                 PlayerLoop.RunFrame();
+                Input.SetTouchCount(0);
                 handlers.Where(Live).OfType<IPointerUpHandler>().ToList().ForEach(h => h.OnPointerUp(data));
             }
             else if (control is Button button)

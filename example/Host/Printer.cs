@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -94,10 +93,9 @@ namespace Host
             {
                 chain.Insert(0, type);
             }
-            var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             foreach (var type in chain)
             {
-                foreach (var field in type.GetFields(flags).Where(f => !f.Name.Contains("<") && (f.IsPublic || f.CustomAttributes.Any(a => a.AttributeType.Name == "SerializeField"))))
+                foreach (var field in type.GetFields(Build.Flags).Where(f => !f.Name.Contains("<") && (f.IsPublic || f.CustomAttributes.Any(a => a.AttributeType.Name == "SerializeField"))))
                 {
                     var text = Safe(() => field.GetValue(target), depth);
                     if (text != null)
@@ -105,7 +103,7 @@ namespace Host
                         yield return (field.Name, text);
                     }
                 }
-                foreach (var property in type.GetProperties(flags).Where(p => p.GetMethod != null && p.GetMethod.IsPublic && p.GetIndexParameters().Length == 0))
+                foreach (var property in type.GetProperties(Build.Flags).Where(p => p.GetMethod != null && p.GetMethod.IsPublic && p.GetIndexParameters().Length == 0))
                 {
                     var text = Safe(() => property.GetValue(target), depth);
                     if (text != null)

@@ -26,11 +26,8 @@ namespace Host
                 throw new ArgumentException("unknown scene " + scene + " (scenes: " + string.Join(", ", Scenes.Names) + ")");
             }
             _out = output;
-            Scene = scene;
             Guard(() => PlayerLoop.LoadScene(scene, build));
         }
-
-        public string Scene { get; }
 
         public bool Echo { get; set; }
 

@@ -19,9 +19,9 @@ namespace Host
     {
         static partial void BuildExtras()
         {
-            var ui = Named("SimpleUI").transform;
-            var hud = Named("HUD").transform;
-            var view = Named("InventoryView");
+            var ui = PlayerLoop.Find("SimpleUI").transform;
+            var hud = PlayerLoop.Find("HUD").transform;
+            var view = PlayerLoop.Find("InventoryView");
             Set(view.GetComponent<InventoryView>(), "_playerLockedSize", 40);
             Add<BoxInteraction>(Obj("Furnace", null, new Vector3(40, 0, -40)), ("_dropId", "drop_empty"));
             var fab = Rect("FabriqueSlot", view.transform).gameObject;
@@ -58,9 +58,9 @@ namespace Host
                 return New(part, ("Name", p.Item1), ("CrosshairPartTransform", rect), ("CrosshairImage", img), ("StartPos", start), ("FinalPos", start / 4));
             }).ToArray();
             Add<RangeCrosshairUI>(cross, ("_normalColor", Color.white), ("_lockedColor", new Color(1, 0, 0)), ("_crossHairParts", parts));
-            Add<PlayerAiming>(Named("Player"), ("_crosshair", cross));
+            Add<PlayerAiming>(PlayerLoop.Find("Player"), ("_crosshair", cross));
 
-            var sit = Named("Sit").transform;
+            var sit = PlayerLoop.Find("Sit").transform;
             Add<SitStandButton>(sit.gameObject, ("_sit", Img("SitImage", sit).gameObject), ("_stand", Img("StandImage", sit).gameObject));
 
             var raft = Obj("Boat", null, new Vector3(30, 0, -30));
@@ -69,13 +69,11 @@ namespace Host
             {
                 var sailor = Obj("Sailor_" + i, raft.transform, new Vector3(i * 2 - 1, 0.5f, 0));
                 sailor.AddComponent<CharacterMover>();
-                Animated(sailor, "Vert", "Hor", "MoveSpeed");
+                MobAnimator(sailor, "Vert Hor MoveSpeed", "", "");
             }
 
-            var hands = Obj("Hands", Named("MainCamera").transform);
-            var animator = Animated(hands, "IdleID");
-            animator.AddParameter("isAttack", AnimatorControllerParameterType.Bool);
-            animator.AddParameter("IsUse", AnimatorControllerParameterType.Bool);
+            var hands = Obj("Hands", PlayerLoop.Find("MainCamera").transform);
+            var animator = MobAnimator(hands, "IdleID", "isAttack IsUse", "");
             animator.AddBehaviour((StateMachineBehaviour)New(typeof(FloatRandomizer), ("_floatName", "IdleID"), ("_minValue", 0f), ("_maxValue", 3f)));
             animator.AddBehaviour((StateMachineBehaviour)New(typeof(TurnOffParameters), ("_parameters", new[] { "isAttack", "IsUse" })));
 
@@ -84,22 +82,7 @@ namespace Host
             model.AddComponent<AIPath>();
             model.AddComponent<AIDestinationSetter>();
             Add<PirateGenerator>(model);
-            ((IList)Get(Named("IslandGenerator").GetComponent<IslandGenerator>(), "_objects")).Add(Entry(model, "pirate", 104, "drop_pirate"));
-        }
-
-        private static Animator Animated(GameObject go, params string[] floats)
-        {
-            var animator = go.AddComponent<Animator>();
-            foreach (var name in floats)
-            {
-                animator.AddParameter(name, AnimatorControllerParameterType.Float);
-            }
-            return animator;
-        }
-
-        private static GameObject Named(string name)
-        {
-            return PlayerLoop.Find(name);
+            ((IList)Get(PlayerLoop.Find("IslandGenerator").GetComponent<IslandGenerator>(), "_objects")).Add(Entry(model, "pirate", 104, "drop_pirate"));
         }
     }
 }

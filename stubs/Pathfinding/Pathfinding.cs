@@ -144,14 +144,5 @@ namespace Pathfinding
     public class AIDestinationSetter : MonoBehaviour
     {
         public Transform target;
-
-        private void Update()
-        {
-            var ai = GetComponent<AIPath>();
-            if (target != null && ai != null)
-            {
-                ai.destination = target.position;
-            }
-        }
     }
 }

@@ -29,21 +29,13 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        protected readonly EventSystem _eventSystem;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            _eventSystem = eventSystem;
         }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton
-        {
-            Left = 0
-        }
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
         }
@@ -55,8 +47,6 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
 
         public int clickCount { get; set; }
-
-        public InputButton button { get; set; }
 
         public RaycastResult pointerCurrentRaycast { get; set; }
 

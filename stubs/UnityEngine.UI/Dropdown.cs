@@ -11,18 +11,12 @@ namespace UnityEngine.UI
         [Serializable]
         public class OptionData
         {
-            public OptionData()
-            {
-            }
-
             public OptionData(string text)
             {
                 this.text = text;
             }
 
             public string text { get; set; }
-
-            public Sprite image { get; set; }
         }
 
         [Serializable]
@@ -36,16 +30,6 @@ namespace UnityEngine.UI
         [SerializeField] private List<OptionData> _options = new List<OptionData>();
         [SerializeField] private int _value;
         [SerializeField] private DropdownEvent _onValueChanged = new DropdownEvent();
-
-        public Text captionText
-        {
-            get { return _captionText; }
-            set
-            {
-                _captionText = value;
-                RefreshShownValue();
-            }
-        }
 
         public List<OptionData> options
         {
@@ -77,12 +61,6 @@ namespace UnityEngine.UI
                 RefreshShownValue();
                 _onValueChanged.Invoke(_value);
             }
-        }
-
-        public RectTransform template
-        {
-            get { return _template; }
-            set { _template = value; }
         }
 
         public void OnPointerClick(PointerEventData eventData)

@@ -14,27 +14,20 @@ namespace UnityEngine
 
     public static class Time
     {
-        private const float Step = 0.1f;
-
-        public static float timeScale { get; set; } = 1f;
-        public static float deltaTime => Step * timeScale;
+        public static float deltaTime => 0.1f;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
 
         internal static void Reset()
         {
             time = 0f;
-            unscaledTime = 0f;
             frameCount = 0;
-            timeScale = 1f;
         }
 
         internal static void Advance()
         {
             frameCount++;
             time += deltaTime;
-            unscaledTime += Step;
         }
     }
 
@@ -89,11 +82,10 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName, buildIndex = 0 };
+        public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName };
     }
 }

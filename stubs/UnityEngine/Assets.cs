@@ -43,8 +43,6 @@ namespace UnityEngine
         }
 
         public string text { get; }
-
-        public override string ToString() => text;
     }
 
     public class Sprite : Object

@@ -13,16 +13,18 @@ namespace UnityEngine
         internal bool _destroyed;
         private string _objectName = "";
 
+        private GameObject Owner => this is Component c ? c._gameObject : this as GameObject;
+
         public string name
         {
             get
             {
-                GameObject go = this is Component c ? c._gameObject : this as GameObject;
+                GameObject go = Owner;
                 return (object)go != null ? go._name : _objectName;
             }
             set
             {
-                GameObject go = this is Component c ? c._gameObject : this as GameObject;
+                GameObject go = Owner;
                 if ((object)go != null)
                 {
                     go._name = value;

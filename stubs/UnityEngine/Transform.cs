@@ -12,7 +12,7 @@ namespace UnityEngine
         internal Quaternion _localRotation = Quaternion.identity;
         internal Vector3 _localScale = Vector3.one;
 
-        public Transform parent { get => _parent; set => SetParent(value, true); }
+        public Transform parent => _parent;
         public int childCount => _children.Count;
 
         public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
@@ -32,8 +32,8 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+        public Vector3 forward => rotation * Vector3.forward;
+        public Vector3 right => rotation * Vector3.right;
         public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 
         public void SetParent(Transform parent) => SetParent(parent, true);

@@ -88,8 +88,11 @@ namespace Game.Tests
         public void TakeAllFliesIconIntoPlayerGrid()
         {
             Open(true);
-            global::SimpleUI.SimpleUI.Instance.Get<InventoryView>().ShowWithStorage(C<Core.Interactions.Concrete.BoxInteraction>("StartChest").Id);
+            var chest = C<Core.Interactions.Concrete.BoxInteraction>("StartChest").Id;
+            global::SimpleUI.SimpleUI.Instance.Get<InventoryView>().ShowWithStorage(chest);
             Run("tap TakeAll");
+            Assert.True(Get<StoragesModule>().IsEmpty(chest));
+            Assert.Equal(new[] { "weapon_sword_pirate", "res_wood", "res_fiber" }, Get<StoragesModule>().GetStacks(0).Where(s => !s.IsEmpty()).Select(s => s.ItemId));
             var icon = Runner.Find("Icon(Clone)");
             Assert.Equal("SimpleUI", icon.transform.parent.name);
             Run("frames 6");

@@ -32,6 +32,8 @@ namespace Game.Tests
             var home = Assert.Single(Icons());
             Assert.Equal(new Vector3(0, 5, 0), home.position);
             Assert.Equal("0", home.GetComponentInChildren<Text>().text);
+            Assert.False(C<AreaIsland>("PirateBay").CanTravel());
+            Assert.DoesNotContain(Icons(), i => i.position == new Vector3(40, 5, 30));
             Get<GlobalMapRegionModule>().OpenRegion(GlobalMapRegionModule.Areas.PirateArea);
             Assert.True(C<AreaIsland>("PirateBay").CanTravel());
             var pirate = Icons().Single(i => i.position == new Vector3(40, 5, 30));
@@ -54,14 +56,6 @@ namespace Game.Tests
             Assert.Equal("island", AreaIsland.SceneNamesToIslandMap["home_island"]);
             Assert.Equal("home_island", AreaIsland.IslandNamesToSceneMap["island"]);
             Assert.DoesNotContain("north_rock", AreaIsland.SceneNamesToIslandMap.Keys);
-        }
-
-        [Fact]
-        public void InactiveRegionIslandShowsNoIcon()
-        {
-            Run("frames 1");
-            Assert.False(C<AreaIsland>("PirateBay").CanTravel());
-            Assert.DoesNotContain(Icons(), i => i.position == new Vector3(40, 5, 30));
         }
 
         [Fact]

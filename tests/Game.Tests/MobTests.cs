@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using ConcreteSharedLogic.Modules;
 using ConcreteSharedLogic.src.Modules;
-using Core.Character;
 using Core.Character.AI;
 using Core.Environments;
 using Core.Interactions.Concrete;
@@ -27,7 +26,6 @@ namespace Game.Tests
 
         private static Transform Player => Runner.Find("Player").transform;
         private static float Distance(string name) => Vector3.Distance(Player.position, Runner.Find(name).transform.position);
-        private static float Health => (float)Build.Get(C<PlayerHealth>("Player"), "_health");
         private static IslandObjectConfig Config(string name) => ((IList)Build.Get(C<IslandGenerator>("IslandGenerator"), "_objects")).Cast<IslandObjectEntry>().First(e => e.GetTarget().name == name).GetConfig();
 
         private void Approach(string name, float stop)

@@ -3,6 +3,7 @@ using System.IO;
 using ConcreteSharedLogic.src;
 using ConcreteSharedLogic.src.Modules;
 using Core.Building;
+using Core.Character;
 using Core.Character.FirstPersonHands;
 using Core.Interactions.Concrete;
 using Host;
@@ -37,6 +38,8 @@ namespace Game.Tests
         protected static T C<T>(string name) => Runner.Find(name).GetComponent<T>();
 
         protected static int Count(string id) => Get<PlayerInventoryModule>().Count(id);
+
+        protected static float Health => (float)Build.Get(C<PlayerHealth>("Player"), "_health");
 
         protected void Load(string scene)
         {

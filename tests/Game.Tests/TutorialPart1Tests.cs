@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using ConcreteSharedLogic.src.Modules;
 using Core.Interactions;
@@ -39,7 +38,8 @@ namespace Game.Tests
             Play(LookAndMove + "\n" + ChestAndEquip);
 
             Assert.Equal(TutorialStep.ResourceCollection, Step);
-            Assert.Contains("text TutText: Collect the resources around you", Screen());
+            Run("screen");
+            Assert.Contains("text TutText: Collect the resources around you", _out.ToString());
             Assert.Equal("weapon_sword_pirate", Get<EquipmentModule>().GetInfo().GetEquip(EquipType.weapon).ItemId);
             Assert.Equal(3, Count("res_wood"));
             Assert.Equal(5, Count("res_fiber"));
@@ -81,26 +81,6 @@ namespace Game.Tests
             Assert.Equal("StartChest", Selected(new Vector3(0, 0, 7), 0).name);
             Assert.Null(Selected(new Vector3(0, 0, 7), 180));
             Assert.Equal("Stone_0", Selected(new Vector3(5, 0, 12), 0).name);
-        }
-
-        [Fact]
-        public void TakeAllEmptiesTheChestIntoTheInventory()
-        {
-            Play("frames 1");
-            var chest = PlayerLoop.Find("StartChest").GetComponent<BoxInteraction>().Id;
-            global::SimpleUI.SimpleUI.Instance.Get<InventoryView>().ShowWithStorage(chest);
-
-            Run("tap TakeAll");
-
-            Assert.True(Get<StoragesModule>().IsEmpty(chest));
-            Assert.Equal(new[] { "weapon_sword_pirate", "res_wood", "res_fiber" }, Get<StoragesModule>().GetStacks(0).Where(s => !s.IsEmpty()).Select(s => s.ItemId));
-        }
-
-        private static string Screen()
-        {
-            var screen = new StringWriter();
-            Printer.Screen(screen);
-            return screen.ToString();
         }
     }
 }

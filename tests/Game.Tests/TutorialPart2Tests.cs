@@ -1,7 +1,6 @@
 using System.IO;
 using ConcreteSharedLogic.Modules;
 using ConcreteSharedLogic.src.Modules;
-using Core.Character;
 using Core.Environments;
 using Core.Interactions.Concrete;
 using Host;
@@ -39,7 +38,7 @@ namespace Game.Tests
             Run("frames 1", "tap Interaction", "frames 1");
 
             Assert.Equal(TutorialStep.War, Step);
-            Assert.Equal(2, Runner.Find("Tree_0").GetComponent<InteractableIslandObject>().GetRemainingChopCount());
+            Assert.Equal(2, C<InteractableIslandObject>("Tree_0").GetRemainingChopCount());
             Assert.NotNull(Runner.Find("Pirate_Tutor(Clone)"));
         }
 
@@ -54,7 +53,7 @@ namespace Game.Tests
             var pirate = Runner.Find("Pirate_Tutor(Clone)");
             Assert.True(Vector3.Distance(pirate.transform.position, new Vector3(0, 0, 25)) < 1.6f);
             Assert.True(pirate.GetComponent<Animator>().GetBool("isAttack"));
-            Assert.Equal(92f, (float)Build.Get(Runner.Find("Player").GetComponent<PlayerHealth>(), "_health"));
+            Assert.Equal(92f, Health);
 
             for (var i = 0; i < 7; i++)
             {
@@ -92,7 +91,7 @@ namespace Game.Tests
         public void ATreeBreaksOnlyAtZeroChops()
         {
             Start(TutorialStep.Completed, Vector3.zero);
-            var tree = Runner.Find("Tree_1").GetComponent<ChopInteraction>();
+            var tree = C<ChopInteraction>("Tree_1");
 
             tree.Interact();
             tree.Interact();

@@ -59,7 +59,7 @@ namespace Game.Tests
         {
             StartAtSite(TutorialStep.AutoHarvest);
             var shopInvoked = false;
-            Runner.Find("ShopToggle").GetComponent<Toggle>().onValueChanged.AddListener(on => shopInvoked = on);
+            C<Toggle>("ShopToggle").onValueChanged.AddListener(on => shopInvoked = on);
             CustomButton.AllButtons1["Quest"].enabled = false;
             Run("frames 1\ntap AutoHarvest\nframes 1");
             Assert.True(Harvester.enabled);
@@ -131,13 +131,13 @@ namespace Game.Tests
             var start = boar.transform.position;
             Run("frames 30");
             Assert.Null(Host.Build.Get(boar.GetComponent<SafetyInput>(), "FSM"));
-            Assert.Null(Host.Build.Get(Runner.Find("Pirate").GetComponent<HumanoidInput>(), "FSM"));
+            Assert.Null(Host.Build.Get(C<HumanoidInput>("Pirate"), "FSM"));
             Assert.Equal(start, boar.transform.position);
 
             Get<TutorialModule>().SetStep(TutorialStep.Completed);
             Run("frames 20");
             Assert.NotNull(Host.Build.Get(boar.GetComponent<SafetyInput>(), "FSM"));
-            Assert.NotNull(Host.Build.Get(Runner.Find("Pirate").GetComponent<HumanoidInput>(), "FSM"));
+            Assert.NotNull(Host.Build.Get(C<HumanoidInput>("Pirate"), "FSM"));
         }
     }
 }

@@ -34,6 +34,6 @@ public class TravelManager : MonoBehaviour
 
     public Island GetIslandConfig(string nameKey)
     {
-        return Definitions.GetAll<Island>().FirstOrDefault(c => c.NameKey == nameKey || c.Id == nameKey);
+        return Definitions.GetAll<Island>().FirstOrDefault(c => c.NameKey == nameKey);
     }
 }

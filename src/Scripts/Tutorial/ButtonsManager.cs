@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CustomInput;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Tutorial
 {
@@ -12,7 +11,6 @@ namespace Tutorial
 
         private readonly Dictionary<GameObject, bool> _startActive = new Dictionary<GameObject, bool>();
         private readonly Dictionary<CustomButton, bool> _startEnabled = new Dictionary<CustomButton, bool>();
-        private readonly Dictionary<Selectable, bool> _startInteractable = new Dictionary<Selectable, bool>();
 
         private void Awake()
         {
@@ -22,10 +20,6 @@ namespace Tutorial
                 foreach (var customButton in button.GetComponents<CustomButton>())
                 {
                     _startEnabled[customButton] = customButton.enabled;
-                }
-                foreach (var selectable in button.GetComponents<Selectable>())
-                {
-                    _startInteractable[selectable] = selectable.interactable;
                 }
             }
         }
@@ -60,10 +54,6 @@ namespace Tutorial
             {
                 pair.Key.enabled = pair.Value;
             }
-            foreach (var pair in _startInteractable)
-            {
-                pair.Key.interactable = pair.Value;
-            }
         }
 
         public void ActiveButtonOn(string name, float scale = 1f)
@@ -88,10 +78,6 @@ namespace Tutorial
             foreach (var customButton in button.GetComponents<CustomButton>())
             {
                 customButton.enabled = value;
-            }
-            foreach (var selectable in button.GetComponents<Selectable>())
-            {
-                selectable.interactable = value;
             }
         }
     }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using ConcreteSharedLogic.src;
 using ConcreteSharedLogic.src.Items;
@@ -27,7 +26,6 @@ namespace SimpleUI.Inventory
         private ModuleInventoryStorage _otherStorageAdapter;
         private int _otherStorageId = -1;
 
-        public static event Action OnInventoryClosed;
 
         public InventoryViewContext CurrentContext { get; private set; }
 
@@ -192,10 +190,6 @@ namespace SimpleUI.Inventory
         private void Close()
         {
             gameObject.SetActive(false);
-            if (OnInventoryClosed != null)
-            {
-                OnInventoryClosed();
-            }
         }
 
         private void Detach()

@@ -27,8 +27,8 @@ namespace SimpleUI.Inventory.Fabriques
         {
             get
             {
-                var stacks = UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().GetStacks(_storageIndex);
-                return _indexOfStack < stacks.Count && !stacks[_indexOfStack].IsEmpty() ? stacks[_indexOfStack].ItemId : null;
+                var stack = UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().GetStack(_storageIndex, _indexOfStack);
+                return stack != null && !stack.IsEmpty() ? stack.ItemId : null;
             }
         }
 

@@ -23,27 +23,27 @@ namespace Core.Character
 
             DarkTonic.MasterAudio.MasterAudio.PlaySound(_attackSound);
 
-            var target = FindTarget();
+            var target = FindTarget(transform, _reach, _FOVAngle);
             if (target != null)
             {
                 target.Damage(GetDamage(), gameObject);
             }
         }
 
-        private IDamageable FindTarget()
+        public static IDamageable FindTarget(Transform self, float reach, float angle)
         {
             IDamageable nearest = null;
-            float minDistance = _reach * _reach;
+            float minDistance = reach * reach;
             foreach (var behaviour in FindObjectsOfType<MonoBehaviour>())
             {
                 var damageable = behaviour as IDamageable;
-                if (damageable == null || behaviour.gameObject == gameObject || damageable.CanBeDamaged() == false)
+                if (damageable == null || behaviour.gameObject == self.gameObject || damageable.CanBeDamaged() == false)
                 {
                     continue;
                 }
 
-                float distance = (behaviour.transform.position - transform.position).sqrMagnitude;
-                if (distance <= minDistance && PG.InFOV.IsInFOVInAngles(transform, behaviour.transform, _FOVAngle))
+                float distance = (behaviour.transform.position - self.position).sqrMagnitude;
+                if (distance <= minDistance && PG.InFOV.IsInFOVInAngles(self, behaviour.transform, angle))
                 {
                     minDistance = distance;
                     nearest = damageable;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using CustomInput;
 using UnityEngine;
 
 namespace Core.Interactions
@@ -12,12 +14,29 @@ namespace Core.Interactions
 
         public abstract void Interact();
 
-        public static AbstractInteraction FindNearest(Transform viewer, float reach, float angle)
+        public static void SelectAndInteract(Transform viewer, float reach, float angle)
+        {
+            CurrentSelected = FindNearest(viewer, reach, angle);
+
+            CustomButton button;
+            if (CurrentSelected != null &&
+                CustomButton.AllButtons1.TryGetValue("Interaction", out button) && button.GetButtonUp())
+            {
+                CurrentSelected.Interact();
+            }
+        }
+
+        public static AbstractInteraction FindNearest(Transform viewer, float reach, float angle, Func<AbstractInteraction, bool> filter = null)
         {
             AbstractInteraction nearest = null;
             float minDistance = reach * reach;
             foreach (var interaction in Interactions[0].Values)
             {
+                if (filter != null && filter(interaction) == false)
+                {
+                    continue;
+                }
+
                 float distance = (interaction.transform.position - viewer.position).sqrMagnitude;
                 if (distance <= minDistance && PG.InFOV.IsInFOVInAngles(viewer, interaction.transform, angle))
                 {

@@ -1,5 +1,4 @@
 using Core.Character.FirstPersonHands;
-using CustomInput;
 using UnityEngine;
 
 namespace Core.Interactions
@@ -22,14 +21,7 @@ namespace Core.Interactions
                 return;
             }
 
-            AbstractInteraction.CurrentSelected = AbstractInteraction.FindNearest(transform, _reach, 360f);
-
-            CustomButton button;
-            if (AbstractInteraction.CurrentSelected != null &&
-                CustomButton.AllButtons1.TryGetValue("Interaction", out button) && button.GetButtonUp())
-            {
-                AbstractInteraction.CurrentSelected.Interact();
-            }
+            AbstractInteraction.SelectAndInteract(transform, _reach, 360f);
         }
     }
 }

@@ -18,15 +18,7 @@ namespace ConcreteSharedLogic.src.Modules
 
         public int Count(string itemId)
         {
-            var count = 0;
-            foreach (var stack in _storages.GetStacks(InventoryId))
-            {
-                if (!stack.IsEmpty() && stack.ItemId == itemId)
-                {
-                    count += stack.Count;
-                }
-            }
-            return count;
+            return _storages.Count(InventoryId, itemId);
         }
 
         public void Add(string itemId, int count)

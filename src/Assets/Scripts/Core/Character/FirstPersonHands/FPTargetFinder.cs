@@ -1,5 +1,4 @@
 using Core.Interactions;
-using CustomInput;
 using UnityEngine;
 
 namespace Core.Character.FirstPersonHands
@@ -11,14 +10,7 @@ namespace Core.Character.FirstPersonHands
 
         private void Update()
         {
-            AbstractInteraction.CurrentSelected = AbstractInteraction.FindNearest(transform, _reach, _angle * 2);
-
-            CustomButton button;
-            if (AbstractInteraction.CurrentSelected != null &&
-                CustomButton.AllButtons1.TryGetValue("Interaction", out button) && button.GetButtonUp())
-            {
-                AbstractInteraction.CurrentSelected.Interact();
-            }
+            AbstractInteraction.SelectAndInteract(transform, _reach, _angle * 2);
         }
 
         private void OnDisable()

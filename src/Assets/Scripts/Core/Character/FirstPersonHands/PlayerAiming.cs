@@ -19,29 +19,13 @@ namespace Core.Character.FirstPersonHands
 
             if (button.GetButton())
             {
-                _crosshair.CanHit(HasTarget());
+                _crosshair.CanHit(PlayerAttack.FindTarget(transform, _range, _aimAngle) != null);
                 _crosshair.LockAim();
             }
             else if (button.GetButtonUp())
             {
                 _crosshair.UnLockAim();
             }
-        }
-
-        private bool HasTarget()
-        {
-            foreach (var behaviour in FindObjectsOfType<MonoBehaviour>())
-            {
-                var damageable = behaviour as IDamageable;
-                if (damageable != null && behaviour.gameObject != gameObject && damageable.CanBeDamaged()
-                    && (behaviour.transform.position - transform.position).sqrMagnitude <= _range * _range
-                    && PG.InFOV.IsInFOVInAngles(transform, behaviour.transform, _aimAngle))
-                {
-                    return true;
-                }
-            }
-
-            return false;
         }
     }
 }

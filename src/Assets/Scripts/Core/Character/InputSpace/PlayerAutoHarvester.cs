@@ -25,22 +25,8 @@ namespace Core.Character.InputSpace
             }
 
             _timer = 0;
-            AbstractInteraction nearest = null;
-            float minDistance = _reach * _reach;
-            foreach (var interaction in AbstractInteraction.Interactions[0].Values)
-            {
-                if ((interaction is ChopInteraction || interaction is PickupInteraction) == false)
-                {
-                    continue;
-                }
-
-                float distance = (interaction.transform.position - transform.position).sqrMagnitude;
-                if (distance <= minDistance)
-                {
-                    minDistance = distance;
-                    nearest = interaction;
-                }
-            }
+            var nearest = AbstractInteraction.FindNearest(transform, _reach, 360f,
+                i => i is ChopInteraction || i is PickupInteraction);
 
             if (nearest != null)
             {

@@ -93,19 +93,11 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
 
         public bool Remove(int storageId, string itemId, int count)
         {
-            var stacks = GetStacks(storageId);
-            var available = 0;
-            foreach (var stack in stacks)
-            {
-                if (!stack.IsEmpty() && stack.ItemId == itemId)
-                {
-                    available += stack.Count;
-                }
-            }
-            if (count <= 0 || available < count)
+            if (count <= 0 || Count(storageId, itemId) < count)
             {
                 return false;
             }
+            var stacks = GetStacks(storageId);
             for (var i = stacks.Count - 1; i >= 0 && count > 0; i--)
             {
                 var stack = stacks[i];
@@ -129,7 +121,7 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
             {
                 return;
             }
-            var free = from.IsEmpty() ? 0 : GetStackSize(from.ItemId) - to.Count;
+            var free = GetStackSize(from.ItemId) - to.Count;
             if (!from.IsEmpty() && from.ItemId == to.ItemId && free > 0)
             {
                 var moved = Math.Min(free, from.Count);
@@ -164,6 +156,19 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
             }
             NotifyChanged(fromStorage);
             NotifyChanged(toStorage);
+        }
+
+        internal int Count(int storageId, string itemId)
+        {
+            var count = 0;
+            foreach (var stack in GetStacks(storageId))
+            {
+                if (!stack.IsEmpty() && stack.ItemId == itemId)
+                {
+                    count += stack.Count;
+                }
+            }
+            return count;
         }
 
         internal void SetBagOpen(bool isOpen)
