@@ -52,12 +52,6 @@ namespace Host
                     f.SetValue(target, To(value, f.FieldType));
                     return;
                 }
-                var p = type.GetProperty(field, Flags);
-                if (p != null && p.SetMethod != null)
-                {
-                    p.SetValue(target, To(value, p.PropertyType));
-                    return;
-                }
             }
             throw new MissingMemberException(target.GetType().Name, field);
         }

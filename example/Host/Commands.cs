@@ -13,7 +13,9 @@ namespace Host
 {
     public partial class Runner
     {
-        private Dictionary<string, (int count, Action<string[], string> run)> Commands => new Dictionary<string, (int, Action<string[], string>)>
+        private Dictionary<string, (int count, Action<string[], string> run)> _commands;
+
+        private Dictionary<string, (int count, Action<string[], string> run)> Commands => _commands ??= new Dictionary<string, (int, Action<string[], string>)>
         {
             ["frames"] = (1, (a, t) => Frames(int.TryParse(a[1], out var n) && n >= 0 ? n : throw new HostException("bad frame count " + a[1]))),
             ["axis"] = (2, (a, t) => Input.SetAxis(string.Join(" ", a.Skip(1).Take(a.Length - 2)), float.TryParse(a[a.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : throw new HostException("bad axis value " + a[a.Length - 1]))),
@@ -55,8 +57,7 @@ namespace Host
 
         private static PointerEventData Pointer(GameObject target, int clicks)
         {
-            var p = new Vector2(target.transform.position.x, target.transform.position.y);
-            return new PointerEventData(EventSystem.current) { clickCount = clicks, position = p, pressPosition = p, pointerEnter = target, pointerPress = target };
+            return new PointerEventData(null) { clickCount = clicks, pointerEnter = target };
         }
 
         private bool Hit(GameObject go, string name, bool enabled)
@@ -114,10 +115,6 @@ namespace Host
             all.OfType<IPointerDownHandler>().ToList().ForEach(h => h.OnPointerDown(data));
             all.OfType<IPointerUpHandler>().ToList().ForEach(h => h.OnPointerUp(data));
             all.OfType<IPointerClickHandler>().ToList().ForEach(h => h.OnPointerClick(data));
-            if (!all.OfType<IPointerClickHandler>().Any() && all.OfType<Button>().FirstOrDefault() is Button button && button.interactable)
-            {
-                button.onClick.Invoke();
-            }
             PlayerLoop.RunFrame();
         }
 
@@ -125,7 +122,6 @@ namespace Host
         {
             var handlers = from.GetComponents<Component>().Where(Live).ToList();
             var data = Pointer(to, 1);
-            data.pointerDrag = from;
             data.pointerCurrentRaycast = new RaycastResult { gameObject = to };
             handlers.OfType<IBeginDragHandler>().ToList().ForEach(h => h.OnBeginDrag(data));
             handlers.OfType<IDragHandler>().ToList().ForEach(h => h.OnDrag(data));

@@ -51,8 +51,7 @@ namespace Host
             {
                 foreach (var blocker in go.GetComponents<Component>().Where(c => c is Behaviour b && b.enabled && c.GetType().Name == "ModalBlockerUI"))
                 {
-                    var type = blocker.GetType();
-                    var hole = type.GetMethod("GetHole", Type.EmptyTypes)?.Invoke(blocker, null) ?? type.GetProperty("Hole")?.GetValue(blocker);
+                    var hole = Build.Get(blocker, "_hole");
                     if (hole is UnityEngine.Object o && o != null)
                     {
                         output.WriteLine("hole: " + o.name);

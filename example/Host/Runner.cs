@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
+using SimpleUI.Inventory;
 using UnityEngine;
 
 namespace Host
@@ -112,6 +114,12 @@ namespace Host
 
         public static GameObject Find(string name)
         {
+            var slot = Regex.Match(name, @"^Slot_(\d+)_(\d+)$");
+            if (slot.Success)
+            {
+                return PlayerLoop.SceneObjects.Where(g => g != null && g.activeInHierarchy).Select(g => g.GetComponent<InventoryElement>())
+                    .FirstOrDefault(e => e != null && e.Storage != null && e.StorageIndex == int.Parse(slot.Groups[1].Value) && e.IndexOfStack == int.Parse(slot.Groups[2].Value))?.gameObject;
+            }
             return PlayerLoop.SceneObjects.FirstOrDefault(g => g != null && g.name == name && g.activeInHierarchy) ?? PlayerLoop.Find(name);
         }
 

@@ -44,7 +44,6 @@ namespace Host
             template.AddComponent<ScrollRectMover>();
             Add<Dropdown>(quality, ("_template", template), ("_captionText", Txt("Caption", quality.transform)),
                 ("_options", new[] { "Low", "Medium", "High", "Ultra" }.Select(o => new Dropdown.OptionData(o)).ToList()), ("_value", 2));
-            quality.GetComponent<Dropdown>().RefreshShownValue();
             Btn("Restart", settings.transform).onClick.AddListener(Add<Restarter>(settings).RestartScene);
 
             var cross = Rect("Crosshair", hud).gameObject;

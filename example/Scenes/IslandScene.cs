@@ -177,9 +177,8 @@ namespace Host
 
         private static Transform Scroll(RectTransform list, string prefix)
         {
-            var viewport = Rect(prefix + "Viewport", list);
-            var content = Rect(prefix + "Content", viewport);
-            Add<ScrollRect>(list.gameObject, ("_viewport", viewport), ("_content", content));
+            var content = Rect(prefix + "Content", Rect(prefix + "Viewport", list));
+            list.gameObject.AddComponent<ScrollRect>();
             return content;
         }
 

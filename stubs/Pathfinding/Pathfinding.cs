@@ -55,7 +55,6 @@ namespace Pathfinding
     public class AIPath : MonoBehaviour
     {
         public bool canMove = true;
-        public bool canSearch = true;
         public float maxSpeed = 1f;
         public float rotationSpeed = 360f;
         public float endReachedDistance = 0.2f;
@@ -64,7 +63,6 @@ namespace Pathfinding
         private bool _hasDestination;
         private bool _reachedEndOfPath;
         private Vector3 _desiredVelocity;
-        private Vector3 _velocity;
 
         public Vector3 destination
         {
@@ -81,21 +79,6 @@ namespace Pathfinding
             get { return _desiredVelocity; }
         }
 
-        public Vector3 velocity
-        {
-            get { return _velocity; }
-        }
-
-        public bool reachedEndOfPath
-        {
-            get { return _reachedEndOfPath; }
-        }
-
-        public bool reachedDestination
-        {
-            get { return _reachedEndOfPath; }
-        }
-
         private void Update()
         {
             var setter = GetComponent<AIDestinationSetter>();
@@ -104,7 +87,6 @@ namespace Pathfinding
                 destination = setter.target.position;
             }
             _desiredVelocity = Vector3.zero;
-            _velocity = Vector3.zero;
             if (!_hasDestination)
             {
                 return;
@@ -121,10 +103,6 @@ namespace Pathfinding
             _desiredVelocity = direction * maxSpeed;
             var step = Math.Min(maxSpeed * Time.deltaTime, distance);
             transform.position = position + direction * step;
-            if (Time.deltaTime > 0f)
-            {
-                _velocity = direction * (step / Time.deltaTime);
-            }
             var angles = transform.eulerAngles;
             var yaw = MoveTowardsAngle(angles.y, (float)(Math.Atan2(direction.x, direction.z) * 180.0 / Math.PI), rotationSpeed * Time.deltaTime);
             transform.rotation = Quaternion.Euler(new Vector3(angles.x, yaw, angles.z));

@@ -11,20 +11,6 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get; set; }
-
-        private void OnEnable()
-        {
-            current = this;
-        }
-
-        private void OnDisable()
-        {
-            if (current == this)
-            {
-                current = null;
-            }
-        }
     }
 
     public class BaseEventData
@@ -40,10 +26,6 @@ namespace UnityEngine.EventSystems
         {
         }
 
-        public Vector2 position { get; set; }
-
-        public Vector2 pressPosition { get; set; }
-
         public Vector2 delta { get; set; }
 
         public int clickCount { get; set; }
@@ -51,10 +33,6 @@ namespace UnityEngine.EventSystems
         public RaycastResult pointerCurrentRaycast { get; set; }
 
         public GameObject pointerEnter { get; set; }
-
-        public GameObject pointerPress { get; set; }
-
-        public GameObject pointerDrag { get; set; }
     }
 
     public struct RaycastResult

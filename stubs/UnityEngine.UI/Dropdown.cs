@@ -1,7 +1,6 @@
-// Stand-in for Unity UI (UnityEngine.UI): a dropdown with options and a selected index, raising onValueChanged when it changes; a click opens a copy of its template as the list, a second click closes it.
+// Stand-in for Unity UI (UnityEngine.UI): a dropdown with options and a selected index, showing its caption from the start; a click opens a copy of its template as the list, a second click closes it.
 using System;
 using System.Collections.Generic;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -19,17 +18,11 @@ namespace UnityEngine.UI
             public string text { get; set; }
         }
 
-        [Serializable]
-        public class DropdownEvent : UnityEvent<int>
-        {
-        }
-
         [SerializeField] private RectTransform _template;
         [SerializeField] private Text _captionText;
         private GameObject _list;
         [SerializeField] private List<OptionData> _options = new List<OptionData>();
         [SerializeField] private int _value;
-        [SerializeField] private DropdownEvent _onValueChanged = new DropdownEvent();
 
         public List<OptionData> options
         {
@@ -39,12 +32,6 @@ namespace UnityEngine.UI
                 _options = value;
                 RefreshShownValue();
             }
-        }
-
-        public DropdownEvent onValueChanged
-        {
-            get { return _onValueChanged; }
-            set { _onValueChanged = value; }
         }
 
         public int value
@@ -59,8 +46,12 @@ namespace UnityEngine.UI
                 }
                 _value = clamped;
                 RefreshShownValue();
-                _onValueChanged.Invoke(_value);
             }
+        }
+
+        private void Start()
+        {
+            RefreshShownValue();
         }
 
         public void OnPointerClick(PointerEventData eventData)

@@ -9,18 +9,11 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] private Color _color = Color.white;
-        [SerializeField] private bool _raycastTarget = true;
 
         public virtual Color color
         {
             get { return _color; }
             set { _color = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return _raycastTarget; }
-            set { _raycastTarget = value; }
         }
     }
 
@@ -30,25 +23,13 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple
-        }
-
         [SerializeField] private Sprite _sprite;
-        [SerializeField] private Type _type = Type.Simple;
         [SerializeField] private float _fillAmount = 1f;
 
         public Sprite sprite
         {
             get { return _sprite; }
             set { _sprite = value; }
-        }
-
-        public Type type
-        {
-            get { return _type; }
-            set { _type = value; }
         }
 
         public float fillAmount
@@ -240,28 +221,7 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        [SerializeField] private RectTransform _content;
-        [SerializeField] private RectTransform _viewport;
-        [SerializeField] private float _horizontalNormalizedPosition;
         [SerializeField] private float _verticalNormalizedPosition = 1f;
-
-        public RectTransform content
-        {
-            get { return _content; }
-            set { _content = value; }
-        }
-
-        public RectTransform viewport
-        {
-            get { return _viewport; }
-            set { _viewport = value; }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return _horizontalNormalizedPosition; }
-            set { _horizontalNormalizedPosition = Mathf.Clamp(value, 0f, 1f); }
-        }
 
         public float verticalNormalizedPosition
         {

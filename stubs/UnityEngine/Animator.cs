@@ -20,14 +20,9 @@ namespace UnityEngine
         private readonly Dictionary<AvatarIKHint, float> _hintWeights = new Dictionary<AvatarIKHint, float>();
         private float[] _lookAtWeights = new float[5];
 
-        public bool applyRootMotion { get; set; }
-        public float speed { get; set; } = 1f;
         public Quaternion deltaRotation => Quaternion.identity;
-        public Vector3 deltaPosition => Vector3.zero;
         public AnimatorControllerParameter[] parameters => _parameters.ToArray();
-        public int parameterCount => _parameters.Count;
         public IEnumerable<StateMachineBehaviour> Behaviours => _behaviours;
-        public float[] LookAtWeights => (float[])_lookAtWeights.Clone();
         public Vector3 LookAtPosition { get; private set; }
 
         public static int StringToHash(string name)

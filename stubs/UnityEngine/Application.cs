@@ -41,7 +41,6 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => _axes.TryGetValue(axisName, out float v) ? v : 0f;
         public static void SetAxis(string axisName, float value) => _axes[axisName] = value;
         public static void SetTouchCount(int count) => touchCount = count;
-        public static void SetAnyKey(bool value) => anyKey = value;
     }
 
     public static class Screen

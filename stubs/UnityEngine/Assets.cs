@@ -77,7 +77,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
 
         public void SetFloat(string name, float value) => _floats[name] = value;
-        public float GetFloat(string name) => _floats.TryGetValue(name, out float v) ? v : 0f;
     }
 
     public class Renderer : Component

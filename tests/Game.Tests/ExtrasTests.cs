@@ -24,7 +24,7 @@ namespace Game.Tests
         }
 
         private static string Item(int storage, int index) => Get<StoragesModule>().GetStacks(storage)[index].ItemId;
-        private static int Shown(string name) => PlayerLoop.SceneObjects.Count(g => g.name == name && g.activeInHierarchy);
+        private static int Shown(string name) => name.StartsWith("Slot_") ? (Runner.Find(name) != null ? 1 : 0) : PlayerLoop.SceneObjects.Count(g => g.name == name && g.activeInHierarchy);
 
         [Fact]
         public void GridShowsStacksSwapsAndEquips()
@@ -39,7 +39,7 @@ namespace Game.Tests
             Run("drag Equip_weapon Slot_0_9");
             Assert.Equal("weapon_sword_pirate", Item(0, 9));
             Run("click Slot_0_9");
-            Assert.True(Runner.Find("Slot_0_9").transform.Find("Selected").GetComponent<Image>().enabled);
+            Assert.True(((Image)Build.Get(C<InventoryElement>("Slot_0_9"), "_setSelectedImage")).enabled);
             Run("doubleclick Slot_0_9");
             Assert.Equal("weapon_sword_pirate", Get<EquipmentModule>().GetInfo().GetEquip(EquipType.weapon).ItemId);
         }
@@ -80,7 +80,7 @@ namespace Game.Tests
         {
             Open(true, "tool_axe_stone:1", "tool_axe_stone:0.5", "tool_axe_stone:0.25", "tool_axe_stone:0.24");
             Run("tap Inventory");
-            var colours = Enumerable.Range(0, 4).Select(i => C<InventoryElement>("Slot_0_" + i).transform.Find("Active/Durability/Fill").GetComponent<Image>().color).ToArray();
+            var colours = Enumerable.Range(0, 4).Select(i => ((Image)Build.Get(C<InventoryElement>("Slot_0_" + i), "_durabilityImage")).color).ToArray();
             Assert.Equal(new[] { RaftColors.Green, RaftColors.Yellow, RaftColors.Yellow, RaftColors.Red }, colours);
         }
 
@@ -167,7 +167,7 @@ namespace Game.Tests
             animator.SetBool("isAttack", true);
             Run("state Hands exit\nstate Hands update");
             var id = animator.GetFloat("IdleID");
-            Assert.True(id >= 0 && id <= 3 && id == Mathf.Round(id));
+            Assert.True(id >= 0 && id <= 3 && id == System.Math.Round(id));
             Assert.False(animator.GetBool("isAttack"));
         }
 

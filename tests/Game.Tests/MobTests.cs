@@ -33,7 +33,7 @@ namespace Game.Tests
             for (var i = 0; i < 400 && Distance(name) > stop; i++)
             {
                 var d = Runner.Find(name).transform.position - Player.position;
-                var yaw = Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg - Player.eulerAngles.y;
+                var yaw = (float)Math.Atan2(d.x, d.z) * Mathf.Rad2Deg - Player.eulerAngles.y;
                 Run(FormattableString.Invariant($"axis Mouse X {((yaw % 360) + 540) % 360 - 180}"), "frames 1", "axis Mouse X 0", "axis Vertical 1", "frames 1", "axis Vertical 0");
             }
         }
@@ -87,7 +87,7 @@ namespace Game.Tests
         public void DeadMobDropsLootSavesItsStateAndGoesAwayOnceLooted()
         {
             Fight("Pirate");
-            Assert.True(Get<ExperienceModule>().GetXP() == 40 && ((IDictionary)Build.Get(Get<StatisticModule>(), "_statistics")).Count == 1);
+            Assert.True(XP == 40 && ((IDictionary)Build.Get(Get<StatisticModule>(), "_statistics")).Count == 1);
             var state = Get<IslandObjectsModule>().GetIslandInfo("island").Objects[101];
             Assert.True(!state.IsAlive && state.InventoryId == C<BoxInteraction>("Pirate").Id);
             Assert.Contains("MobDie lvl 1, scene island, mob pirate", _out.ToString());
@@ -122,7 +122,7 @@ namespace Game.Tests
             Run("frames 10");
             var anim = C<Animator>("Trader");
             Assert.True(anim.IsTriggerSet("Wave") && !anim.GetBool("HipHop"));
-            Assert.True(anim.LookAtWeights[0] > 0.9f && anim.LookAtPosition == Player.position + Vector3.up * 0.7f);
+            Assert.True(((float[])Build.Get(anim, "_lookAtWeights"))[0] > 0.9f && anim.LookAtPosition == Player.position + Vector3.up * 0.7f);
             Run("axis Vertical -1", "frames 30", "axis Vertical 0");
             Assert.True(anim.GetBool("HipHop"));
         }
@@ -133,7 +133,7 @@ namespace Game.Tests
             Approach("Palm", 2);
             Run("tap Interaction", "tap Interaction", "tap Interaction", "frames 1");
             var material = C<MeshRenderer>("PalmMesh").material;
-            Assert.True(C<Terminator>("Palm") != null && material.shader.name == "LastMaverick/vegetation_Dissolve" && material.GetFloat("_dissolve") is > 0.01f and < 0.45f);
+            Assert.True(C<Terminator>("Palm") != null && material.shader.name == "LastMaverick/vegetation_Dissolve" && ((System.Collections.Generic.Dictionary<string, float>)Build.Get(material, "_floats"))["_dissolve"] is > 0.01f and < 0.45f);
             Run("frames 7");
             Assert.Null(Runner.Find("Palm"));
         }

@@ -39,6 +39,8 @@ namespace Game.Tests
 
         protected static int Count(string id) => Get<PlayerInventoryModule>().Count(id);
 
+        protected static int XP => (int)Build.Get(Get<ConcreteSharedLogic.Modules.ExperienceModule>(), "_xp");
+
         protected static float Health => (float)Build.Get(C<PlayerHealth>("Player"), "_health");
 
         protected void Load(string scene)

@@ -176,7 +176,6 @@ namespace Game.Tests
             Assert.Equal(1, experience.GetLvl());
             experience.AddXPByReason(50);
             experience.AddXPByReason(50);
-            Assert.Equal(100, experience.GetXP());
             Assert.Equal(2, experience.GetLvl());
         }
 

@@ -61,7 +61,7 @@ namespace Game.Tests
             }
             Run("frames 1");
             Assert.Equal(TutorialStep.OpenPirateContainer, Step);
-            Assert.Equal(50, Get<ExperienceModule>().GetXP());
+            Assert.Equal(50, XP);
             var storage = pirate.GetComponent<BoxInteraction>().Id;
 
             Run("tap Interaction", "frames 1", "tap TakeAll", "frames 1");
@@ -118,7 +118,7 @@ namespace Game.Tests
             mob.Damage(30, null);
 
             Assert.Equal(0f, mob.Health);
-            Assert.Equal(50, Get<ExperienceModule>().GetXP());
+            Assert.Equal(50, XP);
             Assert.Single(mob.GetComponents<BoxInteraction>());
             Assert.Equal(storage, mob.GetComponent<BoxInteraction>().Id);
         }

@@ -143,18 +143,15 @@ namespace SimpleUI.Inventory
             var storages = UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>();
             _playerStorageAdapter = new ModuleInventoryStorage(storages, PlayerStorageId);
             _playerElements.Init(_playerStorageAdapter, _proxyTransform, this, _playerLockedSize);
-            _playerStorageAdapter.OnUpdate += NameElements;
             if (context == InventoryViewContext.Storage)
             {
                 _otherStorageAdapter = new ModuleInventoryStorage(storages, otherStorageId);
                 _otherElements.Init(_otherStorageAdapter, _proxyTransform, this);
-                _otherStorageAdapter.OnUpdate += NameElements;
             }
             else
             {
                 _otherElements.Clear();
             }
-            NameElements();
             var equipment = UnitySharedLogic.Instance.SharedLogic.Get<EquipmentModule>();
             equipment.OnEquipChanged -= RefreshSlots;
             equipment.OnEquipChanged += RefreshSlots;
@@ -166,17 +163,6 @@ namespace SimpleUI.Inventory
             foreach (var slot in _equipmentSlots)
             {
                 slot.Refresh();
-            }
-        }
-
-        private void NameElements()
-        {
-            foreach (var element in GetComponentsInChildren<InventoryElement>())
-            {
-                if (element.Storage != null)
-                {
-                    element.name = "Slot_" + element.StorageIndex + "_" + element.IndexOfStack;
-                }
             }
         }
 

@@ -10,10 +10,5 @@ namespace SimpleUI
         {
             _hole = hole;
         }
-
-        public RectTransform GetHole()
-        {
-            return _hole;
-        }
     }
 }

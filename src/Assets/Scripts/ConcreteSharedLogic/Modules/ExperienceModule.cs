@@ -14,11 +14,6 @@ namespace ConcreteSharedLogic.Modules
             }
         }
 
-        public int GetXP()
-        {
-            return _xp;
-        }
-
         public int GetLvl()
         {
             var level = 0;

@@ -5,8 +5,6 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
         weapon,
         fastslot,
         bag,
-        head,
-        body,
-        legs
+        head
     }
 }

@@ -1,12 +1,15 @@
+using System;
+
 namespace SharedLogic.ConcreteSharedLogic.src.Modules
 {
+    [Serializable]
     public class IslandObjectConfig
     {
-        public string ConfigID { get; set; }
-        public int ObjectID { get; set; }
-        public string DropID { get; set; }
-        public bool IsRenewable { get; set; }
-        public long TimeToRenew { get; set; }
+        public string ConfigID;
+        public int ObjectID;
+        public string DropID;
+        public bool IsRenewable;
+        public long TimeToRenew;
 
         public int ComputeHash()
         {
