@@ -31,11 +31,7 @@ namespace SimpleUI.Inventory
 
         public void RecieveGameItem(IGameItemReciever sender)
         {
-            var element = sender as InventoryElement;
-            if (element != null)
-            {
-                element.RecieveGameItem(this);
-            }
+            (sender as InventoryElement)?.RecieveGameItem(this);
         }
 
         public void Refresh()
@@ -45,22 +41,12 @@ namespace SimpleUI.Inventory
             _icon.enabled = item != null;
             _icon.sprite = item == null ? null : item.LoadIcon();
             _name.text = item == null ? string.Empty : GameLocalization.Localize(item.NameKey);
-            _touchHandler.ClearEvents();
-            _touchHandler.Configure(this, item, null);
-            _touchHandler.DragEndHitted += OnDragEndHitted;
+            _touchHandler.ConfigureSlot(this, item);
         }
 
         public void SetHighlight(bool value)
         {
             _highlight.enabled = value;
-        }
-
-        private void OnDragEndHitted(GameItem item, IGameItemReciever sender, IGameItemReciever reciever)
-        {
-            if (reciever.CanRecieve(sender))
-            {
-                reciever.RecieveGameItem(sender);
-            }
         }
     }
 }

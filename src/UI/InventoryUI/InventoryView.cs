@@ -9,8 +9,6 @@ namespace SimpleUI.Inventory
 {
     public class InventoryView : MonoBehaviour
     {
-        private const int PlayerStorageId = 0;
-
         [SerializeField] private InventoryElementsController _playerElements;
         [SerializeField] private InventoryElementsController _otherElements;
         [SerializeField] private int _playerLockedSize = -1;
@@ -110,7 +108,7 @@ namespace SimpleUI.Inventory
             if (CurrentContext == InventoryViewContext.Storage)
             {
                 var storages = UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>();
-                var target = element.StorageIndex == _otherStorageId ? PlayerStorageId : _otherStorageId;
+                var target = element.StorageIndex == _otherStorageId ? StoragesModule.PlayerInventoryId : _otherStorageId;
                 var stacks = storages.GetStacks(target);
                 for (var i = 0; i < stacks.Count; i++)
                 {
@@ -141,7 +139,7 @@ namespace SimpleUI.Inventory
             _playerDoll.SetActive(context == InventoryViewContext.PlayerDoll);
             _otherStorage.SetActive(context == InventoryViewContext.Storage);
             var storages = UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>();
-            _playerStorageAdapter = new ModuleInventoryStorage(storages, PlayerStorageId);
+            _playerStorageAdapter = new ModuleInventoryStorage(storages, StoragesModule.PlayerInventoryId);
             _playerElements.Init(_playerStorageAdapter, _proxyTransform, this, _playerLockedSize);
             if (context == InventoryViewContext.Storage)
             {
@@ -170,7 +168,7 @@ namespace SimpleUI.Inventory
         {
             var storages = UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>();
             _otherElements.MoveItemImageTo(storages.GetStacks(_otherStorageId).Where(s => !s.IsEmpty()).Select(s => s.ItemId).Distinct().ToDictionary(id => id, id => _playerElements.transform.position));
-            storages.MoveAll(_otherStorageId, PlayerStorageId);
+            storages.MoveAll(_otherStorageId, StoragesModule.PlayerInventoryId);
         }
 
         private void Close()

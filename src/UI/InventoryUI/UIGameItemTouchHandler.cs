@@ -32,6 +32,19 @@ namespace SimpleUI.Inventory
             _scrollRect = scrollRect;
         }
 
+        public void ConfigureSlot(IGameItemReciever slot, GameItem item)
+        {
+            ClearEvents();
+            Configure(slot, item, null);
+            DragEndHitted += (dragged, sender, reciever) =>
+            {
+                if (reciever.CanRecieve(sender))
+                {
+                    reciever.RecieveGameItem(sender);
+                }
+            };
+        }
+
         public void ClearEvents()
         {
             DragStartedEvent = null;

@@ -17,6 +17,18 @@ namespace CustomInput
         private bool _isPressed;
         private int _upFrame = -1;
 
+        public static CustomButton Find(string name)
+        {
+            CustomButton button;
+            return AllButtons1.TryGetValue(name, out button) ? button : null;
+        }
+
+        public static bool IsButtonUp(string name)
+        {
+            var button = Find(name);
+            return button != null && button.GetButtonUp();
+        }
+
         private void Awake()
         {
             AllButtons1[gameObject.name] = this;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace PG
@@ -23,6 +24,23 @@ namespace PG
 
             float cos = (forward.x * direction.x + forward.z * direction.z) / (forwardLength * directionLength);
             return cos >= (float)Math.Cos(angle * 0.5f * Math.PI / 180f) - 0.0001f;
+        }
+
+        public static T Nearest<T>(Transform viewer, IEnumerable<T> candidates, float reach, float angle) where T : Component
+        {
+            T nearest = null;
+            float minDistance = reach * reach;
+            foreach (var candidate in candidates)
+            {
+                float distance = (candidate.transform.position - viewer.position).sqrMagnitude;
+                if (distance <= minDistance && IsInFOVInAngles(viewer, candidate.transform, angle))
+                {
+                    minDistance = distance;
+                    nearest = candidate;
+                }
+            }
+
+            return nearest;
         }
     }
 }

@@ -56,17 +56,7 @@ namespace SimpleUI.Inventory.Fabriques
             var item = ItemId == null ? null : Definitions.Get<GameItem>(ItemId);
             _icon.enabled = item != null;
             _icon.sprite = item == null ? null : item.LoadIcon();
-            _touchHandler.ClearEvents();
-            _touchHandler.Configure(this, item, null);
-            _touchHandler.DragEndHitted += OnDragEndHitted;
-        }
-
-        private void OnDragEndHitted(GameItem item, IGameItemReciever sender, IGameItemReciever reciever)
-        {
-            if (reciever.CanRecieve(sender))
-            {
-                reciever.RecieveGameItem(sender);
-            }
+            _touchHandler.ConfigureSlot(this, item);
         }
 
         public bool CanRecieve(IGameItemReciever sender)
@@ -77,11 +67,7 @@ namespace SimpleUI.Inventory.Fabriques
 
         public void RecieveGameItem(IGameItemReciever sender)
         {
-            var element = sender as InventoryElement;
-            if (element != null)
-            {
-                element.RecieveGameItem(this);
-            }
+            (sender as InventoryElement)?.RecieveGameItem(this);
         }
     }
 }

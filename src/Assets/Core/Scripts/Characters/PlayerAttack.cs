@@ -1,3 +1,4 @@
+using System.Linq;
 using ConcreteSharedLogic.src;
 using ConcreteSharedLogic.src.Items;
 using CustomInput;
@@ -15,8 +16,7 @@ namespace Core.Character
 
         private void Update()
         {
-            CustomButton button;
-            if (CustomButton.AllButtons1.TryGetValue("Attack", out button) == false || button.GetButtonUp() == false)
+            if (CustomButton.IsButtonUp("Attack") == false)
             {
                 return;
             }
@@ -32,25 +32,8 @@ namespace Core.Character
 
         public static IDamageable FindTarget(Transform self, float reach, float angle)
         {
-            IDamageable nearest = null;
-            float minDistance = reach * reach;
-            foreach (var behaviour in FindObjectsOfType<MonoBehaviour>())
-            {
-                var damageable = behaviour as IDamageable;
-                if (damageable == null || behaviour.gameObject == self.gameObject || damageable.CanBeDamaged() == false)
-                {
-                    continue;
-                }
-
-                float distance = (behaviour.transform.position - self.position).sqrMagnitude;
-                if (distance <= minDistance && PG.InFOV.IsInFOVInAngles(self, behaviour.transform, angle))
-                {
-                    minDistance = distance;
-                    nearest = damageable;
-                }
-            }
-
-            return nearest;
+            var damageables = FindObjectsOfType<MonoBehaviour>().Where(b => b is IDamageable damageable && b.gameObject != self.gameObject && damageable.CanBeDamaged());
+            return PG.InFOV.Nearest(self, damageables, reach, angle) as IDamageable;
         }
 
         private float GetDamage()

@@ -67,14 +67,9 @@ namespace Core.Building
             }
             var building = Definitions.Get<BuildingDef>(selected.name);
             var cost = building != null ? building.Cost : new Dictionary<string, int> { { selected.name, 1 } };
-            var inventory = UnitySharedLogic.Instance.SharedLogic.Get<PlayerInventoryModule>();
-            if (cost.Any(c => inventory.Count(c.Key) < c.Value))
+            if (!UnitySharedLogic.Instance.SharedLogic.Get<PlayerInventoryModule>().TryRemove(cost))
             {
                 return;
-            }
-            foreach (var c in cost)
-            {
-                inventory.Add(c.Key, -c.Value);
             }
             var unit = new GameObject(selected.name);
             unit.transform.SetParent(place, false);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CustomInput;
 using UnityEngine;
 
@@ -18,9 +19,7 @@ namespace Core.Interactions
         {
             CurrentSelected = FindNearest(viewer, reach, angle);
 
-            CustomButton button;
-            if (CurrentSelected != null &&
-                CustomButton.AllButtons1.TryGetValue("Interaction", out button) && button.GetButtonUp())
+            if (CurrentSelected != null && CustomButton.IsButtonUp("Interaction"))
             {
                 CurrentSelected.Interact();
             }
@@ -28,24 +27,7 @@ namespace Core.Interactions
 
         public static AbstractInteraction FindNearest(Transform viewer, float reach, float angle, Func<AbstractInteraction, bool> filter = null)
         {
-            AbstractInteraction nearest = null;
-            float minDistance = reach * reach;
-            foreach (var interaction in Interactions[0].Values)
-            {
-                if (filter != null && filter(interaction) == false)
-                {
-                    continue;
-                }
-
-                float distance = (interaction.transform.position - viewer.position).sqrMagnitude;
-                if (distance <= minDistance && PG.InFOV.IsInFOVInAngles(viewer, interaction.transform, angle))
-                {
-                    minDistance = distance;
-                    nearest = interaction;
-                }
-            }
-
-            return nearest;
+            return PG.InFOV.Nearest(viewer, filter == null ? Interactions[0].Values : Interactions[0].Values.Where(filter), reach, angle);
         }
 
         protected virtual void OnEnable()

@@ -64,15 +64,10 @@ namespace SimpleUI.Craft
                 return;
             }
             var inventory = UnitySharedLogic.Instance.SharedLogic.Get<PlayerInventoryModule>();
-            if (recipe.Requirements.Any(r => inventory.Count(r.Key) < r.Value))
+            if (inventory.TryRemove(recipe.Requirements))
             {
-                return;
+                inventory.Add(recipe.ProductId, Mathf.Max(1, recipe.Count));
             }
-            foreach (var requirement in recipe.Requirements)
-            {
-                inventory.Add(requirement.Key, -requirement.Value);
-            }
-            inventory.Add(recipe.ProductId, Mathf.Max(1, recipe.Count));
         }
     }
 }

@@ -17,15 +17,15 @@ namespace UI.PlayerControls
 
         private void Update()
         {
-            if (IsButtonUp("Inventory"))
+            if (CustomButton.IsButtonUp("Inventory"))
             {
                 SimpleUI.SimpleUI.Instance.GetOrCreate<InventoryView>().ShowWtihPlayerDoll();
             }
-            if (IsButtonUp("Craft"))
+            if (CustomButton.IsButtonUp("Craft"))
             {
                 SimpleUI.SimpleUI.Instance.Show<CraftView>();
             }
-            if (IsButtonUp("Build") && _buildingShower != null)
+            if (CustomButton.IsButtonUp("Build") && _buildingShower != null)
             {
                 _buildingShower.Show();
             }
@@ -33,16 +33,10 @@ namespace UI.PlayerControls
 
         private void LateUpdate()
         {
-            if (IsButtonUp("AutoHarvest") && _autoHarvester != null)
+            if (CustomButton.IsButtonUp("AutoHarvest") && _autoHarvester != null)
             {
                 _autoHarvester.enabled = !_autoHarvester.enabled;
             }
-        }
-
-        private static bool IsButtonUp(string name)
-        {
-            CustomButton button;
-            return CustomButton.AllButtons1.TryGetValue(name, out button) && button.GetButtonUp();
         }
     }
 }

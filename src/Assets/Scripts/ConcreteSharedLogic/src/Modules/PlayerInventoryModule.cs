@@ -6,9 +6,6 @@ namespace ConcreteSharedLogic.src.Modules
 {
     public class PlayerInventoryModule
     {
-        private const int InventoryId = 0;
-        private const int BagId = 1;
-
         private readonly StoragesModule _storages;
 
         public PlayerInventoryModule(StoragesModule storages)
@@ -18,24 +15,40 @@ namespace ConcreteSharedLogic.src.Modules
 
         public int Count(string itemId)
         {
-            return _storages.Count(InventoryId, itemId);
+            return _storages.Count(StoragesModule.PlayerInventoryId, itemId);
         }
 
         public void Add(string itemId, int count)
         {
             if (count > 0)
             {
-                _storages.Add(InventoryId, itemId, count, 0, 1f);
+                _storages.Add(StoragesModule.PlayerInventoryId, itemId, count, 0, 1f);
             }
             else if (count < 0)
             {
-                _storages.Remove(InventoryId, itemId, -count);
+                _storages.Remove(StoragesModule.PlayerInventoryId, itemId, -count);
             }
+        }
+
+        public bool TryRemove(Dictionary<string, int> items)
+        {
+            foreach (var item in items)
+            {
+                if (Count(item.Key) < item.Value)
+                {
+                    return false;
+                }
+            }
+            foreach (var item in items)
+            {
+                Add(item.Key, -item.Value);
+            }
+            return true;
         }
 
         public IList<GameItemsStack> GetBagElements()
         {
-            return _storages.GetStacks(BagId);
+            return _storages.GetStacks(StoragesModule.BagId);
         }
     }
 }

@@ -11,8 +11,8 @@ namespace Core.Character.FirstPersonHands
 
         private void Update()
         {
-            CustomButton button;
-            if (_crosshair == null || CustomButton.AllButtons1.TryGetValue("Aiming", out button) == false)
+            var button = CustomButton.Find("Aiming");
+            if (_crosshair == null || button == null)
             {
                 return;
             }

@@ -44,7 +44,7 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
         private void Equip(int storageId, int index, EquipType type)
         {
             var stack = _storages.GetStack(storageId, index);
-            if (stack == null || !CanEquip(stack, type) || (type == EquipType.bag && _storages.GetStacks(1).Contains(stack)))
+            if (stack == null || !CanEquip(stack, type) || (type == EquipType.bag && _storages.GetStacks(StoragesModule.BagId).Contains(stack)))
             {
                 return;
             }

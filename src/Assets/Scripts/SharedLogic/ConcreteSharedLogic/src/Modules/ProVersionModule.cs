@@ -5,7 +5,6 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
     public class ProVersionModule
     {
         private const string StartGiftDropId = "drop_pro_start_gift";
-        private const int PlayerInventoryId = 0;
 
         private readonly StoragesModule _storages;
         private readonly DropModule _drops;
@@ -26,7 +25,7 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
             _isStartGiftTaken = true;
             foreach (var item in _drops.GetDrop(StartGiftDropId).Items)
             {
-                _storages.Add(PlayerInventoryId, item.ID, (int)item.Count, 0, item.DurabilityMult);
+                _storages.Add(StoragesModule.PlayerInventoryId, item.ID, (int)item.Count, 0, item.DurabilityMult);
             }
             return true;
         }

@@ -9,8 +9,8 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
 {
     public class StoragesModule
     {
-        private const int PlayerInventoryId = 0;
-        private const int BagId = 1;
+        public const int PlayerInventoryId = 0;
+        public const int BagId = 1;
         private const int PlayerInventorySlots = 30;
         private const int BagSlots = 10;
 
