@@ -3,7 +3,6 @@ using System.Linq;
 using Core.Character;
 using Core.Character.FirstPersonHands;
 using Core.Interactions.Concrete;
-using CustomInput;
 using IslandGeneration;
 using Pathfinding;
 using SimpleUI.Inventory;

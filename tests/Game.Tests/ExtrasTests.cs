@@ -165,6 +165,7 @@ namespace Game.Tests
             Open(false);
             var animator = C<Animator>("Hands");
             animator.SetBool("isAttack", true);
+            animator.SetFloat("IdleID", 0.5f);
             Run("state Hands exit\nstate Hands update");
             var id = animator.GetFloat("IdleID");
             Assert.True(id >= 0 && id <= 3 && id == System.Math.Round(id));

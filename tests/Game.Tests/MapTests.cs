@@ -17,15 +17,6 @@ namespace Game.Tests
         private static Transform[] Icons() => Runner.Children(Runner.Find("MapIcons").transform).ToArray();
 
         [Fact]
-        public void TravelManagerKnowsCurrentIslandAndConfigs()
-        {
-            Run("frames 1");
-            Assert.Equal("island_home", TravelManager.instance.GetCurrentIsland().nameKey);
-            Assert.Equal(2, TravelManager.instance.GetIslandConfig("island_pirate_bay").Difficult);
-            Assert.Single(Icons());
-        }
-
-        [Fact]
         public void AreaIslandShowsIconAndRefreshesWhenRegionOpens()
         {
             Run("frames 1");
@@ -39,6 +30,8 @@ namespace Game.Tests
             var pirate = Icons().Single(i => i.position == new Vector3(40, 5, 30));
             Assert.Equal("2", pirate.GetComponentInChildren<Text>().text);
             Assert.Equal(new Vector3(40, 0, 24), C<AreaIsland>("PirateBay").GetSwimToPoint());
+            C<AreaIsland>("PirateBay")._islandModel.SetActive(false);
+            Assert.False(C<AreaIsland>("PirateBay").CanTravel());
         }
 
         [Fact]

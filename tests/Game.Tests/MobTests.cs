@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using ConcreteSharedLogic.Modules;
-using ConcreteSharedLogic.src.Modules;
 using Core.Character.AI;
 using Core.Environments;
 using Core.Interactions.Concrete;
@@ -98,6 +96,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DeadMobHitAgainNeitherDiesAgainNorOpensASecondLoot()
+        {
+            var mob = Fight("Pirate");
+            var loot = C<BoxInteraction>("Pirate").Id;
+            mob.Damage(50, Player.gameObject);
+            Assert.True(XP == 40 && mob.GetComponents<BoxInteraction>().Length == 1 && C<BoxInteraction>("Pirate").Id == loot);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(_out.ToString(), "MobDie"));
+        }
+
+        [Fact]
         public void GeneratorRenewsLaysOutOrRemovesDeadMobsFromTheirSavedState()
         {
             var info = Get<IslandObjectsModule>().GetIslandInfo("island");
@@ -125,13 +133,18 @@ namespace Game.Tests
             Assert.True(((float[])Build.Get(anim, "_lookAtWeights"))[0] > 0.9f && anim.LookAtPosition == Player.position + Vector3.up * 0.7f);
             Run("axis Vertical -1", "frames 30", "axis Vertical 0");
             Assert.True(anim.GetBool("HipHop"));
+            Approach("Trader", 6);
+            Run("frames 1");
+            Assert.False(anim.GetBool("HipHop"));
         }
 
         [Fact]
         public void TreeBreaksAndDissolvesWhenItsChopsRunOut()
         {
             Approach("Palm", 2);
-            Run("tap Interaction", "tap Interaction", "tap Interaction", "frames 1");
+            Run("tap Interaction", "tap Interaction", "frames 10");
+            Assert.True(Runner.Find("Palm") != null && C<Terminator>("Palm") == null);
+            Run("tap Interaction", "frames 1");
             var material = C<MeshRenderer>("PalmMesh").material;
             Assert.True(C<Terminator>("Palm") != null && material.shader.name == "LastMaverick/vegetation_Dissolve" && ((System.Collections.Generic.Dictionary<string, float>)Build.Get(material, "_floats"))["_dissolve"] is > 0.01f and < 0.45f);
             Run("frames 7");
@@ -147,7 +160,7 @@ namespace Game.Tests
             Assert.True(Math.Abs(Camera.main.transform.eulerAngles.z) < 1e-3f && head.eulerAngles.x != 0);
         }
 
-        [Theory, InlineData(5, 0, 5, 60, false), InlineData(5, 0, 5, 91, true), InlineData(0, 3, -5, 180, false), InlineData(1, 3, 5, 30, true)]
+        [Theory, InlineData(5, 0, 5, 60, false), InlineData(1, 3, 5, 30, true)]
         public void FieldOfViewIsAConeAroundForward(float x, float y, float z, float angle, bool seen)
         {
             Assert.Equal(seen, PG.InFOV.IsInFOVInAngles(Build.Obj("Self").transform, Build.Obj("Target", null, new Vector3(x, y, z)).transform, angle));

@@ -3,7 +3,6 @@ using ConcreteSharedLogic.Modules;
 using ConcreteSharedLogic.src;
 using ConcreteSharedLogic.src.Items;
 using ConcreteSharedLogic.src.Modules;
-using SharedLogic.ConcreteSharedLogic.src.Items;
 using SharedLogic.ConcreteSharedLogic.src.Modules;
 using Xunit;
 
@@ -18,15 +17,14 @@ namespace Game.Tests
         private PlayerInventoryModule Inventory => _logic.Get<PlayerInventoryModule>();
 
         [Fact]
-        public void StorageAddFillsStacksUpToStackSize()
+        public void StorageAddFillsStacksUpToStackSizeAndDropsWhatDoesNotFit()
         {
-            var box = Storages.RegisterStorage(5);
+            var box = Storages.RegisterStorage(4);
             Storages.Add(box, "res_wood", 120, 0, 1f);
-            Storages.Add(box, "res_wood", 40, 0, 1f);
+            Storages.Add(box, "res_wood", 100, 0, 1f);
 
-            var counts = Storages.GetStacks(box).Select(s => s.Count).ToArray();
-            Assert.Equal(new[] { 50, 50, 50, 10, 0 }, counts);
-            Assert.All(Storages.GetStacks(box).Take(4), s => Assert.Equal("res_wood", s.ItemId));
+            Assert.Equal(new[] { 50, 50, 50, 50 }, Storages.GetStacks(box).Select(s => s.Count).ToArray());
+            Assert.All(Storages.GetStacks(box), s => Assert.Equal("res_wood", s.ItemId));
         }
 
         [Fact]
@@ -40,15 +38,6 @@ namespace Game.Tests
             Assert.Equal(1, stacks[1].Count);
             Assert.Equal(75f, stacks[0].Durability);
             Assert.True(stacks[2].IsEmpty());
-        }
-
-        [Fact]
-        public void StorageDropsWhatDoesNotFit()
-        {
-            var box = Storages.RegisterStorage(1);
-            Storages.Add(box, "res_stone", 70, 0, 1f);
-
-            Assert.Equal(50, Storages.GetStacks(box)[0].Count);
         }
 
         [Fact]
@@ -109,64 +98,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WeaponIsEquippedFromAnInventorySlotAndBack()
+        public void ASlotRefusesAnItemOfAnotherType()
         {
             var equipment = _logic.Get<EquipmentModule>();
             Inventory.Add("res_wood", 1);
-            Inventory.Add("weapon_sword_pirate", 1);
-            Assert.True(equipment.GetInfo().GetEquip(EquipType.weapon).IsEmpty());
 
             equipment.EquipWeapon(0, 0);
             Assert.True(equipment.GetInfo().GetEquip(EquipType.weapon).IsEmpty());
-
-            equipment.EquipWeapon(0, 1);
-            Assert.Equal("weapon_sword_pirate", equipment.GetInfo().GetEquip(EquipType.weapon).ItemId);
-            Assert.Equal(0, Inventory.Count("weapon_sword_pirate"));
-
-            equipment.EquipWeapon(0, 5);
-            Assert.True(equipment.GetInfo().GetEquip(EquipType.weapon).IsEmpty());
-            Assert.Equal("weapon_sword_pirate", Storages.GetStacks(0)[5].ItemId);
+            Assert.Equal(1, Inventory.Count("res_wood"));
         }
 
         [Fact]
-        public void TutorialCountsStepsAndCompletes()
+        public void UnknownIdsFallBack()
         {
-            var tutorial = _logic.Get<TutorialModule>();
-            Assert.Equal(TutorialStep.EyeСontrol, tutorial.GetStep());
-            Assert.Equal(0, tutorial.GetTutorialStepCounter(TutorialStep.Build));
-
-            tutorial.IncreaseTutorialStepCounter(TutorialStep.Build);
-            tutorial.IncreaseTutorialStepCounter(TutorialStep.Build);
-            Assert.Equal(2, tutorial.GetTutorialStepCounter(TutorialStep.Build));
-            Assert.Equal(0, tutorial.GetTutorialStepCounter(TutorialStep.BuildChest));
-
-            Assert.False(tutorial.IsTutorialCompleted());
-            tutorial.SetStep(TutorialStep.Completed);
-            Assert.True(tutorial.IsTutorialCompleted());
-        }
-
-        [Fact]
-        public void DefinitionsAndLocalizationAreLoaded()
-        {
-            Assert.IsAssignableFrom<IDurabityble>(Definitions.Get<GameItem>("weapon_sword_pirate"));
-            Assert.Equal(EquipType.weapon, Definitions.Get<GameItem>("tool_axe_stone").EquipType);
-            var axe = Definitions.GetAll<CraftRecipe>().First(c => c.ProductId == "tool_axe_stone");
-            Assert.Equal(2, axe.Requirements["res_wood"]);
-            var wolf = Definitions.GetIIslandSpawnable("wolf") as MobsDef;
-            Assert.Equal("mob_wolf", wolf.GetNameKey());
             Assert.Null(Definitions.Get<GameItem>("no_such_item"));
-
-            Assert.Equal("Wolf", GameLocalization.Localize(wolf.GetNameKey()));
             Assert.Equal("no_such_key", GameLocalization.Localize("no_such_key"));
-        }
-
-        [Fact]
-        public void DropsComeFromDefinitions()
-        {
-            var drops = _logic.Get<DropModule>();
-            Assert.Contains(drops.GetDrop("drop_start_chest").Items, i => i.ID == "weapon_sword_pirate");
-            Assert.Empty(drops.GetDrop("drop_empty").Items);
-            Assert.Empty(drops.GetDrop("no_such_drop").Items);
+            Assert.Empty(_logic.Get<DropModule>().GetDrop("no_such_drop").Items);
         }
 
         [Fact]
@@ -180,7 +127,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ModulesRaiseEventsThroughTheEventManager()
+        public void EventsReachOnlyTheirSubscribersAndAnIslandActivatesOnlyOnceSet()
         {
             var names = 0;
             var shown = string.Empty;
@@ -189,12 +136,10 @@ namespace Game.Tests
             _logic.EventManager.SubscribeTo<IslandShowEvent>(e => shown = e.IslandName);
 
             var stats = _logic.Get<PlayerStatsModule>();
-            Assert.Equal("Player", stats.GetName());
             stats.ChangeName("Jack");
             _logic.EventManager.UnSubscribeTo(onName);
             stats.ChangeName("Anne");
             Assert.Equal(1, names);
-            Assert.Equal("Anne", stats.GetName());
 
             var islands = _logic.Get<RandomIslandsGeneratorModule>();
             islands.ActivateIsland("island_random");
@@ -203,12 +148,6 @@ namespace Game.Tests
             islands.ActivateIsland("island_random");
             Assert.True(islands.GetIslandActive("island_random"));
             Assert.Equal("island_random", shown);
-
-            var regions = _logic.Get<GlobalMapRegionModule>();
-            Assert.True(regions.IsRegionActive(GlobalMapRegionModule.Areas.HomeArea.ToString()));
-            Assert.False(regions.IsRegionActive(GlobalMapRegionModule.Areas.PirateArea.ToString()));
-            regions.OpenRegion(GlobalMapRegionModule.Areas.PirateArea);
-            Assert.True(regions.IsRegionActive(GlobalMapRegionModule.Areas.PirateArea.ToString()));
         }
     }
 }

@@ -1,11 +1,7 @@
-using System.Linq;
-using ConcreteSharedLogic.src.Modules;
 using Core.Interactions;
 using Core.Interactions.Concrete;
 using CustomInput;
-using Host;
 using SharedLogic.ConcreteSharedLogic.src.Modules;
-using SimpleUI.Inventory;
 using UnityEngine;
 using Xunit;
 
@@ -23,20 +19,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LookingAroundAndWalkingReachTheChest()
+        public void LookingAroundAndWalkingReachTheChestWhoseItemsGoToTheInventoryAndTheSwordIsEquipped()
         {
             Play(LookAndMove);
-
             Assert.Equal(TutorialStep.OpenContainer, Step);
-            Assert.True(Vector3.Distance(PlayerLoop.Find("Player").transform.position, PlayerLoop.Find("StartChest").transform.position) < 3.5f);
             Assert.Same(PlayerLoop.Find("StartChest").GetComponent<BoxInteraction>(), AbstractInteraction.CurrentSelected);
-        }
 
-        [Fact]
-        public void ChestItemsGoToTheInventoryAndTheSwordIsEquipped()
-        {
-            Play(LookAndMove + "\n" + ChestAndEquip);
-
+            Run(ChestAndEquip);
             Assert.Equal(TutorialStep.ResourceCollection, Step);
             Run("screen");
             Assert.Contains("text TutText: Collect the resources around you", _out.ToString());

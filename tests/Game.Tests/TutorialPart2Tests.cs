@@ -1,5 +1,3 @@
-using System.IO;
-using ConcreteSharedLogic.Modules;
 using ConcreteSharedLogic.src.Modules;
 using Core.Environments;
 using Core.Interactions.Concrete;
@@ -85,25 +83,6 @@ namespace Game.Tests
             Assert.Equal("tool_axe_stone", global::SimpleUI.SimpleUI.Instance.Get<CraftView>().CurrentSelected);
             Assert.Equal(0, Count("tool_axe_stone"));
             Assert.Equal(2, Count("res_wood"));
-        }
-
-        [Fact]
-        public void ATreeBreaksOnlyAtZeroChops()
-        {
-            Start(TutorialStep.Completed, Vector3.zero);
-            var tree = C<ChopInteraction>("Tree_1");
-
-            tree.Interact();
-            tree.Interact();
-            Run("frames 10");
-            Assert.NotNull(Runner.Find("Tree_1"));
-            Assert.Equal(0, Count("res_wood"));
-
-            tree.Interact();
-            Assert.NotNull(tree.GetComponent<Terminator>());
-            Assert.Equal(3, Count("res_wood"));
-            Run("frames 10");
-            Assert.Null(Runner.Find("Tree_1"));
         }
 
         [Fact]

@@ -43,6 +43,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClosingTheBuildingMenuAfterThreeFoundationsStaysAtTheBuildStep()
+        {
+            StartAtSite(TutorialStep.Build);
+            Run("frames 1\n" + Builds.Replace("tap AccessBuild\nframes 1\ntap CloseBuild", "tap CloseBuild") + "\nframes 2");
+
+            Assert.Equal(TutorialStep.Build, Step);
+            Assert.Equal(3, Counter(TutorialStep.Build));
+        }
+
+        [Fact]
         public void CraftingAndPlacingTheBoxReachAutoHarvest()
         {
             StartAtSite(TutorialStep.OpenCraftForBox);
