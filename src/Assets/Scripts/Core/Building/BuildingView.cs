@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ConcreteSharedLogic.src;
 using ConcreteSharedLogic.src.Items;
-using ConcreteSharedLogic.src.Modules;
 using SharedLogic.ConcreteSharedLogic.src.Items;
 using UnityEngine;
 using UnityEngine.UI;
@@ -67,7 +66,7 @@ namespace Core.Building
             }
             var building = Definitions.Get<BuildingDef>(selected.name);
             var cost = building != null ? building.Cost : new Dictionary<string, int> { { selected.name, 1 } };
-            if (!UnitySharedLogic.Instance.SharedLogic.Get<PlayerInventoryModule>().TryRemove(cost))
+            if (!UnitySharedLogic.Instance.SharedLogic.Get<ConcreteSharedLogic.src.Modules.PlayerInventoryModule>().TryRemove(cost))
             {
                 return;
             }
