@@ -65,11 +65,6 @@ namespace Host
                 {
                     return f.GetValue(target);
                 }
-                var p = type.GetProperty(field, Flags);
-                if (p != null && p.GetMethod != null)
-                {
-                    return p.GetValue(target);
-                }
             }
             throw new MissingMemberException(target.GetType().Name, field);
         }
