@@ -38,17 +38,9 @@ namespace TMPro
         [SerializeField] private OnChangeEvent _onValueChanged = new OnChangeEvent();
         [SerializeField] private SubmitEvent _onEndEdit = new SubmitEvent();
 
-        public OnChangeEvent onValueChanged
-        {
-            get { return _onValueChanged; }
-            set { _onValueChanged = value; }
-        }
+        public OnChangeEvent onValueChanged => _onValueChanged;
 
-        public SubmitEvent onEndEdit
-        {
-            get { return _onEndEdit; }
-            set { _onEndEdit = value; }
-        }
+        public SubmitEvent onEndEdit => _onEndEdit;
 
         public string text
         {

@@ -24,30 +24,9 @@ namespace UnityEngine.UI
         [SerializeField] private List<OptionData> _options = new List<OptionData>();
         [SerializeField] private int _value;
 
-        public List<OptionData> options
-        {
-            get { return _options; }
-            set
-            {
-                _options = value;
-                RefreshShownValue();
-            }
-        }
+        public List<OptionData> options => _options;
 
-        public int value
-        {
-            get { return _value; }
-            set
-            {
-                var clamped = Math.Clamp(value, 0, Math.Max(0, _options.Count - 1));
-                if (clamped == _value)
-                {
-                    return;
-                }
-                _value = clamped;
-                RefreshShownValue();
-            }
-        }
+        public int value => _value;
 
         private void Start()
         {
@@ -66,7 +45,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public void Show()
+        private void Show()
         {
             if (_list != null || _template == null || !IsInteractable())
             {
@@ -77,7 +56,7 @@ namespace UnityEngine.UI
             _list.SetActive(true);
         }
 
-        public void Hide()
+        private void Hide()
         {
             if (_list != null)
             {
@@ -86,7 +65,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public void RefreshShownValue()
+        private void RefreshShownValue()
         {
             if (_captionText != null)
             {

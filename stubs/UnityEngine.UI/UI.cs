@@ -75,11 +75,7 @@ namespace UnityEngine.UI
 
         [SerializeField] private ButtonClickedEvent _onClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick
-        {
-            get { return _onClick; }
-            set { _onClick = value; }
-        }
+        public ButtonClickedEvent onClick => _onClick;
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
@@ -102,11 +98,7 @@ namespace UnityEngine.UI
         [SerializeField] private ToggleGroup _group;
         [SerializeField] private ToggleEvent _onValueChanged = new ToggleEvent();
 
-        public ToggleEvent onValueChanged
-        {
-            get { return _onValueChanged; }
-            set { _onValueChanged = value; }
-        }
+        public ToggleEvent onValueChanged => _onValueChanged;
 
         public ToggleGroup group
         {
