@@ -98,7 +98,7 @@ namespace Host
             }
             else
             {
-                ((Toggle)control).isOn = true;
+                ((Toggle)control).isOn = !((Toggle)control).isOn;
             }
             PlayerLoop.RunFrame();
         }

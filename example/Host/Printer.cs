@@ -164,7 +164,7 @@ namespace Host
                     return depth > 0 ? "{" + d.Count + " entries}" : "{" + string.Join(", ", d.Keys.Cast<object>().Take(10).Select(k => Format(k, 1) + ": " + Format(d[k], 1))) + (d.Count > 10 ? ", ..." : "") + "}";
                 case IEnumerable e:
                     var items = e.Cast<object>().Take(11).ToList();
-                    var count = e is ICollection col ? col.Count : items.Count;
+                    var count = e is ICollection col ? col.Count : e.Cast<object>().Count();
                     return depth > 1 || count > 10 ? "[" + count + " items]" : "[" + string.Join(", ", items.Select(i => Format(i, depth + 1))) + "]";
             }
             var type = value.GetType();

@@ -27,13 +27,14 @@ namespace Host
             var boar = MobBody("Boar", new Vector3(-40, 0, -50), "boar", 102, "drop_boar", entries, "MoveSpeed Vert", "", "IsHit IsDeath");
             Add<SafetyInput>(boar);
             var wolf = MobBody("Wolf", new Vector3(40, 0, -70), "wolf", 103, "drop_wolf", entries, "MoveSpeed Vert AttackSpeed", "isAttack", "IsHit IsDeath");
+            wolf.GetComponent<Animator>().SetFloat("AttackSpeed", 1f);
             Add<UnSafetyInput>(wolf, ("_waterHeight", -1f), ("_patrolNearSpawn", true), ("_waitState", New(typeof(AnimalUnsafetyWait))), ("_walkState", New(typeof(AnimalUnsafetyWalk))),
                 ("_attackState", New(typeof(AnimalUnsafetyAttack))), ("_deadState", New(typeof(AnimalUnsafetyDead), ("_collider", wolf.AddComponent<BoxCollider>()))));
             Add<IslandGenerator>(Obj("IslandGenerator"), ("_objects", entries));
 
             var trader = Obj("Trader", null, new Vector3(0, 0, -25));
             MobAnimator(trader, "", "HipHop", "Wave");
-            Add<TraderAI>(trader);
+            Add<TraderAI>(trader, ("_lookAtOffset", new Vector3(0, 0.7f, 0)));
 
             var tree = Obj("Palm", null, new Vector3(20, 0, -10));
             Obj("PalmMesh", tree.transform).AddComponent<MeshRenderer>();

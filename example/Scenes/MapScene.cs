@@ -19,6 +19,7 @@ namespace Host
             var home = Island<AreaIsland>("HomeIsland", "island_home", GlobalMapRegionModule.Areas.HomeArea, new Vector3(0, 0, 0), icon);
             var pirate = Island<AreaIsland>("PirateBay", "island_pirate_bay", GlobalMapRegionModule.Areas.PirateArea, new Vector3(40, 0, 30), icon);
             var random = Island<AreaIslandRandom>("RandomIsland", "island_random", GlobalMapRegionModule.Areas.HomeArea, new Vector3(-25, 0, 20), icon);
+            random._islandModel.transform.localPosition = new Vector3(0, 0, 3);
             Add<TravelManager>(Obj("TravelManager"), ("_islands", new[] { home, pirate, random }), ("_currentIslandKey", "island_home"));
             var rock = Obj("NorthRock", null, new Vector3(10, 0, 80));
             rock.AddComponent<BoxCollider>();

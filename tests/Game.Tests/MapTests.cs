@@ -35,6 +35,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADestroyedIslandGetsNoIconWhenItsRegionOpens()
+        {
+            Run("frames 1");
+            Object.Destroy(Runner.Find("PirateBay"));
+            Run("frames 1");
+            Get<GlobalMapRegionModule>().OpenRegion(GlobalMapRegionModule.Areas.PirateArea);
+            Assert.DoesNotContain(Icons(), i => i.position == new Vector3(40, 5, 30));
+        }
+
+        [Fact]
         public void SetTimerIconReplacesTheIcon()
         {
             Run("frames 1");
@@ -73,9 +83,15 @@ namespace Game.Tests
             Get<RandomIslandsGeneratorModule>().DeactivateIsland("island_random");
             Run("frames 5");
             Assert.True(model.activeSelf);
-            Assert.True(model.transform.localPosition.z < -0.3f);
-            Run("frames 30");
+            Assert.True(model.transform.localPosition.z < 2.7f);
+            Run("frames 60");
             Assert.False(model.activeSelf);
+            Get<RandomIslandsGeneratorModule>().ActivateIsland("island_random");
+            Get<RandomIslandsGeneratorModule>().DeactivateIsland("island_random");
+            Run("frames 5");
+            Get<RandomIslandsGeneratorModule>().ActivateIsland("island_random");
+            Run("frames 60");
+            Assert.True(model.activeSelf && model.transform.localPosition == new Vector3(0, 0, 3));
         }
 
         [Fact]

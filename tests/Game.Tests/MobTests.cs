@@ -82,6 +82,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MobsFindingNoDryPointToWalkToWaitInPlace()
+        {
+            Build.Set(C<UnSafetyInput>("Wolf"), "_waterHeight", 1f);
+            Run("frames 3");
+            Assert.False(C<AIPath>("Wolf").canMove);
+            Approach("Pirate", 40);
+            Build.Set(C<HumanoidInput>("Pirate"), "_waterHeight", 1f);
+            var start = Runner.Find("Pirate").transform.position;
+            Run("frames 250");
+            Assert.Equal(start, Runner.Find("Pirate").transform.position);
+            Assert.DoesNotContain("[exception]", _out.ToString());
+        }
+
+        [Fact]
+        public void UnsafeAnimalTurnsToItsTargetTheShortWay()
+        {
+            Run("frames 2");
+            var wolf = Runner.Find("Wolf").transform;
+            C<AIPath>("Wolf").rotationSpeed = 5;
+            wolf.eulerAngles = new Vector3(0, 350, 0);
+            Player.position = wolf.position + Quaternion.Euler(0, 10, 0) * Vector3.forward * 2;
+            C<UnSafetyInput>("Wolf").SetAgressive(true);
+            Run("frames 2");
+            Assert.True(Math.Abs((wolf.eulerAngles.y + 180) % 360 - 180) < 5);
+        }
+
+        [Fact]
+        public void MobWithoutADefinitionDiesAndGoesAwayWhenHit()
+        {
+            var entries = (IList)Build.Get(C<IslandGenerator>("IslandGenerator"), "_objects");
+            entries.Remove(entries.Cast<IslandObjectEntry>().First(e => e.GetTarget().name == "Boar"));
+            Run("frames 2");
+            C<IslandMob>("Boar").Damage(10, Player.gameObject);
+            Assert.True(C<IslandMob>("Boar").IsDead);
+            Run("frames 31");
+            Assert.Null(Runner.Find("Boar"));
+        }
+
+        [Fact]
         public void DeadMobDropsLootSavesItsStateAndGoesAwayOnceLooted()
         {
             Fight("Pirate");

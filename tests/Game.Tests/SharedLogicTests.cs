@@ -58,6 +58,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnOpenBagKeepsItsStacksOnMoveAllAndTakesWhatThePlayerGridCannot()
+        {
+            Inventory.Add("equip_bag_leather", 1);
+            _logic.Get<EquipmentModule>().EquipBug(0, 0);
+            Storages.Add(1, "res_stone", 5, 0, 1f);
+            Storages.MoveAll(0, 1);
+            Assert.Equal(5, Inventory.Count("res_stone"));
+
+            Inventory.Add("res_wood", 50 * 30 + 20);
+            Assert.Equal(50 * 30 + 20, Inventory.Count("res_wood"));
+        }
+
+        [Fact]
         public void RegisterAndUnregisterStorages()
         {
             var first = Storages.RegisterStorage(10);

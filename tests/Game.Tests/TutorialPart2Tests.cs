@@ -86,6 +86,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTutorialPirateWaitsForThePlayerToAppear()
+        {
+            Start(TutorialStep.Completed, Vector3.zero);
+            var player = Runner.Find("Player");
+            player.tag = "Untagged";
+            var mob = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Mobs/Pirate_Tutor")).GetComponent<Core.Character.AI.HumanoidTutorInput>();
+            Run("frames 3");
+            player.tag = "Player";
+            Run("frames 3");
+            Assert.Equal(player.transform, mob.GetPlayerTrans());
+        }
+
+        [Fact]
         public void ADeadTutorialPirateTakesNoMoreDamage()
         {
             Start(TutorialStep.Completed, Vector3.zero);

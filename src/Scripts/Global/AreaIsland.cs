@@ -36,6 +36,7 @@ public class AreaIsland : MonoBehaviour
     public void SetIsland(bool active)
     {
         _globalMapRegionModule = UnitySharedLogic.Instance.SharedLogic.Get<GlobalMapRegionModule>();
+        UnitySharedLogic.Instance.SharedLogic.EventManager.UnSubscribeTo<RegionUpdateEvent>(RegionUpdateHandler);
         UnitySharedLogic.Instance.SharedLogic.EventManager.SubscribeTo<RegionUpdateEvent>(RegionUpdateHandler);
 
         if (active == true)
@@ -118,6 +119,12 @@ public class AreaIsland : MonoBehaviour
     
     
     
+    private void OnDestroy()
+    {
+        if (UnitySharedLogic.Instance != null)
+            UnitySharedLogic.Instance.SharedLogic.EventManager.UnSubscribeTo<RegionUpdateEvent>(RegionUpdateHandler);
+    }
+
     [ContextMenu("BLAH")]
     void DoSomeStuff()
     {
@@ -129,7 +136,7 @@ public class AreaIsland : MonoBehaviour
         {
             name = name
         };
-        transform.tag = tag;
+        newGO.tag = tag;
         newGO.transform.position = transform.position;
         newGO.AddComponent<AreaIsland>();
         newGO.AddComponent<BoxCollider>().size = new Vector3(5, 2, 5);

@@ -45,6 +45,8 @@ public class AreaIslandRandom : AreaIsland
     {
         if (islandName == nameKey)
         {
+            StopAllCoroutines();
+            _islandModel.transform.localPosition = _showPos;
             _islandModel.SetActive(true);
         }
     }

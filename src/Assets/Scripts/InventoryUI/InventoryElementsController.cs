@@ -38,6 +38,8 @@ public class InventoryElementsController : MonoBehaviour
 
     public void Init(IInventoryStorage storage, Transform proxyTransform, InventoryView inventoryView, int lockedSize = -1)
     {
+        if (_storage != null)
+            _storage.OnUpdate -= Refresh;
         _inventoryView = inventoryView;
         _proxyTransform = proxyTransform;
         _storage = storage;
@@ -205,6 +207,8 @@ public class InventoryElementsController : MonoBehaviour
     public void Clear()
     {
         DestroyAllElements();
+        if (_storage != null)
+            _storage.OnUpdate -= Refresh;
         _storage = null;
     }
 

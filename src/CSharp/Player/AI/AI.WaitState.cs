@@ -74,7 +74,10 @@ namespace Core.Character.AI
         
         public override void Exit()
         {
-            Object.Destroy(_destTrans.gameObject);
+            if (_destTrans != null)
+            {
+                Object.Destroy(_destTrans.gameObject);
+            }
         }
     }
 }

@@ -180,7 +180,7 @@ namespace Core.Character.AI
             if (_aiPath == null)
                 return;
             
-            _localSpeed = _selfTrans.InverseTransformDirection(_selfTrans.position - _oldPos) / Time.deltaTime;
+            _localSpeed = Time.deltaTime > 0 ? _selfTrans.InverseTransformDirection(_selfTrans.position - _oldPos) / Time.deltaTime : Vector3.zero;
             _oldPos = _selfTrans.position;
             
             if (_targetTrans == null)
@@ -190,10 +190,9 @@ namespace Core.Character.AI
                 Vector3.SqrMagnitude(_selfTrans.position - _targetTrans.position) < _activateDistance * _activateDistance
                 || _isAgressive;
 
-            _anim.enabled = false;
-
             if (!isActivate)
             {
+                _anim.enabled = false;
                 _aiPath.maxSpeed = 0;
                 return;
             }

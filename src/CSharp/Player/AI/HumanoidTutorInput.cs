@@ -68,7 +68,7 @@ namespace Core.Character.AI
             
             while (_playerTrans == null)
             {
-                _playerTrans = GameObject.FindGameObjectWithTag("Player").transform;
+                _playerTrans = GameObject.FindGameObjectWithTag("Player")?.transform;
                 yield return null;
             }
             while (_aStarPath == null)

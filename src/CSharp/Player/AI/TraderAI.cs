@@ -40,7 +40,7 @@ namespace Core.Character.AI
             }
             _isPlayerNear = isPlayerNear;
             _anim.SetLookAtWeight(_lookAtWeight, 0.25f, 0.5f, 0.75f, 1);
-            _anim.SetLookAtPosition(_playerTrans.position + Vector3.up * 0.7f );
+            _anim.SetLookAtPosition(_playerTrans.position + _lookAtOffset );
 
         }
     }

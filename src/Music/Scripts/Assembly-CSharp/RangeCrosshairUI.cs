@@ -41,7 +41,7 @@ public class RangeCrosshairUI : MonoBehaviour
 		{
 			crossHairPart.CrosshairPartTransform.anchoredPosition = Vector2.Lerp(crossHairPart.CrosshairPartTransform.anchoredPosition, crossHairPart.FinalPos, Time.deltaTime * 10f);
 			crossHairPart.CrosshairImage.color = Color.Lerp(crossHairPart.CrosshairImage.color, _lockedColor, Time.deltaTime * 2f);
-			crossHairPart.CrosshairImage.color = new Color(_lockedColor.r, _lockedColor.g, _lockedColor.b, (!_isCanHit) ? 0.5f : 1f);
+			crossHairPart.CrosshairImage.color = new Color(crossHairPart.CrosshairImage.color.r, crossHairPart.CrosshairImage.color.g, crossHairPart.CrosshairImage.color.b, (!_isCanHit) ? 0.5f : 1f);
 		}
 		base.transform.rotation *= Quaternion.Euler(base.transform.forward);
 	}

@@ -25,7 +25,7 @@ public class SimpleMoving : MonoBehaviour
 	private void Update()
 	{
 		Vector2 zero = Vector2.zero;
-		Vector3 v = (_selfTrans.position - _oldPos) / Time.deltaTime;
+		Vector3 v = (Time.deltaTime > 0f) ? ((_selfTrans.position - _oldPos) / Time.deltaTime) : Vector3.zero;
 		Vector3 vector = _selfTrans.InverseTransformDirection(v);
 		_oldPos = _selfTrans.position;
 		zero.x = vector.x;

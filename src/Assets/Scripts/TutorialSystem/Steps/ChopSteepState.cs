@@ -55,6 +55,7 @@ namespace Tutorial
             
             for (var i = 0; i < _interArray.Length; i++)
             {
+                if (_interArray[i] == null) continue;
                 var dis = Vector3.Distance(_interArray[i].transform.position, _playerObj.transform.position);
                 if (_interArray[i] == null || dis > 50) continue;
 

@@ -55,7 +55,7 @@ namespace Core.Character.AI
             {
                 Vector3 eulerAngles = _selfTrans.eulerAngles;
                 _selfTrans.LookAt(_navPoint);
-                eulerAngles.y = Mathf.Lerp(eulerAngles.y,
+                eulerAngles.y = Mathf.LerpAngle(eulerAngles.y,
                                            _selfTrans.eulerAngles.y,
                                            Time.deltaTime * _entity.GetAIPath().rotationSpeed);
                 _selfTrans.eulerAngles = eulerAngles;

@@ -84,7 +84,10 @@ namespace Core.Character.AI
 
         public override void Exit()
         {
-            GameObject.Destroy(_destTrans.gameObject);
+            if (_destTrans != null)
+            {
+                GameObject.Destroy(_destTrans.gameObject);
+            }
         }
     }
 }

@@ -87,7 +87,11 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
             }
             var durable = item as IDurabityble;
             var durability = durable == null ? 0f : durable.GetDurability() * durabilityMult;
-            Put(stacks, itemId, count, durability, startIndex);
+            var left = Put(GetStacks(storageId).ToList(), itemId, count, durability, startIndex);
+            if (left > 0)
+            {
+                Debug.LogError("No room for " + left + " " + itemId);
+            }
             NotifyChanged(storageId);
         }
 
@@ -148,7 +152,7 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
             }
             foreach (var stack in GetStacks(fromStorage))
             {
-                if (!stack.IsEmpty())
+                if (!stack.IsEmpty() && !target.Contains(stack))
                 {
                     var left = Put(target, stack.ItemId, stack.Count, stack.Durability, 0);
                     stack.Set(stack.ItemId, left, stack.Durability);

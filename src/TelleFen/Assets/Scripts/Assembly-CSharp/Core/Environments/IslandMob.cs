@@ -203,15 +203,16 @@ namespace Core.Environments
                     }
                 }
             }
-            SimpleUI.DamageShower.Notify(GameLocalization.Localize(_def.GetNameKey()), Health, _def.HP, originalValue,
-                _def.DMG > 0 ? SimpleUI.EnemyType.Aggressive : SimpleUI.EnemyType.Defensive);
+            if (_def != null)
+                SimpleUI.DamageShower.Notify(GameLocalization.Localize(_def.GetNameKey()), Health, _def.HP, originalValue,
+                    _def.DMG > 0 ? SimpleUI.EnemyType.Aggressive : SimpleUI.EnemyType.Defensive);
             if (Health <= 0 && !IsDead)
             {
                 var controller = GetComponent<HumanoidInput>();
                 if (controller != null) controller.SetDeadState();
                 IsDead = true;
                 UnitySharedLogic.Instance.SharedLogic.Get<StatisticModule>()
-                    .StoreStatitic(ActionType.Kill, _def.Id, 1);
+                    .StoreStatitic(ActionType.Kill, GetMobID(), 1);
                 var diec = GetComponent<IDieController>();
                 if (_def == null)
                 {
@@ -335,7 +336,7 @@ namespace Core.Environments
             }
             if (_containsAttackSpeedParam)
             {
-                _animator.SetFloat(AnimatorHashes.AttackSpeed, 1 / _def.AttackSpd);
+                _animator.SetFloat(AnimatorHashes.AttackSpeed, (_unSafeInput != null ? _koeffUnsafety : 1) / _def.AttackSpd);
             }
         }
 
