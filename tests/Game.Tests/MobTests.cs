@@ -24,7 +24,9 @@ namespace Game.Tests
 
         private static Transform Player => Runner.Find("Player").transform;
         private static float Distance(string name) => Vector3.Distance(Player.position, Runner.Find(name).transform.position);
-        private static IslandObjectConfig Config(string name) => ((IList)Build.Get(C<IslandGenerator>("IslandGenerator"), "_objects")).Cast<IslandObjectEntry>().First(e => e.GetTarget().name == name).GetConfig();
+        private static IList Entries => (IList)Build.Get(C<IslandGenerator>("IslandGenerator"), "_objects");
+        private static IslandObjectEntry Entry(string name) => Entries.Cast<IslandObjectEntry>().First(e => e.GetTarget().name == name);
+        private static IslandObjectConfig Config(string name) => Entry(name).GetConfig();
 
         private void Approach(string name, float stop)
         {
@@ -111,8 +113,7 @@ namespace Game.Tests
         [Fact]
         public void MobWithoutADefinitionDiesAndGoesAwayWhenHit()
         {
-            var entries = (IList)Build.Get(C<IslandGenerator>("IslandGenerator"), "_objects");
-            entries.Remove(entries.Cast<IslandObjectEntry>().First(e => e.GetTarget().name == "Boar"));
+            Entries.Remove(Entry("Boar"));
             Run("frames 2");
             C<IslandMob>("Boar").Damage(10, Player.gameObject);
             Assert.True(C<IslandMob>("Boar").IsDead);

@@ -74,8 +74,7 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
 
         public void Add(int storageId, string itemId, int count, int startIndex, float durabilityMult)
         {
-            List<GameItemsStack> stacks;
-            if (count <= 0 || !_storages.TryGetValue(storageId, out stacks))
+            if (count <= 0 || !_storages.ContainsKey(storageId))
             {
                 return;
             }
