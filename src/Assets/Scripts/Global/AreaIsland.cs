@@ -10,7 +10,7 @@ using UnityEngine;
 
 public class AreaIsland : MonoBehaviour
 {
-    [SerializeField] private Vector3 _onIslandIconOffsetPos = new Vector3(0, 0, 0);
+    [SerializeField] private Vector3 _onIslandIconOffsetPos = Vector3.zero;
     [SerializeField] private GlobalMapRegionModule.Areas _region;
 
     [SerializeField] private GameObject _onIslandIcon;
@@ -126,7 +126,7 @@ public class AreaIsland : MonoBehaviour
     }
 
     [ContextMenu("BLAH")]
-    void DoSomeStuff()
+    void WrapModelInNewRoot()
     {
         if (nameKey == string.Empty)
         {

@@ -108,16 +108,16 @@ public class InventoryElementsController : MonoBehaviour
             }
             invElement.SetStorage(stack, i + _storage.ElementsOffset, _storage);
             var gameItem = stack.IsEmpty() ? null : Definitions.Get<GameItem>(stack.ItemId);
-            var touchTip = invElement.GetTouchHandler();
-            touchTip.CustomProxyTransfrom = _proxyTransform;
-            touchTip.Configure(invElement, gameItem, _scrollRect);
-            touchTip.DragStartedEvent += ShowAvaliableSlots;
-            touchTip.DragEndedEvent += UnshowAvaliableSlots;
-            touchTip.DoubleClickEvent += ProceedDoubleClick;
-            touchTip.DragEndHitted += ProceedDragOnHit;
-            touchTip.OneClickEvent += ProceedOneClick;
-            touchTip.ScrollUseEvent += ProceedStartScroll;
-            touchTip.OneClickPointerUpEvent += ProceedOneClickPointerUp;
+            var touchHandler = invElement.GetTouchHandler();
+            touchHandler.CustomProxyTransfrom = _proxyTransform;
+            touchHandler.Configure(invElement, gameItem, _scrollRect);
+            touchHandler.DragStartedEvent += ShowAvaliableSlots;
+            touchHandler.DragEndedEvent += UnshowAvaliableSlots;
+            touchHandler.DoubleClickEvent += ProceedDoubleClick;
+            touchHandler.DragEndHitted += ProceedDragOnHit;
+            touchHandler.OneClickEvent += ProceedOneClick;
+            touchHandler.ScrollUseEvent += ProceedStartScroll;
+            touchHandler.OneClickPointerUpEvent += ProceedOneClickPointerUp;
         }
         if (_lockedSize != -1)
         {
@@ -199,7 +199,7 @@ public class InventoryElementsController : MonoBehaviour
     {
         _inventoryView.ColoriseRecievers(sender);
     }
-    public void UnshowAvaliableSlots(IGameItemReciever item)
+    public void UnshowAvaliableSlots(IGameItemReciever sender)
     {
         _inventoryView.DeselectAll(false);
     }
@@ -252,12 +252,12 @@ public class InventoryElementsController : MonoBehaviour
         Structures,
     }
 
-    private bool PlayAnim(string nameOf, Vector3 value)
+    private bool PlayAnim(string itemId, Vector3 value)
     {
         for (var i = 0; i < _currentObjs.Count; i++)
         {
             var slot = _currentObjs[i];
-            if (!slot.IsEmpty && slot.Item.Id == nameOf)
+            if (!slot.IsEmpty && slot.Item.Id == itemId)
             {
                 var flyingObj = Instantiate(slot._icon.gameObject, SimpleUI.SimpleUI.Instance.transform, true);
                 var col = flyingObj.GetComponent<Image>().color;

@@ -1,3 +1,4 @@
+using ConcreteSharedLogic.src;
 using Core.Character.InputSpace;
 using Core.Interactions.Concrete;
 using FSM;
@@ -23,15 +24,15 @@ namespace Tutorial
 
 		public override void Enter()
 		{
-			GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-			_playerHarvester = gameObject.GetComponentInChildren<PlayerAutoHarvester>(true);
+			GameObject playerObj = GameObject.FindGameObjectWithTag("Player");
+			_playerHarvester = playerObj.GetComponentInChildren<PlayerAutoHarvester>(true);
 			ChopInteraction.OnTutorChop = AddCount;
 			PickupInteraction.OnTutorPickup = AddCount;
 		}
 
 		public override void Execute()
 		{
-			if (SingletonMonoBehaviour<ConcreteSharedLogic.src.UnitySharedLogic>.Instance.SharedLogic.Get<TutorialModule>().GetTutorialStepCounter(StateID) >= 3)
+			if (UnitySharedLogic.Instance.SharedLogic.Get<TutorialModule>().GetTutorialStepCounter(StateID) >= 3)
 			{
 				if (!_isDeactivated)
 				{
@@ -41,7 +42,7 @@ namespace Tutorial
 			else if (_playerHarvester.enabled)
 			{
 				_entity.GetButtonsManager().ActiveButtonOff();
-				_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_autoharvest_end"), new Vector3((float)Screen.width * 0.5f, (float)Screen.height * 0.7f));
+				_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_autoharvest_end"), new Vector3(Screen.width * 0.5f, Screen.height * 0.7f));
 				if (CustomInput.CustomButton.AllButtons1["AutoHarvest"].GetButtonUp() || Mathf.Abs(CustomInput.CustomAxis.AllAxis["Horizontal"].GetAxisValue()) > 0.1f || Mathf.Abs(CustomInput.CustomAxis.AllAxis["Vertical"].GetAxisValue()) > 0.1f)
 				{
 					_entity.ChangeStep(TutorialStep.Completed);
@@ -50,7 +51,7 @@ namespace Tutorial
 			else
 			{
 				_entity.GetButtonsManager().ActiveButtonOn("AutoBody");
-				_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_autoharvest_start"), new Vector3((float)Screen.width * 0.5f, (float)Screen.height * 0.7f));
+				_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_autoharvest_start"), new Vector3(Screen.width * 0.5f, Screen.height * 0.7f));
 			}
 		}
 
@@ -63,7 +64,7 @@ namespace Tutorial
 
 		private void AddCount()
 		{
-			SingletonMonoBehaviour<ConcreteSharedLogic.src.UnitySharedLogic>.Instance.SharedLogic.Get<TutorialModule>().IncreaseTutorialStepCounter(StateID);
+			UnitySharedLogic.Instance.SharedLogic.Get<TutorialModule>().IncreaseTutorialStepCounter(StateID);
 		}
 
 		public override void Exit()

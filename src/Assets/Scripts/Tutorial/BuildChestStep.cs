@@ -1,3 +1,4 @@
+using ConcreteSharedLogic.src;
 using Core.Building;
 using Core.Character.FirstPersonHands;
 using FSM;
@@ -46,25 +47,25 @@ namespace Tutorial
 			_buildingPlaceObj = _entity.GetTargetManager().GetTargetObj("BuildingPlace_Chest");
 			_playerObj.GetComponent<FPTargetFinder>().enabled = false;
 			_playerInput = _playerObj.GetComponent<FirstPersonControl>();
-			if (SingletonMonoBehaviour<ConcreteSharedLogic.src.UnitySharedLogic>.Instance.SharedLogic.Get<ConcreteSharedLogic.src.Modules.PlayerInventoryModule>().Count("furniture_box_wood") <= 0)
+			if (UnitySharedLogic.Instance.SharedLogic.Get<ConcreteSharedLogic.src.Modules.PlayerInventoryModule>().Count("furniture_box_wood") <= 0)
 			{
-				SingletonMonoBehaviour<ConcreteSharedLogic.src.UnitySharedLogic>.Instance.SharedLogic.Get<ConcreteSharedLogic.src.Modules.PlayerInventoryModule>().Add("furniture_box_wood", 1);
+				UnitySharedLogic.Instance.SharedLogic.Get<ConcreteSharedLogic.src.Modules.PlayerInventoryModule>().Add("furniture_box_wood", 1);
 			}
 			FurnUnit.OnTutorBuild += AddCount;
-			_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_get_to_building_site"), new Vector3((float)Screen.width * 0.5f, (float)Screen.height * 0.7f));
+			_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_get_to_building_site"), new Vector3(Screen.width * 0.5f, Screen.height * 0.7f));
 			FirstPersonControl.IsLockMove = true;
 		}
 
 		public override void Execute()
 		{
-			if (_entity.GetBuildingShower().GetBuildingUIState() == BuildingUIState.Hide && SingletonMonoBehaviour<ConcreteSharedLogic.src.UnitySharedLogic>.Instance.SharedLogic.Get<TutorialModule>().GetTutorialStepCounter(StateID) >= 1)
+			if (_entity.GetBuildingShower().GetBuildingUIState() == BuildingUIState.Hide && UnitySharedLogic.Instance.SharedLogic.Get<TutorialModule>().GetTutorialStepCounter(StateID) >= 1)
 			{
 				_entity.ChangeStep(TutorialStep.AutoHarvest);
 				return;
 			}
 			else if (_entity.GetBuildingShower().GetBuildingUIState() == BuildingUIState.Show)
 			{
-				SingletonMonoBehaviour<SimpleUI.SimpleUI>.Instance.GetOrCreate<ModalBlockerUI>().ActivateHole(_entity.FurnRect);
+				SimpleUI.SimpleUI.Instance.GetOrCreate<ModalBlockerUI>().ActivateHole(_entity.FurnRect);
 				if (_boxRectTrans == null)
 				{
 					if (_entity.FurnScrollViewRect.GetChild(1).GetChild(0).childCount < 2)
@@ -81,28 +82,28 @@ namespace Tutorial
 				{
 					if (_furnCategoryToggle.isOn)
 					{
-						_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_building_furniture_choose"), new Vector3((float)Screen.width * 0.5f, (float)Screen.height * 0.7f));
-						SingletonMonoBehaviour<SimpleUI.SimpleUI>.Instance.GetOrCreate<ModalBlockerUI>().ActivateHole(_boxRectTrans);
+						_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_building_furniture_choose"), new Vector3(Screen.width * 0.5f, Screen.height * 0.7f));
+						SimpleUI.SimpleUI.Instance.GetOrCreate<ModalBlockerUI>().ActivateHole(_boxRectTrans);
 						if (_boxToggle.isOn)
 						{
-							_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_box_building"), new Vector3((float)Screen.width * 0.5f, (float)Screen.height * 0.7f));
-							SingletonMonoBehaviour<SimpleUI.SimpleUI>.Instance.GetOrCreate<ModalBlockerUI>().ActivateHole(_entity.AccessBuildButtonRect);
+							_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_box_building"), new Vector3(Screen.width * 0.5f, Screen.height * 0.7f));
+							SimpleUI.SimpleUI.Instance.GetOrCreate<ModalBlockerUI>().ActivateHole(_entity.AccessBuildButtonRect);
 							_playerInput.SetLookAtTarget(_buildingPlaceObj.transform);
 						}
 					}
-					if (SingletonMonoBehaviour<ConcreteSharedLogic.src.UnitySharedLogic>.Instance.SharedLogic.Get<TutorialModule>().GetTutorialStepCounter(StateID) >= 1)
+					if (UnitySharedLogic.Instance.SharedLogic.Get<TutorialModule>().GetTutorialStepCounter(StateID) >= 1)
 					{
-						_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_close_building_box"), new Vector3((float)Screen.width * 0.5f, (float)Screen.height * 0.7f));
-						SingletonMonoBehaviour<SimpleUI.SimpleUI>.Instance.GetOrCreate<ModalBlockerUI>().ActivateHole(_entity.CloseBuildButtonRect);
+						_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_close_building_box"), new Vector3(Screen.width * 0.5f, Screen.height * 0.7f));
+						SimpleUI.SimpleUI.Instance.GetOrCreate<ModalBlockerUI>().ActivateHole(_entity.CloseBuildButtonRect);
 					}
 				}
 			}
 			else
 			{
-				_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_building_furniture_tab"), new Vector3((float)Screen.width * 0.5f, (float)Screen.height * 0.7f));
-				SingletonMonoBehaviour<SimpleUI.SimpleUI>.Instance.GetOrCreate<ModalBlockerUI>().ActivateHole(_entity.BuildButtonRect);
+				_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_building_furniture_tab"), new Vector3(Screen.width * 0.5f, Screen.height * 0.7f));
+				SimpleUI.SimpleUI.Instance.GetOrCreate<ModalBlockerUI>().ActivateHole(_entity.BuildButtonRect);
 			}
-			SingletonMonoBehaviour<SimpleUI.SimpleUI>.Instance.Show<ModalBlockerUI>();
+			SimpleUI.SimpleUI.Instance.Show<ModalBlockerUI>();
 		}
 
 		public override void Exit()
@@ -111,7 +112,7 @@ namespace Tutorial
 			_entity.GetButtonsManager().SetToStartingStateAllButtons();
 			_entity.GetButtonsManager().ActiveButtonOff();
 			_entity.GetTargetManager().DeleteAllTargets();
-			SingletonMonoBehaviour<SimpleUI.SimpleUI>.Instance.Hide<ModalBlockerUI>();
+			SimpleUI.SimpleUI.Instance.Hide<ModalBlockerUI>();
 			_playerInput.SetLookAtTarget(null);
 			_playerObj.GetComponent<FPTargetFinder>().enabled = true;
 			_entity.GetTutMessageManager().Hide();
@@ -122,7 +123,7 @@ namespace Tutorial
 
 		private void AddCount()
 		{
-			SingletonMonoBehaviour<ConcreteSharedLogic.src.UnitySharedLogic>.Instance.SharedLogic.Get<TutorialModule>().IncreaseTutorialStepCounter(StateID);
+			UnitySharedLogic.Instance.SharedLogic.Get<TutorialModule>().IncreaseTutorialStepCounter(StateID);
 		}
 	}
 }

@@ -28,16 +28,16 @@ namespace Tutorial
 			switch (type)
 			{
 			case GestureType.Swipe:
-				_actualGesture = Object.Instantiate(_swipeGesturePref);
+				_actualGesture = Instantiate(_swipeGesturePref);
 				break;
 			case GestureType.Move:
-				_actualGesture = Object.Instantiate(_moveGesturePref);
+				_actualGesture = Instantiate(_moveGesturePref);
 				break;
 			case GestureType.Button:
-				_actualGesture = Object.Instantiate(_buttonGesturePref);
+				_actualGesture = Instantiate(_buttonGesturePref);
 				break;
 			}
-			_actualGesture.transform.SetParent(base.transform);
+			_actualGesture.transform.SetParent(transform);
 			_actualGesture.transform.localPosition = localPosition;
 		}
 
@@ -45,7 +45,7 @@ namespace Tutorial
 		{
 			if (_actualGesture != null)
 			{
-				Object.Destroy(_actualGesture);
+				Destroy(_actualGesture);
 			}
 		}
 

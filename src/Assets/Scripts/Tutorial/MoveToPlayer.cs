@@ -26,15 +26,15 @@ namespace Tutorial
             Vector3 lookPoint = playerTrans.position + Vector3.up * 1.5f;
             _entity.GetDestSetter().target = playerTrans;
 
-            float distance = (playerTrans.position - selfTrans.position).sqrMagnitude;
-            if (distance < _attackDistance * _attackDistance)
+            float sqrDistance = (playerTrans.position - selfTrans.position).sqrMagnitude;
+            if (sqrDistance < _attackDistance * _attackDistance)
             {
                 _entity.ChangeState(HumanoidTutorInput.States.AttackPlayer);
             }
 
             moveVector.x = localDirection.x;
             moveVector.y = localDirection.z;
-            moveVector *= Mathf.Clamp(Mathf.Sqrt(distance) - _attackDistance, 0, 1);
+            moveVector *= Mathf.Clamp(Mathf.Sqrt(sqrDistance) - _attackDistance, 0, 1);
             _entity.GetCharacterMover().SetMoveInputs(moveVector, lookPoint, true);
         }
 

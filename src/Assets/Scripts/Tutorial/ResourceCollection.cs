@@ -24,8 +24,6 @@ namespace Tutorial
         private bool _startLookDone;
         private CustomButton _actionBtn;
 
-        private static Action akn;
-
         #endregion
 
 

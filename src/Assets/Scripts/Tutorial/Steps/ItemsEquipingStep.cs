@@ -11,7 +11,7 @@ namespace Tutorial
     {
         public override TutorialStep StateID => TutorialStep.ItemsEquiping;
 
-        private float IdleTime = 0;
+        private float _idleTime = 0;
         
         public override void Enter()
         {
@@ -34,33 +34,33 @@ namespace Tutorial
             
             var equipModule = UnitySharedLogic.Instance.SharedLogic.Get<EquipmentModule>();
 
-            var armors = equipModule.GetInfo();
+            var equipInfo = equipModule.GetInfo();
             
-            if (!armors.GetEquip(EquipType.weapon).IsEmpty())
+            if (!equipInfo.GetEquip(EquipType.weapon).IsEmpty())
             {
                 _entity.ChangeStep(TutorialStep.CloseInventory);
             }
             
             if (Input.touchCount == 0 && !Input.anyKey)
             {
-                IdleTime += Time.deltaTime;
+                _idleTime += Time.deltaTime;
             }
             else
             {
                 SimpleUI.SimpleUI.Instance.GetOrCreate<InventoryView>().StopPlayingEquipingAnim();
-                IdleTime = 0f;
+                _idleTime = 0f;
             }
 
-            if (IdleTime >= 5f)
+            if (_idleTime >= 5f)
             {
                 SimpleUI.SimpleUI.Instance.GetOrCreate<InventoryView>().PlayEquipingAnim();
-                IdleTime = 0;
+                _idleTime = 0;
             }
         }
 
         public override void Exit()
         {
-            IdleTime = 0f;
+            _idleTime = 0f;
             _entity.GetTutMessageManager().Hide();
             
             Core.Character.FirstPersonHands.FirstPersonControl.IsLockMove = false;

@@ -58,10 +58,7 @@ namespace Tutorial
         {
             _entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_move"), new Vector3(Screen.width * 0.5f, Screen.height * 0.7f, 0f));
 
-            Vector3 playerPos = _playerObj.transform.position;
-            float dist = Vector3.Distance(playerPos, _chestPos);
-
-            bool areInputs = _entity.GetGestureManager().IsGestureOnScene();
+            bool isGestureOnScene = _entity.GetGestureManager().IsGestureOnScene();
 
             float verticalAxis = Mathf.Abs(CustomAxis.AllAxis["Vertical"].GetAxisValue());
             float horizontalAxis = Mathf.Abs(CustomAxis.AllAxis["Horizontal"].GetAxisValue());
@@ -77,7 +74,7 @@ namespace Tutorial
 
             if (!isAxisMove)
             {
-                if (!areInputs)
+                if (!isGestureOnScene)
                 {
                     _entity.GetGestureManager().CreateGesture(GestureManager.GestureType.Move, _gesturePos);
                 }

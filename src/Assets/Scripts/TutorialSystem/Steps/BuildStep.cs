@@ -21,7 +21,7 @@ namespace Tutorial
         private RectTransform _foundRectTrans;
 
         private FirstPersonControl _playerInput;
-        private ConcreteSharedLogic.src.Modules.PlayerInventoryModule _playerInvenoryModule;
+        private ConcreteSharedLogic.src.Modules.PlayerInventoryModule _playerInventoryModule;
 
         private Transform _firstPlace, _secondPlace,
             _thirdPlace, _fourthPlace;
@@ -66,7 +66,7 @@ namespace Tutorial
             _playerInput.SetLookAtTarget(_buildingPlaceObj.transform);
             _entity.StartCoroutine(SetNullTarget());
 
-            _playerInvenoryModule = UnitySharedLogic.Instance.SharedLogic.Get<ConcreteSharedLogic.src.Modules.PlayerInventoryModule>();
+            _playerInventoryModule = UnitySharedLogic.Instance.SharedLogic.Get<ConcreteSharedLogic.src.Modules.PlayerInventoryModule>();
 
             _firstPlace = _entity.GetTargetManager().GetTargetObj("BuildingPlace_1").transform;
             _secondPlace = _entity.GetTargetManager().GetTargetObj("BuildingPlace_2").transform;
@@ -96,9 +96,9 @@ namespace Tutorial
 
                 _playerObj.transform.position = _buildingPlaceObj.transform.position;
 
-                if (_playerInvenoryModule.Count("res_wood") < 1)
+                if (_playerInventoryModule.Count("res_wood") < 1)
                 {
-                    _playerInvenoryModule.Add("res_wood", 1);
+                    _playerInventoryModule.Add("res_wood", 1);
                 }
 
                 _entity.GetButtonsManager().EnableButton("Build");

@@ -14,15 +14,15 @@ namespace Tutorial
         public override TutorialStep StateID { get { return TutorialStep.CraftAxe; } }
 
         private ConcreteSharedLogic.src.Modules.PlayerInventoryModule _playerInventory;
-        private CraftRecipe _reciepe;
+        private CraftRecipe _recipe;
 
         public override void Enter()
         {
             _playerInventory = UnitySharedLogic.Instance.SharedLogic.Get<ConcreteSharedLogic.src.Modules.PlayerInventoryModule>();
 
-            _reciepe = ConcreteSharedLogic.src.Items.Definitions.GetAll<CraftRecipe>().First(c => c.ProductId == "tool_axe_stone");
+            _recipe = ConcreteSharedLogic.src.Items.Definitions.GetAll<CraftRecipe>().First(c => c.ProductId == "tool_axe_stone");
 
-            foreach (var recipeRequirement in _reciepe.Requirements)
+            foreach (var recipeRequirement in _recipe.Requirements)
             {
                 var toAdd = recipeRequirement.Value - _playerInventory.Count(recipeRequirement.Key);
                 if(toAdd > 0)_playerInventory.Add(recipeRequirement.Key, toAdd);
