@@ -61,7 +61,7 @@ namespace Game.Tests
         public void AnOpenBagKeepsItsStacksOnMoveAllAndTakesWhatThePlayerGridCannot()
         {
             Inventory.Add("equip_bag_leather", 1);
-            _logic.Get<EquipmentModule>().EquipBug(0, 0);
+            _logic.Get<EquipmentModule>().EquipBag(0, 0);
             Storages.Add(1, "res_stone", 5, 0, 1f);
             Storages.MoveAll(0, 1);
             Assert.Equal(5, Inventory.Count("res_stone"));

@@ -39,7 +39,7 @@ namespace Game.Tests
         public void DisabledButtonDoesNotFire()
         {
             Play("frames 1");
-            var button = CustomButton.AllButtons1["Interaction"];
+            var button = CustomButton.AllButtons["Interaction"];
             Assert.False(button.enabled);
 
             Run("tap Interaction");

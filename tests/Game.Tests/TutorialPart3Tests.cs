@@ -70,7 +70,7 @@ namespace Game.Tests
             StartAtSite(TutorialStep.AutoHarvest);
             var shopInvoked = false;
             C<Toggle>("ShopToggle").onValueChanged.AddListener(on => shopInvoked = on);
-            CustomButton.AllButtons1["Quest"].enabled = false;
+            CustomButton.AllButtons["Quest"].enabled = false;
             Run("frames 1\ntap AutoHarvest\nframes 1");
             Assert.True(Harvester.enabled);
             Run("frames 30");
@@ -78,7 +78,7 @@ namespace Game.Tests
             Assert.True(Get<TutorialModule>().IsTutorialCompleted());
             Assert.Equal(3, Count("res_fiber"));
             Assert.False(Harvester.enabled);
-            Assert.True(CustomButton.AllButtons1["Quest"].enabled);
+            Assert.True(CustomButton.AllButtons["Quest"].enabled);
             Assert.Null(Runner.Find("Tutorial"));
             Assert.Single((IList)Host.Build.Get(Get<QuestModule>(), "_takenQuests"));
             Assert.True(shopInvoked);

@@ -43,7 +43,7 @@ public class RangeCrosshairUI : MonoBehaviour
 			crossHairPart.CrosshairImage.color = Color.Lerp(crossHairPart.CrosshairImage.color, _lockedColor, Time.deltaTime * 2f);
 			crossHairPart.CrosshairImage.color = new Color(crossHairPart.CrosshairImage.color.r, crossHairPart.CrosshairImage.color.g, crossHairPart.CrosshairImage.color.b, (!_isCanHit) ? 0.5f : 1f);
 		}
-		base.transform.rotation *= Quaternion.Euler(base.transform.forward);
+		transform.rotation *= Quaternion.Euler(transform.forward);
 	}
 
 	public void UnLockAim()
@@ -54,6 +54,6 @@ public class RangeCrosshairUI : MonoBehaviour
 			crossHairPart.CrosshairPartTransform.anchoredPosition = crossHairPart.StartPos;
 			crossHairPart.CrosshairImage.color = _normalColor;
 		}
-		base.transform.rotation = Quaternion.identity;
+		transform.rotation = Quaternion.identity;
 	}
 }

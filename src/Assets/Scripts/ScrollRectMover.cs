@@ -13,9 +13,9 @@ public class ScrollRectMover : MonoBehaviour
 	private void Start()
 	{
 		_scrollRect = GetComponent<ScrollRect>();
-		Dropdown componentInParent = GetComponentInParent<Dropdown>();
-		_value = componentInParent.value;
-		_maxValue = componentInParent.options.Count;
+		Dropdown dropdown = GetComponentInParent<Dropdown>();
+		_value = dropdown.value;
+		_maxValue = dropdown.options.Count;
 		StartCoroutine(ScrollAfterFrame(1));
 	}
 

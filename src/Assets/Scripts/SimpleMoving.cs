@@ -19,22 +19,22 @@ public class SimpleMoving : MonoBehaviour
 	{
 		_charMovers = GetComponentsInChildren<CharacterMover>();
 		_anims = GetComponentsInChildren<Animator>();
-		_selfTrans = base.transform;
+		_selfTrans = transform;
 	}
 
 	private void Update()
 	{
-		Vector2 zero = Vector2.zero;
-		Vector3 v = (Time.deltaTime > 0f) ? ((_selfTrans.position - _oldPos) / Time.deltaTime) : Vector3.zero;
-		Vector3 vector = _selfTrans.InverseTransformDirection(v);
+		Vector2 moveInput = Vector2.zero;
+		Vector3 velocity = (Time.deltaTime > 0f) ? ((_selfTrans.position - _oldPos) / Time.deltaTime) : Vector3.zero;
+		Vector3 localVelocity = _selfTrans.InverseTransformDirection(velocity);
 		_oldPos = _selfTrans.position;
-		zero.x = vector.x;
-		zero.y = vector.z;
-		zero /= _speed;
-		Debug.Log(zero);
+		moveInput.x = localVelocity.x;
+		moveInput.y = localVelocity.z;
+		moveInput /= _speed;
+		Debug.Log(moveInput);
 		for (int i = 0; i < _charMovers.Length; i++)
 		{
-			_charMovers[i].SetMoveInputs(zero, _selfTrans.position + _selfTrans.forward * 10f + Vector3.up, true);
+			_charMovers[i].SetMoveInputs(moveInput, _selfTrans.position + _selfTrans.forward * 10f + Vector3.up, true);
 		}
 		for (int j = 0; j < _anims.Length; j++)
 		{

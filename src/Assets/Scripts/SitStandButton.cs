@@ -18,10 +18,10 @@ public class SitStandButton : MonoBehaviour
 		while (_firstPersonControl == null)
 		{
 			yield return null;
-			GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-			if (gameObject != null)
+			GameObject player = GameObject.FindGameObjectWithTag("Player");
+			if (player != null)
 			{
-				_firstPersonControl = gameObject.GetComponent<FirstPersonControl>();
+				_firstPersonControl = player.GetComponent<FirstPersonControl>();
 			}
 		}
 	}
@@ -40,7 +40,7 @@ public class SitStandButton : MonoBehaviour
 		{
 			return;
 		}
-		if (CustomButton.AllButtons1["Sit"].GetButtonUp())
+		if (CustomButton.AllButtons["Sit"].GetButtonUp())
 		{
 			switch (_firstPersonControl.CurrentMoveStyle)
 			{

@@ -74,9 +74,7 @@ public class TutorIslandMob : MonoBehaviour, IDamageable
 
         CreateBoxContainer();
 
-        var diec = GetComponent<IDieController>();
-
-        diec.Die();
+        GetComponent<IDieController>().Die();
 
         SetOutline(true);
     }

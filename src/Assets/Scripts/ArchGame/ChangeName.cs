@@ -16,16 +16,16 @@ public class ChangeName : MonoBehaviour
             _inputField.onValueChanged.AddListener(SaveNewName);
         }
 
-        var player = ConcreteSharedLogic.src.UnitySharedLogic.Instance.SharedLogic;
-        player.EventManager.SubscribeTo<ConcreteSharedLogic.Modules.PlayerStatsNameChangedEvent>(NameChangedHandler);
+        var sharedLogic = ConcreteSharedLogic.src.UnitySharedLogic.Instance.SharedLogic;
+        sharedLogic.EventManager.SubscribeTo<ConcreteSharedLogic.Modules.PlayerStatsNameChangedEvent>(NameChangedHandler);
 
         SetName();
     }
 
     private void OnDisable()
     {
-        var player = ConcreteSharedLogic.src.UnitySharedLogic.Instance.SharedLogic;
-        player.EventManager.UnSubscribeTo<ConcreteSharedLogic.Modules.PlayerStatsNameChangedEvent>(NameChangedHandler);
+        var sharedLogic = ConcreteSharedLogic.src.UnitySharedLogic.Instance.SharedLogic;
+        sharedLogic.EventManager.UnSubscribeTo<ConcreteSharedLogic.Modules.PlayerStatsNameChangedEvent>(NameChangedHandler);
     }
 
     private void NameChangedHandler(ConcreteSharedLogic.Modules.PlayerStatsNameChangedEvent eventData)
@@ -35,23 +35,23 @@ public class ChangeName : MonoBehaviour
 
     private void SetName()
     {
-        var player = ConcreteSharedLogic.src.UnitySharedLogic.Instance.SharedLogic;
-        string name = player.Get<ConcreteSharedLogic.Modules.PlayerStatsModule>().GetName();
+        var sharedLogic = ConcreteSharedLogic.src.UnitySharedLogic.Instance.SharedLogic;
+        string playerName = sharedLogic.Get<ConcreteSharedLogic.Modules.PlayerStatsModule>().GetName();
 
         if (_inputField != null)
         {
-            _inputField.text = name ?? string.Empty;
+            _inputField.text = playerName ?? string.Empty;
         }
 
         if (_nameText != null)
         {
-            _nameText.text = name ?? string.Empty;
+            _nameText.text = playerName ?? string.Empty;
         }
     }
 
     private void SaveNewName(string newName)
     {
-        var player = ConcreteSharedLogic.src.UnitySharedLogic.Instance.SharedLogic;
-        player.Get<ConcreteSharedLogic.Modules.PlayerStatsModule>().ChangeName(newName);
+        var sharedLogic = ConcreteSharedLogic.src.UnitySharedLogic.Instance.SharedLogic;
+        sharedLogic.Get<ConcreteSharedLogic.Modules.PlayerStatsModule>().ChangeName(newName);
     }
 }

@@ -12,7 +12,7 @@ namespace CustomInput
             FPSkeys
         }
 
-        public static Dictionary<string, CustomButton> AllButtons1 = new Dictionary<string, CustomButton>();
+        public static Dictionary<string, CustomButton> AllButtons = new Dictionary<string, CustomButton>();
 
         private bool _isPressed;
         private int _upFrame = -1;
@@ -20,7 +20,7 @@ namespace CustomInput
         public static CustomButton Find(string name)
         {
             CustomButton button;
-            return AllButtons1.TryGetValue(name, out button) ? button : null;
+            return AllButtons.TryGetValue(name, out button) ? button : null;
         }
 
         public static bool IsButtonUp(string name)
@@ -31,7 +31,7 @@ namespace CustomInput
 
         private void Awake()
         {
-            AllButtons1[gameObject.name] = this;
+            AllButtons[gameObject.name] = this;
         }
 
         public void OnPointerDown(PointerEventData eventData)

@@ -4,6 +4,6 @@ namespace IslandGeneration
 {
     public interface IIslandObject
     {
-        void SetState(IslandObjectConfig config, IslandObject objec);
+        void SetState(IslandObjectConfig config, IslandObject islandObject);
     }
 }

@@ -43,7 +43,7 @@ namespace Tutorial
 			{
 				_entity.GetButtonsManager().ActiveButtonOff();
 				_entity.GetTutMessageManager().Show(GameLocalization.Localize("tutorial_autoharvest_end"), new Vector3(Screen.width * 0.5f, Screen.height * 0.7f));
-				if (CustomInput.CustomButton.AllButtons1["AutoHarvest"].GetButtonUp() || Mathf.Abs(CustomInput.CustomAxis.AllAxis["Horizontal"].GetAxisValue()) > 0.1f || Mathf.Abs(CustomInput.CustomAxis.AllAxis["Vertical"].GetAxisValue()) > 0.1f)
+				if (CustomInput.CustomButton.AllButtons["AutoHarvest"].GetButtonUp() || Mathf.Abs(CustomInput.CustomAxis.AllAxis["Horizontal"].GetAxisValue()) > 0.1f || Mathf.Abs(CustomInput.CustomAxis.AllAxis["Vertical"].GetAxisValue()) > 0.1f)
 				{
 					_entity.ChangeStep(TutorialStep.Completed);
 				}

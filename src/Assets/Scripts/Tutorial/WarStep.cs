@@ -108,7 +108,7 @@ namespace Tutorial
             _playerObj.GetComponent<FPTargetFinder>().enabled = true;
             _playerObj.GetComponent<FirstPersonControl>().SetLookAtTarget(null);
             SimpleUI.SimpleUI.Instance.Hide<ModalBlockerUI>();
-           CustomButton.AllButtons1["Attack"].Release();
+           CustomButton.AllButtons["Attack"].Release();
             FirstPersonControl.IsLockMove = false;
         }
 

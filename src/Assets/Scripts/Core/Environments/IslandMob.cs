@@ -101,9 +101,9 @@ namespace Core.Environments
                 _outlineMeshes[i].SetActive(state);
             
         }
-        public void SetState(IslandObjectConfig config, IslandObject objec)
+        public void SetState(IslandObjectConfig config, IslandObject islandObject)
         {
-            if (objec == null)
+            if (islandObject == null)
             {
                 Destroy(gameObject);
                 return;
@@ -111,11 +111,11 @@ namespace Core.Environments
             _def = Definitions.GetIIslandSpawnable(config.ConfigID) as MobsDef;
             _index = config.ObjectID;
             _objectHash = config.ComputeHash();
-            _isAlive = objec.IsAlive;
+            _isAlive = islandObject.IsAlive;
             _dropId = config.DropID;
             _isRenewable = config.IsRenewable;
-            if (_isRenewable && !objec.IsAlive &&
-                UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().IsEmpty(objec.InventoryId))
+            if (_isRenewable && !islandObject.IsAlive &&
+                UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().IsEmpty(islandObject.InventoryId))
             {
                 var state = UnitySharedLogic.Instance.SharedLogic.Get<IslandObjectsModule>()
                     .GetIslandInfo(SceneNames.CurrentScene);
@@ -127,26 +127,26 @@ namespace Core.Environments
                         DamageOfMob = _def.DMG;
                         Health = _def.HP;
                         Armor = 0;
-                        objec.IsAlive = true;
+                        islandObject.IsAlive = true;
                         this._isAlive = true;
                         UnitySharedLogic.Instance.SharedLogic.Get<IslandObjectsModule>()
-                            .UpdateObjectInfo(SceneNames.CurrentScene, _index, objec, false);
+                            .UpdateObjectInfo(SceneNames.CurrentScene, _index, islandObject, false);
                     }
                 }
             }
 
-            if (!objec.IsAlive)
+            if (!islandObject.IsAlive)
             {
                 IsDead = true;
-                if (objec.InventoryId < 2 ||
-                    !UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().Contains(objec.InventoryId))
+                if (islandObject.InventoryId < 2 ||
+                    !UnitySharedLogic.Instance.SharedLogic.Get<StoragesModule>().Contains(islandObject.InventoryId))
                 {
                     Destroy(gameObject);
                 }
                 else
                 {
-                    transform.position = objec.DieCoords.ToVector3();
-                    _inventoryId = objec.InventoryId;
+                    transform.position = islandObject.DieCoords.ToVector3();
+                    _inventoryId = islandObject.InventoryId;
                     CreateBoxContainer();
                     GetComponent<IDieController>().Die();
                     SetOutline(true);

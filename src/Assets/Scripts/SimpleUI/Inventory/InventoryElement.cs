@@ -37,8 +37,8 @@ namespace SimpleUI.Inventory
             IndexOfStack = index;
             if (stack.ItemId != null)
             {
-                _inActiveState.gameObject.SetActive(false);
-                _activeState.gameObject.SetActive(true);
+                _inActiveState.SetActive(false);
+                _activeState.SetActive(true);
                 _stateImage = _activeState.GetComponent<Image>();
                 Item = Definitions.Get<GameItem>(stack.ItemId);
                 _icon.sprite = Item.LoadIcon();
@@ -47,7 +47,7 @@ namespace SimpleUI.Inventory
                 if (_isDurable)
                 {
                     _durabilityGo.SetActive(true);
-                    var perc = (float) stack.Durability / (float) (Item as IDurabityble).GetDurability();
+                    var perc = stack.Durability / (Item as IDurabityble).GetDurability();
                     Color c;
                     if (perc > 0.5f)
                     {
@@ -72,8 +72,8 @@ namespace SimpleUI.Inventory
             }
             else
             {
-                _inActiveState.gameObject.SetActive(true);
-                _activeState.gameObject.SetActive(false);
+                _inActiveState.SetActive(true);
+                _activeState.SetActive(false);
                 _stateImage = null;
                 IsEmpty = true;
             }
@@ -83,8 +83,8 @@ namespace SimpleUI.Inventory
 
         public void SetEmpty()
         {
-            _inActiveState.gameObject.SetActive(true);
-            _activeState.gameObject.SetActive(false);
+            _inActiveState.SetActive(true);
+            _activeState.SetActive(false);
             _stateImage = null;
             ClearEvents();
             IsEmpty = true;
@@ -119,8 +119,8 @@ namespace SimpleUI.Inventory
 
         public bool CanRecieve(IGameItemReciever sender)
         {
-            var send = sender as InventoryElement;
-            if (send != null)
+            var element = sender as InventoryElement;
+            if (element != null)
             {
                 return true;
             }
@@ -146,12 +146,12 @@ namespace SimpleUI.Inventory
 
         public void RecieveGameItem(IGameItemReciever sender)
         {
-            var type = sender as InventoryElement;
-            if (type != null)
+            var element = sender as InventoryElement;
+            if (element != null)
             {
-                if (type == this)
+                if (element == this)
                     return;
-                Storage.Swap(type.Storage, type.IndexOfStack, Storage, IndexOfStack);
+                Storage.Swap(element.Storage, element.IndexOfStack, Storage, IndexOfStack);
                 return;
             }
             var equip = sender as EquipmentSlot;
@@ -180,7 +180,7 @@ namespace SimpleUI.Inventory
                         {
                             break;
                         }
-                        UnitySharedLogic.Instance.SharedLogic.Get<EquipmentModule>().EquipBug(Storage.StorageId, IndexOfStack);
+                        UnitySharedLogic.Instance.SharedLogic.Get<EquipmentModule>().EquipBag(Storage.StorageId, IndexOfStack);
                         break;
                     default:
                         UnitySharedLogic.Instance.SharedLogic.Get<EquipmentModule>().EquipArmor(Storage.StorageId, IndexOfStack, equip.GetEquipTypeOfSlot());

@@ -31,7 +31,7 @@ namespace SharedLogic.ConcreteSharedLogic.src.Modules
             Equip(storageId, index, EquipType.fastslot);
         }
 
-        public void EquipBug(int storageId, int index)
+        public void EquipBag(int storageId, int index)
         {
             Equip(storageId, index, EquipType.bag);
         }
