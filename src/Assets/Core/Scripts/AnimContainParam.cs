@@ -6,9 +6,7 @@ namespace Core.Character
     {
         public static bool ContainsParam(Animator anim, int paramID)
         {
-            AnimatorControllerParameter[] arr = anim.parameters;
-
-            foreach (AnimatorControllerParameter item in arr)
+            foreach (AnimatorControllerParameter item in anim.parameters)
             {
                 if (item.nameHash == paramID)
                 {

@@ -38,7 +38,7 @@ namespace Core.Environments
         [SerializeField] private GameObject[] _simpleMeshes;
         [SerializeField] private GameObject[] _outlineMeshes;
         [SerializeField] private GameObject _rangedAimPoint;
-        private float _koeffUnsafety;
+        private float _baseAttackSpeed;
         public float Armor;
         public float Health;
         public bool IsDead;
@@ -53,12 +53,12 @@ namespace Core.Environments
         
         public override string GetMobID()
         {
-            return this._def == null ? "Undefined" : this._def.Id;
+            return _def == null ? "Undefined" : _def.Id;
         }
 
         public override float GetHealth()
         {
-            return this.Health;
+            return Health;
         }
 
         public bool GetIsAlive()
@@ -80,7 +80,7 @@ namespace Core.Environments
             _unSafeInput = GetComponent<UnSafetyInput>();
             if (_unSafeInput)
             {
-                _koeffUnsafety = _animator.GetFloat(AnimatorHashes.AttackSpeed);
+                _baseAttackSpeed = _animator.GetFloat(AnimatorHashes.AttackSpeed);
             }
             _containsSpeedParam =
                 _animator.parameters.Count(c => c.nameHash == AnimatorHashes.MoveSpeed) > 0;
@@ -128,7 +128,7 @@ namespace Core.Environments
                         Health = _def.HP;
                         Armor = 0;
                         islandObject.IsAlive = true;
-                        this._isAlive = true;
+                        _isAlive = true;
                         UnitySharedLogic.Instance.SharedLogic.Get<IslandObjectsModule>()
                             .UpdateObjectInfo(SceneNames.CurrentScene, _index, islandObject, false);
                     }
@@ -213,10 +213,10 @@ namespace Core.Environments
                 IsDead = true;
                 UnitySharedLogic.Instance.SharedLogic.Get<StatisticModule>()
                     .StoreStatitic(ActionType.Kill, GetMobID(), 1);
-                var diec = GetComponent<IDieController>();
+                var dieController = GetComponent<IDieController>();
                 if (_def == null)
                 {
-                    diec.DieWithDestroy(3f);
+                    dieController.DieWithDestroy(3f);
                     return;
                 }
 
@@ -225,7 +225,7 @@ namespace Core.Environments
                 if (drop.Items.Count <= 0)
                 {
                     SetOutline(false);
-                    diec.DieWithDestroy(30f);
+                    dieController.DieWithDestroy(30f);
                     UnitySharedLogic.Instance.SharedLogic.Get<IslandObjectsModule>().UpdateObjectInfo(
                         SceneNames.CurrentScene, _index,
                         new IslandObject
@@ -255,7 +255,7 @@ namespace Core.Environments
                     }, _isRenewable);
                 CreateBoxContainer();
 
-                diec.Die();
+                dieController.Die();
                 
                 AnalManager.MobDie(UnitySharedLogic.Instance.SharedLogic.Get<ExperienceModule>().GetLvl(), SceneNames.CurrentScene, _def == null ? null : _def.Id);
 
@@ -294,14 +294,14 @@ namespace Core.Environments
                                 Id = _index, InventoryId = _inventoryId, IsAlive = false,
                                 Hash = _objectHash
                             }, false);
-                        gameObject.gameObject.GetComponent<BoxInteraction>().enabled = false;
+                        GetComponent<BoxInteraction>().enabled = false;
 
 
-                        var diec = GetComponent<IDieController>();
-                        if (diec != null)
+                        var dieController = GetComponent<IDieController>();
+                        if (dieController != null)
                         {
                             SetOutline(false);
-                            diec.DieWithDestroy(30f);
+                            dieController.DieWithDestroy(30f);
                         }
                         else
                         {
@@ -329,14 +329,14 @@ namespace Core.Environments
 
                 if (_unSafeInput != null)
                 {
-                    _animator.SetFloat(AnimatorHashes.AttackSpeed, _koeffUnsafety / _def.AttackSpd);
+                    _animator.SetFloat(AnimatorHashes.AttackSpeed, _baseAttackSpeed / _def.AttackSpd);
                     _unSafeInput.SetSpeeds(_def.WalkSpeedKoeff, _def.MoveSpeedKoeff);
                     _unSafeInput.SetDamage(_def.DMG);
                 }
             }
             if (_containsAttackSpeedParam)
             {
-                _animator.SetFloat(AnimatorHashes.AttackSpeed, (_unSafeInput != null ? _koeffUnsafety : 1) / _def.AttackSpd);
+                _animator.SetFloat(AnimatorHashes.AttackSpeed, (_unSafeInput != null ? _baseAttackSpeed : 1) / _def.AttackSpd);
             }
         }
 

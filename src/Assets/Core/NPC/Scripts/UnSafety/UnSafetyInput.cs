@@ -178,8 +178,7 @@ namespace Core.Character.AI
         {
             newRandomPos = _patrolNearSpawn ? _startPosition : _selfTrans.position;
 
-            Vector3 rh = newRandomPos;
-            Vector3 pRand = rh + UnityEngine.Random.insideUnitSphere * radius;
+            Vector3 pRand = newRandomPos + UnityEngine.Random.insideUnitSphere * radius;
             pRand = _aStarPath.GetNearest(pRand).position;
             if (pRand.y < _waterHeight)
             {
@@ -199,9 +198,9 @@ namespace Core.Character.AI
                 return true;
             }
 
-            bool isFar = dist < maxCatchRadius * maxCatchRadius;
+            bool isInMaxRadius = dist < maxCatchRadius * maxCatchRadius;
             bool isFOV = PG.InFOV.IsInFOVInAngles(_selfTrans, _targetTrans, FOVAngle);
-            if (isFar && isFOV)
+            if (isInMaxRadius && isFOV)
             {
                 return true;
             }

@@ -31,9 +31,9 @@ namespace Core.Character.AI
         public override void Execute()
         {
             Vector2 v = Vector2.zero;
-            var Velocity = _selfTrans.InverseTransformDirection(_entity.GetAIPath().desiredVelocity);
-            v.x = Velocity.x;
-            v.y = Velocity.z;
+            var localVelocity = _selfTrans.InverseTransformDirection(_entity.GetAIPath().desiredVelocity);
+            v.x = localVelocity.x;
+            v.y = localVelocity.z;
             
             Vector3 targetVector = _entity.GetCharacterMover().GetTargetPos();
             Vector3 lookAtVector = _selfTrans.position + _selfTrans.forward * 10 + _lookAtOffset;

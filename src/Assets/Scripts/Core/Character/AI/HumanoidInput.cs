@@ -86,17 +86,17 @@ namespace Core.Character.AI
 
             target.Damage(damage, gameObject);
             
-            DarkTonic.MasterAudio.MasterAudio.PlaySound3DAtTransform($"Hit_Universal", this.transform);
+            DarkTonic.MasterAudio.MasterAudio.PlaySound3DAtTransform("Hit_Universal", transform);
             
             ImpactSound(transform, SoundType.Hited);
         }
 
-        private void ImpactSound(Transform hit, Core.Audio.SoundType soundType)
+        private void ImpactSound(Transform hit, SoundType soundType)
         {
-            var iImpactSound = transform.GetComponent<IImpactSound>();
+            var impactSound = transform.GetComponent<IImpactSound>();
 
-            if (iImpactSound != null)
-                iImpactSound.PlaySingle(soundType);
+            if (impactSound != null)
+                impactSound.PlaySingle(soundType);
         }
 
         public bool GetCanCrititcal()

@@ -52,7 +52,7 @@ namespace Core.Character.AI
                 
             target.Damage(damage, gameObject);
             Debug.Log("TutorMob attack");
-            DarkTonic.MasterAudio.MasterAudio.PlaySound3DAtTransform($"Hit_Universal", this.transform);
+            DarkTonic.MasterAudio.MasterAudio.PlaySound3DAtTransform("Hit_Universal", transform);
         }
 
         IEnumerator Start()
@@ -152,7 +152,6 @@ namespace Tutorial
         
         public override void Execute()
         {
-            var selfTrans = _entity.GetSelfTrans();
             Vector2 v = Vector2.zero;
             var playerTrans = _entity.GetPlayerTrans();
             Vector3 targetVector = playerTrans.position + Vector3.up * 1.5f;
