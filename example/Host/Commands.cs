@@ -144,7 +144,7 @@ namespace Host
             {
                 throw new HostException("state needs exit or update");
             }
-            foreach (var behaviour in animator.Behaviours.ToList())
+            foreach (var behaviour in animator.GetBehaviours<StateMachineBehaviour>())
             {
                 if (what == "exit")
                 {

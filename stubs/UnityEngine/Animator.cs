@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): animator parameters, bones, IK and state machine behaviours (no clips are played).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -22,7 +23,6 @@ namespace UnityEngine
 
         public Quaternion deltaRotation => Quaternion.identity;
         public AnimatorControllerParameter[] parameters => _parameters.ToArray();
-        public IEnumerable<StateMachineBehaviour> Behaviours => _behaviours;
         public Vector3 LookAtPosition { get; private set; }
 
         public static int StringToHash(string name)
@@ -41,6 +41,7 @@ namespace UnityEngine
         public void AddParameter(string name, AnimatorControllerParameterType type) => _parameters.Add(new AnimatorControllerParameter { name = name, type = type });
         public void SetBone(HumanBodyBones bone, Transform transform) => _bones[bone] = transform;
         public void AddBehaviour(StateMachineBehaviour behaviour) => _behaviours.Add(behaviour);
+        public T[] GetBehaviours<T>() where T : StateMachineBehaviour => _behaviours.OfType<T>().ToArray();
 
         public Transform GetBoneTransform(HumanBodyBones humanBoneId) => _bones.TryGetValue(humanBoneId, out Transform t) ? t : null;
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);

@@ -19,7 +19,7 @@ namespace Game.Tests
             Run("frames 2");
             foreach (var item in items)
             {
-                Get<StoragesModule>().Add(0, item.Split(':')[0], 1, 0, item.Contains(':') ? float.Parse(item.Split(':')[1]) : 1f);
+                Get<StoragesModule>().Add(StoragesModule.PlayerInventoryId, item.Split(':')[0], 1, 0, item.Contains(':') ? float.Parse(item.Split(':')[1]) : 1f);
             }
         }
 
@@ -39,7 +39,7 @@ namespace Game.Tests
             Run("drag Equip_weapon Slot_0_9");
             Assert.Equal("weapon_sword_pirate", Item(0, 9));
             Run("click Slot_0_9");
-            Assert.True(((Image)Build.Get(C<InventoryElement>("Slot_0_9"), "_setSelectedImage")).enabled);
+            Assert.True(((Image)Build.Get(Find<InventoryElement>("Slot_0_9"), "_setSelectedImage")).enabled);
             Run("doubleclick Slot_0_9");
             Assert.Equal("weapon_sword_pirate", Get<EquipmentModule>().GetInfo().GetEquip(EquipType.weapon).ItemId);
         }
@@ -67,11 +67,11 @@ namespace Game.Tests
         {
             Open(true, "res_wood", "res_stone");
             Run("tap Inventory\ndrag Slot_0_0 FabriqueSlot");
-            Assert.Equal("res_wood", C<FabriqueSlot>("FabriqueSlot").ItemId);
+            Assert.Equal("res_wood", Find<FabriqueSlot>("FabriqueSlot").ItemId);
             Run("drag FabriqueSlot Slot_0_1");
-            Assert.Equal("res_wood", C<FabriqueSlot>("FabriqueSlot").ItemId);
+            Assert.Equal("res_wood", Find<FabriqueSlot>("FabriqueSlot").ItemId);
             Run("drag FabriqueSlot Slot_0_4");
-            Assert.Null(C<FabriqueSlot>("FabriqueSlot").ItemId);
+            Assert.Null(Find<FabriqueSlot>("FabriqueSlot").ItemId);
             Assert.Equal("res_wood", Item(0, 4));
         }
 
@@ -80,7 +80,7 @@ namespace Game.Tests
         {
             Open(true, "tool_axe_stone:1", "tool_axe_stone:0.5", "tool_axe_stone:0.25", "tool_axe_stone:0.24");
             Run("tap Inventory");
-            var colours = Enumerable.Range(0, 4).Select(i => ((Image)Build.Get(C<InventoryElement>("Slot_0_" + i), "_durabilityImage")).color).ToArray();
+            var colours = Enumerable.Range(0, 4).Select(i => ((Image)Build.Get(Find<InventoryElement>("Slot_0_" + i), "_durabilityImage")).color).ToArray();
             Assert.Equal(new[] { RaftColors.Green, RaftColors.Yellow, RaftColors.Yellow, RaftColors.Red }, colours);
         }
 
@@ -88,11 +88,11 @@ namespace Game.Tests
         public void TakeAllFliesIconIntoPlayerGrid()
         {
             Open(true);
-            var chest = C<Core.Interactions.Concrete.BoxInteraction>("StartChest").Id;
-            global::SimpleUI.SimpleUI.Instance.Get<InventoryView>().ShowWithStorage(chest);
+            var chest = Find<Core.Interactions.Concrete.BoxInteraction>("StartChest").Id;
+            SimpleUI.SimpleUI.Instance.Get<InventoryView>().ShowWithStorage(chest);
             Run("tap TakeAll");
             Assert.True(Get<StoragesModule>().IsEmpty(chest));
-            Assert.Equal(new[] { "weapon_sword_pirate", "res_wood", "res_fiber" }, Get<StoragesModule>().GetStacks(0).Where(s => !s.IsEmpty()).Select(s => s.ItemId));
+            Assert.Equal(new[] { "weapon_sword_pirate", "res_wood", "res_fiber" }, Get<StoragesModule>().GetStacks(StoragesModule.PlayerInventoryId).Where(s => !s.IsEmpty()).Select(s => s.ItemId));
             var icon = Runner.Find("Icon(Clone)");
             Assert.Equal("SimpleUI", icon.transform.parent.name);
             Run("frames 6");
@@ -116,14 +116,14 @@ namespace Game.Tests
         public void AimingLocksCrosshairWhileHeld()
         {
             Open(true);
-            var top = C<RectTransform>("CrossTop");
+            var top = Find<RectTransform>("CrossTop");
             Runner.Find("Aiming").SendMessage("OnPointerDown", new UnityEngine.EventSystems.PointerEventData(null));
             Run("frames 30");
             Assert.True(top.anchoredPosition.y < 11f);
-            Assert.Equal(0.5f, C<Image>("CrossTop").color.a);
+            Assert.Equal(0.5f, Find<Image>("CrossTop").color.a);
             Run("tap Aiming");
             Assert.Equal(new Vector2(0, 40), top.anchoredPosition);
-            Assert.Equal(Color.white, C<Image>("CrossTop").color);
+            Assert.Equal(Color.white, Find<Image>("CrossTop").color);
         }
 
         [Fact]
@@ -131,10 +131,10 @@ namespace Game.Tests
         {
             Open(false);
             Run("tap Sit");
-            Assert.Equal(FirstPersonControl.MoveStyle.Run, C<FirstPersonControl>("Player").CurrentMoveStyle);
+            Assert.Equal(FirstPersonControl.MoveStyle.Run, Find<FirstPersonControl>("Player").CurrentMoveStyle);
             Assert.True(Runner.Find("SitImage").activeSelf && !Runner.Find("StandImage").activeSelf);
             Run("tap Sit");
-            Assert.Equal(FirstPersonControl.MoveStyle.Crouch, C<FirstPersonControl>("Player").CurrentMoveStyle);
+            Assert.Equal(FirstPersonControl.MoveStyle.Crouch, Find<FirstPersonControl>("Player").CurrentMoveStyle);
             Assert.True(Runner.Find("StandImage").activeSelf);
         }
 
@@ -143,7 +143,7 @@ namespace Game.Tests
         {
             Open(false);
             Run("tap Settings\nclick Quality\nframes 2");
-            Assert.Equal(0.5f, C<ScrollRect>("DropdownList").verticalNormalizedPosition);
+            Assert.Equal(0.5f, Find<ScrollRect>("DropdownList").verticalNormalizedPosition);
             Run("type NameField Captain\ntap Restart\nframes 1");
             Assert.Equal("Player", Get<PlayerStatsModule>().GetName());
             Assert.False(Runner.Find("SettingsView").activeSelf);
@@ -155,15 +155,15 @@ namespace Game.Tests
             Open(false);
             Run("axis Horizontal 1\nframes 5\naxis Horizontal 0");
             Assert.Equal(31.5f, Runner.Find("Boat").transform.position.x, 2);
-            Assert.Equal(1f, C<Animator>("Sailor_0").GetFloat("Hor"), 3);
-            Assert.Equal(3f, C<Animator>("Sailor_1").GetFloat("MoveSpeed"));
+            Assert.Equal(1f, Find<Animator>("Sailor_0").GetFloat("Hor"), 3);
+            Assert.Equal(3f, Find<Animator>("Sailor_1").GetFloat("MoveSpeed"));
         }
 
         [Fact]
         public void HandsStatesRandomizeAndTurnOff()
         {
             Open(false);
-            var animator = C<Animator>("Hands");
+            var animator = Find<Animator>("Hands");
             animator.SetBool("isAttack", true);
             animator.SetFloat("IdleID", 0.5f);
             Run("state Hands exit\nstate Hands update");
@@ -177,7 +177,7 @@ namespace Game.Tests
         {
             Start(TutorialStep.Completed, new Vector3(-30, 0, 48));
             Run("menu PirateModel Generate\nframes 3");
-            var mob = C<Core.Environments.IslandMob>("PirateModel");
+            var mob = Find<Core.Environments.IslandMob>("PirateModel");
             var start = mob.transform.position;
             Run("frames 50");
             Assert.True(mob.GetIsAlive() && mob.Health == 120 && mob.transform.position != start);

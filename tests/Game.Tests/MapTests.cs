@@ -23,15 +23,15 @@ namespace Game.Tests
             var home = Assert.Single(Icons());
             Assert.Equal(new Vector3(0, 5, 0), home.position);
             Assert.Equal("0", home.GetComponentInChildren<Text>().text);
-            Assert.False(C<AreaIsland>("PirateBay").CanTravel());
+            Assert.False(Find<AreaIsland>("PirateBay").CanTravel());
             Assert.DoesNotContain(Icons(), i => i.position == new Vector3(40, 5, 30));
             Get<GlobalMapRegionModule>().OpenRegion(GlobalMapRegionModule.Areas.PirateArea);
-            Assert.True(C<AreaIsland>("PirateBay").CanTravel());
+            Assert.True(Find<AreaIsland>("PirateBay").CanTravel());
             var pirate = Icons().Single(i => i.position == new Vector3(40, 5, 30));
             Assert.Equal("2", pirate.GetComponentInChildren<Text>().text);
-            Assert.Equal(new Vector3(40, 0, 24), C<AreaIsland>("PirateBay").GetSwimToPoint());
-            C<AreaIsland>("PirateBay")._islandModel.SetActive(false);
-            Assert.False(C<AreaIsland>("PirateBay").CanTravel());
+            Assert.Equal(new Vector3(40, 0, 24), Find<AreaIsland>("PirateBay").GetSwimToPoint());
+            Find<AreaIsland>("PirateBay")._islandModel.SetActive(false);
+            Assert.False(Find<AreaIsland>("PirateBay").CanTravel());
         }
 
         [Fact]
@@ -48,7 +48,7 @@ namespace Game.Tests
         public void SetTimerIconReplacesTheIcon()
         {
             Run("frames 1");
-            C<AreaIsland>("HomeIsland").SetTimerIcon();
+            Find<AreaIsland>("HomeIsland").SetTimerIcon();
             Run("frames 1");
             Assert.Equal("", Assert.Single(Icons()).GetComponentInChildren<Text>().text);
         }
@@ -65,7 +65,7 @@ namespace Game.Tests
         public void MenuBlahWrapsABareModel()
         {
             Run("menu NorthRock BLAH");
-            var island = C<AreaIsland>("NorthRock");
+            var island = Find<AreaIsland>("NorthRock");
             Assert.Equal("island_north_rock", island.nameKey);
             Assert.Equal("NorthRock_model", island._islandModel.name);
             Assert.Equal(island.transform, island._islandModel.transform.parent);
@@ -97,7 +97,7 @@ namespace Game.Tests
         [Fact]
         public void CurrentRandomIslandIsNotHidden()
         {
-            Host.Build.Set(TravelManager.instance, "_currentIslandKey", "island_random");
+            Build.Set(TravelManager.instance, "_currentIslandKey", "island_random");
             Run("frames 2");
             var model = Runner.Find("RandomIsland_model");
             Assert.True(model.activeSelf);
@@ -111,8 +111,8 @@ namespace Game.Tests
         public void AreaGivesPathTimesAndZeroForUnknown()
         {
             Run("frames 1");
-            Assert.Equal(30f, C<Area>("HomeArea").GetTime("island_pirate_bay"));
-            Assert.Equal(0f, C<Area>("HomeArea").GetTime("island_nowhere"));
+            Assert.Equal(30f, Find<Area>("HomeArea").GetTime("island_pirate_bay"));
+            Assert.Equal(0f, Find<Area>("HomeArea").GetTime("island_nowhere"));
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Game.Tests
 
         private static Transform Player => Runner.Find("Player").transform;
         private static float Distance(string name) => Vector3.Distance(Player.position, Runner.Find(name).transform.position);
-        private static IList Entries => (IList)Build.Get(C<IslandGenerator>("IslandGenerator"), "_objects");
+        private static IList Entries => (IList)Build.Get(Find<IslandGenerator>("IslandGenerator"), "_objects");
         private static IslandObjectEntry Entry(string name) => Entries.Cast<IslandObjectEntry>().First(e => e.GetTarget().name == name);
         private static IslandObjectConfig Config(string name) => Entry(name).GetConfig();
 
@@ -40,12 +40,12 @@ namespace Game.Tests
 
         private IslandMob Fight(string name)
         {
-            for (var i = 0; i < 100 && !C<IslandMob>(name).IsDead; i++)
+            for (var i = 0; i < 100 && !Find<IslandMob>(name).IsDead; i++)
             {
                 Approach(name, 2f);
                 Run("tap Attack");
             }
-            return C<IslandMob>(name);
+            return Find<IslandMob>(name);
         }
 
         [Fact]
@@ -57,7 +57,7 @@ namespace Game.Tests
             Assert.NotEqual(start, Runner.Find("Pirate").transform.position);
             Approach("Pirate", 7);
             Run("frames 50", "send Pirate MobAttackEvent");
-            Assert.True(C<HumanoidInput>("Pirate").IsAgressive && C<Animator>("Pirate").GetBool("isAttack") && Health == 90);
+            Assert.True(Find<HumanoidInput>("Pirate").IsAgressive && Find<Animator>("Pirate").GetBool("isAttack") && Health == 90);
             Assert.Contains("[sound] Pirate_Hited", _out.ToString());
         }
 
@@ -67,8 +67,8 @@ namespace Game.Tests
             Run("frames 20");
             Approach("Boar", 7);
             Run("frames 5");
-            Assert.True(C<SafetyInput>("Boar").GetFleed());
-            Assert.True(Fight("Boar").IsDead && C<Animator>("Boar").IsTriggerSet("IsDeath") && !C<AIPath>("Boar").canMove);
+            Assert.True(Find<SafetyInput>("Boar").GetFleed());
+            Assert.True(Fight("Boar").IsDead && Find<Animator>("Boar").IsTriggerSet("IsDeath") && !Find<AIPath>("Boar").canMove);
         }
 
         [Fact]
@@ -77,20 +77,20 @@ namespace Game.Tests
             Approach("Wolf", 12);
             Run("tap Sit", "tap Sit");
             Approach("Wolf", 6);
-            Assert.False(C<UnSafetyInput>("Wolf").GetIsAgressive());
+            Assert.False(Find<UnSafetyInput>("Wolf").GetIsAgressive());
             Run("tap Sit", "axis Vertical 0.1", "frames 2", "axis Vertical 0", "frames 30", "send Wolf SendEvent");
-            Assert.True(C<UnSafetyInput>("Wolf").GetIsAgressive() && C<Animator>("Wolf").GetBool("isAttack"));
-            Assert.True(Health == 92 && Fight("Wolf").IsDead && !C<BoxCollider>("Wolf").enabled);
+            Assert.True(Find<UnSafetyInput>("Wolf").GetIsAgressive() && Find<Animator>("Wolf").GetBool("isAttack"));
+            Assert.True(Health == 92 && Fight("Wolf").IsDead && !Find<BoxCollider>("Wolf").enabled);
         }
 
         [Fact]
         public void MobsFindingNoDryPointToWalkToWaitInPlace()
         {
-            Build.Set(C<UnSafetyInput>("Wolf"), "_waterHeight", 1f);
+            Build.Set(Find<UnSafetyInput>("Wolf"), "_waterHeight", 1f);
             Run("frames 3");
-            Assert.False(C<AIPath>("Wolf").canMove);
+            Assert.False(Find<AIPath>("Wolf").canMove);
             Approach("Pirate", 40);
-            Build.Set(C<HumanoidInput>("Pirate"), "_waterHeight", 1f);
+            Build.Set(Find<HumanoidInput>("Pirate"), "_waterHeight", 1f);
             var start = Runner.Find("Pirate").transform.position;
             Run("frames 250");
             Assert.Equal(start, Runner.Find("Pirate").transform.position);
@@ -102,10 +102,10 @@ namespace Game.Tests
         {
             Run("frames 2");
             var wolf = Runner.Find("Wolf").transform;
-            C<AIPath>("Wolf").rotationSpeed = 5;
+            Find<AIPath>("Wolf").rotationSpeed = 5;
             wolf.eulerAngles = new Vector3(0, 350, 0);
             Player.position = wolf.position + Quaternion.Euler(0, 10, 0) * Vector3.forward * 2;
-            C<UnSafetyInput>("Wolf").SetAgressive(true);
+            Find<UnSafetyInput>("Wolf").SetAgressive(true);
             Run("frames 2");
             Assert.True(Math.Abs((wolf.eulerAngles.y + 180) % 360 - 180) < 5);
         }
@@ -115,8 +115,8 @@ namespace Game.Tests
         {
             Entries.Remove(Entry("Boar"));
             Run("frames 2");
-            C<IslandMob>("Boar").Damage(10, Player.gameObject);
-            Assert.True(C<IslandMob>("Boar").IsDead);
+            Find<IslandMob>("Boar").Damage(10, Player.gameObject);
+            Assert.True(Find<IslandMob>("Boar").IsDead);
             Run("frames 31");
             Assert.Null(Runner.Find("Boar"));
         }
@@ -127,7 +127,7 @@ namespace Game.Tests
             Fight("Pirate");
             Assert.True(XP == 40 && ((IDictionary)Build.Get(Get<StatisticModule>(), "_statistics")).Count == 1);
             var state = Get<IslandObjectsModule>().GetIslandInfo("island").Objects[101];
-            Assert.True(!state.IsAlive && state.InventoryId == C<BoxInteraction>("Pirate").Id);
+            Assert.True(!state.IsAlive && state.InventoryId == Find<BoxInteraction>("Pirate").Id);
             Assert.Contains("MobDie lvl 1, scene island, mob pirate", _out.ToString());
             Run("tap Interaction", "tap TakeAll", "tap InventoryClose", "frames 2");
             Assert.True(Count("weapon_sword_pirate") == 1 && !Get<StoragesModule>().Contains(state.InventoryId));
@@ -139,9 +139,9 @@ namespace Game.Tests
         public void DeadMobHitAgainNeitherDiesAgainNorOpensASecondLoot()
         {
             var mob = Fight("Pirate");
-            var loot = C<BoxInteraction>("Pirate").Id;
+            var loot = Find<BoxInteraction>("Pirate").Id;
             mob.Damage(50, Player.gameObject);
-            Assert.True(XP == 40 && mob.GetComponents<BoxInteraction>().Length == 1 && C<BoxInteraction>("Pirate").Id == loot);
+            Assert.True(XP == 40 && mob.GetComponents<BoxInteraction>().Length == 1 && Find<BoxInteraction>("Pirate").Id == loot);
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(_out.ToString(), "MobDie"));
         }
 
@@ -157,10 +157,10 @@ namespace Game.Tests
             info.RenewableObjectsTimestamps[102] = 0;
             info.RenewableObjectsTimestamps[103] = -60;
             Run("frames 3");
-            Assert.True(Runner.Find("Pirate").transform.position == new Vector3(50, 0, -20) && C<IslandMob>("Pirate").IsDead && C<BoxInteraction>("Pirate").Id == loot);
+            Assert.True(Runner.Find("Pirate").transform.position == new Vector3(50, 0, -20) && Find<IslandMob>("Pirate").IsDead && Find<BoxInteraction>("Pirate").Id == loot);
             Run("frames 1");
             Assert.Null(Runner.Find("Boar"));
-            Assert.True(C<IslandMob>("Wolf").GetIsAlive() && C<IslandMob>("Wolf").Health == 80);
+            Assert.True(Find<IslandMob>("Wolf").GetIsAlive() && Find<IslandMob>("Wolf").Health == 80);
         }
 
         [Fact]
@@ -168,7 +168,7 @@ namespace Game.Tests
         {
             Approach("Trader", 6);
             Run("frames 10");
-            var anim = C<Animator>("Trader");
+            var anim = Find<Animator>("Trader");
             Assert.True(anim.IsTriggerSet("Wave") && !anim.GetBool("HipHop"));
             Assert.True(((float[])Build.Get(anim, "_lookAtWeights"))[0] > 0.9f && anim.LookAtPosition == Player.position + Vector3.up * 0.7f);
             Run("axis Vertical -1", "frames 30", "axis Vertical 0");
@@ -183,10 +183,10 @@ namespace Game.Tests
         {
             Approach("Palm", 2);
             Run("tap Interaction", "tap Interaction", "frames 10");
-            Assert.True(Runner.Find("Palm") != null && C<Terminator>("Palm") == null);
+            Assert.True(Runner.Find("Palm") != null && Find<Terminator>("Palm") == null);
             Run("tap Interaction", "frames 1");
-            var material = C<MeshRenderer>("PalmMesh").material;
-            Assert.True(C<Terminator>("Palm") != null && material.shader.name == "LastMaverick/vegetation_Dissolve" && ((System.Collections.Generic.Dictionary<string, float>)Build.Get(material, "_floats"))["_dissolve"] is > 0.01f and < 0.45f);
+            var material = Find<MeshRenderer>("PalmMesh").material;
+            Assert.True(Find<Terminator>("Palm") != null && material.shader.name == "LastMaverick/vegetation_Dissolve" && ((System.Collections.Generic.Dictionary<string, float>)Build.Get(material, "_floats"))["_dissolve"] is > 0.01f and < 0.45f);
             Run("frames 7");
             Assert.Null(Runner.Find("Palm"));
         }
@@ -210,10 +210,10 @@ namespace Game.Tests
         public void ArmourTakesItsShareOfAHitAndAnObjectTaggedEnemyDoesNoDamage(float armour, string tag, float health)
         {
             Approach("Pirate", 2);
-            C<IslandMob>("Pirate").Armor = armour;
+            Find<IslandMob>("Pirate").Armor = armour;
             Player.gameObject.tag = tag;
             Run("tap Attack");
-            Assert.Equal(health, C<IslandMob>("Pirate").Health);
+            Assert.Equal(health, Find<IslandMob>("Pirate").Health);
         }
 
         [Fact]
@@ -221,7 +221,7 @@ namespace Game.Tests
         {
             Config("Boar").DropID = "drop_empty";
             Fight("Boar");
-            Assert.True(C<BoxInteraction>("Boar") == null && Get<IslandObjectsModule>().GetIslandInfo("island").Objects[102].InventoryId == -1);
+            Assert.True(Find<BoxInteraction>("Boar") == null && Get<IslandObjectsModule>().GetIslandInfo("island").Objects[102].InventoryId == -1);
             Run("frames 301");
             Assert.Null(Runner.Find("Boar"));
         }

@@ -35,13 +35,13 @@ namespace Game.Tests
 
         protected static T Get<T>() where T : class => UnitySharedLogic.Instance.SharedLogic.Get<T>();
 
-        protected static T C<T>(string name) => Runner.Find(name).GetComponent<T>();
+        protected static T Find<T>(string name) => Runner.Find(name).GetComponent<T>();
 
         protected static int Count(string id) => Get<PlayerInventoryModule>().Count(id);
 
         protected static int XP => (int)Build.Get(Get<ConcreteSharedLogic.Modules.ExperienceModule>(), "_xp");
 
-        protected static float Health => (float)Build.Get(C<PlayerHealth>("Player"), "_health");
+        protected static float Health => (float)Build.Get(Find<PlayerHealth>("Player"), "_health");
 
         protected void Load(string scene)
         {

@@ -48,12 +48,12 @@ namespace Game.Tests
             Storages.Add(box, "res_stone", 5, 1, 1f);
             Inventory.Add("res_wood", 40);
 
-            Storages.Swap(box, 0, 1, 3);
-            Assert.Equal("res_stone", Storages.GetStacks(0)[3].ItemId);
+            Storages.Swap(box, StoragesModule.PlayerInventoryId, 1, 3);
+            Assert.Equal("res_stone", Storages.GetStacks(StoragesModule.PlayerInventoryId)[3].ItemId);
             Assert.True(Storages.GetStacks(box)[1].IsEmpty());
 
-            Storages.Swap(box, 0, 0, 0);
-            Assert.Equal(50, Storages.GetStacks(0)[0].Count);
+            Storages.Swap(box, StoragesModule.PlayerInventoryId, 0, 0);
+            Assert.Equal(50, Storages.GetStacks(StoragesModule.PlayerInventoryId)[0].Count);
             Assert.Equal(20, Storages.GetStacks(box)[0].Count);
         }
 
@@ -61,9 +61,9 @@ namespace Game.Tests
         public void AnOpenBagKeepsItsStacksOnMoveAllAndTakesWhatThePlayerGridCannot()
         {
             Inventory.Add("equip_bag_leather", 1);
-            _logic.Get<EquipmentModule>().EquipBag(0, 0);
-            Storages.Add(1, "res_stone", 5, 0, 1f);
-            Storages.MoveAll(0, 1);
+            _logic.Get<EquipmentModule>().EquipBag(StoragesModule.PlayerInventoryId, 0);
+            Storages.Add(StoragesModule.BagId, "res_stone", 5, 0, 1f);
+            Storages.MoveAll(StoragesModule.PlayerInventoryId, StoragesModule.BagId);
             Assert.Equal(5, Inventory.Count("res_stone"));
 
             Inventory.Add("res_wood", 50 * 30 + 20);
@@ -82,15 +82,15 @@ namespace Game.Tests
 
             Storages.UnRegisterStorage(first);
             Storages.UnRegisterStorage(-1);
-            Storages.UnRegisterStorage(0);
+            Storages.UnRegisterStorage(StoragesModule.PlayerInventoryId);
 
             Assert.False(Storages.Contains(first));
             Assert.True(Storages.Contains(second));
-            Assert.True(Storages.Contains(0));
+            Assert.True(Storages.Contains(StoragesModule.PlayerInventoryId));
             Assert.False(Storages.Contains(-1));
             Assert.True(Storages.IsEmpty(-1));
-            Assert.Equal(30, Storages.GetStacks(0).Count);
-            Assert.Equal(10, Storages.GetStacks(1).Count);
+            Assert.Equal(30, Storages.GetStacks(StoragesModule.PlayerInventoryId).Count);
+            Assert.Equal(10, Storages.GetStacks(StoragesModule.BagId).Count);
         }
 
         [Fact]
@@ -99,7 +99,7 @@ namespace Game.Tests
             Inventory.Add("res_wood", 2);
             Inventory.Add("res_wood", 60);
             Assert.Equal(62, Inventory.Count("res_wood"));
-            Assert.False(Storages.IsEmpty(0));
+            Assert.False(Storages.IsEmpty(StoragesModule.PlayerInventoryId));
 
             Inventory.Add("res_wood", -12);
             Assert.Equal(50, Inventory.Count("res_wood"));

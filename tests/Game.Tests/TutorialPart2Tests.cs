@@ -36,7 +36,7 @@ namespace Game.Tests
             Run("frames 1", "tap Interaction", "frames 1");
 
             Assert.Equal(TutorialStep.War, Step);
-            Assert.Equal(2, C<InteractableIslandObject>("Tree_0").GetRemainingChopCount());
+            Assert.Equal(2, Find<InteractableIslandObject>("Tree_0").GetRemainingChopCount());
             Assert.NotNull(Runner.Find("Pirate_Tutor(Clone)"));
         }
 
@@ -75,12 +75,12 @@ namespace Game.Tests
         {
             Start(TutorialStep.Completed, Vector3.zero);
             Run("frames 1");
-            global::SimpleUI.SimpleUI.Instance.Show<CraftView>();
+            SimpleUI.SimpleUI.Instance.Show<CraftView>();
             Get<PlayerInventoryModule>().Add("res_wood", 2);
 
             Run("click tool_axe_stone", "tap CraftButton");
 
-            Assert.Equal("tool_axe_stone", global::SimpleUI.SimpleUI.Instance.Get<CraftView>().CurrentSelected);
+            Assert.Equal("tool_axe_stone", SimpleUI.SimpleUI.Instance.Get<CraftView>().CurrentSelected);
             Assert.Equal(0, Count("tool_axe_stone"));
             Assert.Equal(2, Count("res_wood"));
         }

@@ -21,7 +21,7 @@ namespace Game.Tests
         private const string BoxScript = "tap Craft\nclick furniture_box_wood\ntap CraftButton\ntap CraftClose\ntap Build\ntap FurnTab\ntap furniture_box_wood\nframes 1\ntap AccessBuild\nframes 1\ntap CloseBuild\nframes 1";
 
         private static int Counter(TutorialStep step) => Get<TutorialModule>().GetTutorialStepCounter(step);
-        private static PlayerAutoHarvester Harvester => C<PlayerAutoHarvester>("AutoHarvester");
+        private static PlayerAutoHarvester Harvester => Find<PlayerAutoHarvester>("AutoHarvester");
         private static string[] Places<T>() where T : Component => Object.FindObjectsOfType<T>().Select(u => u.transform.parent.name).ToArray();
 
         private void StartAtSite(TutorialStep step)
@@ -69,7 +69,7 @@ namespace Game.Tests
         {
             StartAtSite(TutorialStep.AutoHarvest);
             var shopInvoked = false;
-            C<Toggle>("ShopToggle").onValueChanged.AddListener(on => shopInvoked = on);
+            Find<Toggle>("ShopToggle").onValueChanged.AddListener(on => shopInvoked = on);
             CustomButton.AllButtons["Quest"].enabled = false;
             Run("frames 1\ntap AutoHarvest\nframes 1");
             Assert.True(Harvester.enabled);
@@ -80,7 +80,7 @@ namespace Game.Tests
             Assert.False(Harvester.enabled);
             Assert.True(CustomButton.AllButtons["Quest"].enabled);
             Assert.Null(Runner.Find("Tutorial"));
-            Assert.Single((IList)Host.Build.Get(Get<QuestModule>(), "_takenQuests"));
+            Assert.Single((IList)Build.Get(Get<QuestModule>(), "_takenQuests"));
             Assert.True(shopInvoked);
             Assert.False(Runner.Find("YesNoDialog").activeSelf);
         }
@@ -95,7 +95,7 @@ namespace Game.Tests
             Assert.Equal(20, Count("res_wood"));
             SimpleUI.YesNoDialog.YesNoDialog.Show("Gift", "For you", "OK");
             Run("frames 1");
-            Assert.Equal("For you", C<Text>("Text").text);
+            Assert.Equal("For you", Find<Text>("Text").text);
             Run("tap OkButton");
             Assert.False(Runner.Find("YesNoDialog").activeSelf);
         }
@@ -140,14 +140,14 @@ namespace Game.Tests
             var boar = Runner.Find("Boar");
             var start = boar.transform.position;
             Run("frames 30");
-            Assert.Null(Host.Build.Get(boar.GetComponent<SafetyInput>(), "FSM"));
-            Assert.Null(Host.Build.Get(C<HumanoidInput>("Pirate"), "FSM"));
+            Assert.Null(Build.Get(boar.GetComponent<SafetyInput>(), "FSM"));
+            Assert.Null(Build.Get(Find<HumanoidInput>("Pirate"), "FSM"));
             Assert.Equal(start, boar.transform.position);
 
             Get<TutorialModule>().SetStep(TutorialStep.Completed);
             Run("frames 20");
-            Assert.NotNull(Host.Build.Get(boar.GetComponent<SafetyInput>(), "FSM"));
-            Assert.NotNull(Host.Build.Get(C<HumanoidInput>("Pirate"), "FSM"));
+            Assert.NotNull(Build.Get(boar.GetComponent<SafetyInput>(), "FSM"));
+            Assert.NotNull(Build.Get(Find<HumanoidInput>("Pirate"), "FSM"));
         }
     }
 }
