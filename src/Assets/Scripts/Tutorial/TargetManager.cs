@@ -70,7 +70,7 @@ namespace Tutorial
             eff.transform.position = hit.point;
             eff.transform.SetParent(parent);
             eff.transform.localPosition = new Vector3(0, eff.transform.localPosition.y, 0);
-            eff.transform.eulerAngles = parent.transform.eulerAngles + new Vector3(-90, 0, 0);
+            eff.transform.eulerAngles = parent.eulerAngles + new Vector3(-90, 0, 0);
             _tutTargetObjects.Add(eff);
         }
 

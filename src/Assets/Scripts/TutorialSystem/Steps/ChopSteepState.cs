@@ -93,7 +93,7 @@ namespace Tutorial
         {
             _wayNotifObj = MonoBehaviour.Instantiate(Resources.Load<GameObject>("WayNotifier"));
             _wayNotif = _wayNotifObj.GetComponent<WayNotifier>();
-            _wayNotif.ShowWay(_playerObj.transform.position, target.transform.position, 3, 10, true);
+            _wayNotif.ShowWay(_playerObj.transform.position, target.position, 3, 10, true);
         }
 
         public override void Execute()
