@@ -98,7 +98,8 @@ namespace Host
             }
             else
             {
-                ((Toggle)control).isOn = !((Toggle)control).isOn;
+                var toggle = (Toggle)control;
+                toggle.isOn = !toggle.isOn;
             }
             PlayerLoop.RunFrame();
         }
